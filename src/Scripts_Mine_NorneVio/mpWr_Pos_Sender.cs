@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class mpWr_Pos_Sender : MonoBehaviour
+{
+}
