@@ -1,0 +1,197 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace WarGroupsHost
+{
+    /// <summary>
+    /// The engine's part: scenes, frames, the player's typed input and the screen. A command is
+    /// `Component.Method [args]` (a button's handler or an animation event on the newest active instance),
+    /// `click name` (OnPointerClick), `drag name x y` (drag an object to a map point), `wait seconds`.
+    /// After each command one frame runs and the screen shows what changed.
+    /// </summary>
+    public class Session
+    {
+        readonly StringBuilder output = new StringBuilder();
+        readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
+        int scene = -1;
+
+        public Session()
+        {
+            Engine.Reset();
+            GooglePlayGames.PlayGamesPlatform.ResetStandIn();
+            Engine.Log = Write;
+            Application.Output = Write;
+            Scenes.Register();
+            Engine.LoadScene(0);
+        }
+
+        public bool Quit { get { return Engine.QuitRequested; } }
+
+        void Write(string line) { output.AppendLine(line); }
+
+        /// <summary>Runs one typed command and returns what the screen shows after it.</summary>
+        public string Do(string command)
+        {
+            command = command.Trim();
+            if (command.Length > 0 && !command.StartsWith("#")) Execute(command);
+            return Screen();
+        }
+
+        void Execute(string command)
+        {
+            List<string> words = Split(command);
+            string verb = words[0];
+            try
+            {
+                if (verb == "wait") { Engine.Run(Number(words[1])); return; }
+                if (verb == "click") { Click(words[1]); Engine.Frame(); return; }
+                if (verb == "drag") { Drag(words[1], Number(words[2]), Number(words[3])); Engine.Frame(); return; }
+                int dot = verb.IndexOf('.');
+                if (dot < 0) { Write("? commands: Component.Method [args] | click name | drag name x y | wait seconds"); return; }
+                int before = Engine.ActiveSceneIndex;
+                Call(verb.Substring(0, dot), verb.Substring(dot + 1), words.Skip(1).ToArray());
+                Engine.Frame();
+                if (Engine.ActiveSceneIndex != before) Engine.Frame();
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            {
+                Write("? " + e.Message);
+            }
+        }
+
+        static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+        static List<string> Split(string line)
+        {
+            var words = new List<string>();
+            var word = new StringBuilder();
+            bool quoted = false;
+            foreach (char ch in line + " ")
+            {
+                if (ch == '"') { quoted = !quoted; continue; }
+                if (ch == ' ' && !quoted) { if (word.Length > 0) words.Add(word.ToString()); word.Clear(); continue; }
+                word.Append(ch);
+            }
+            return words;
+        }
+
+        static IEnumerable<Component> Active()
+        {
+            return Engine.FindAll<Component>().Where(c => c.gameObject.activeInHierarchy);
+        }
+
+        void Call(string typeName, string method, string[] args)
+        {
+            Component target = Active().LastOrDefault(c => c.GetType().Name == typeName);
+            if (target == null) { Write("? no active " + typeName); return; }
+            MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= args.Length
+                                     && x.GetParameters().Count(p => !p.HasDefaultValue) <= args.Length);
+            if (m == null) { Write("? " + typeName + " has no " + method + " taking " + args.Length + " argument(s)"); return; }
+            ParameterInfo[] ps = m.GetParameters();
+            object[] values = ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+            try { m.Invoke(target, values); }
+            catch (TargetInvocationException e) { Report(typeName + "." + method, e.InnerException); }
+        }
+
+        void Report(string where, Exception e)
+        {
+            string line = "[error] " + where + ": " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
+            Engine.Errors.Add(line);
+            Write(line);
+        }
+
+        static object Convert(string s, Type t)
+        {
+            if (t == typeof(string)) return s;
+            if (t == typeof(int)) return int.Parse(s, CultureInfo.InvariantCulture);
+            if (t == typeof(float)) return Number(s);
+            if (t == typeof(bool)) return s == "1" || s.ToLowerInvariant() == "true";
+            if (t.IsEnum) return Enum.Parse(t, s);
+            throw new ArgumentException("can't type a " + t.Name);
+        }
+
+        GameObject Named(string name)
+        {
+            GameObject go = Active().Select(c => c.gameObject).LastOrDefault(g => g.name == name);
+            if (go == null) throw new ArgumentException("no active object " + name);
+            return go;
+        }
+
+        void Click(string name)
+        {
+            GameObject go = Named(name);
+            var data = new PointerEventData { position = UnityEngine.Input.mousePosition };
+            foreach (IPointerClickHandler h in go.GetComponentsOf<IPointerClickHandler>()) Guard(name, () => h.OnPointerClick(data));
+            Button b = go.GetComponent<Button>();
+            if (b != null && b.interactable) Guard(name, b.onClick.Invoke);
+        }
+
+        /// <summary>Presses on the object, moves the pointer to the map point (x, y) and lets go there.</summary>
+        void Drag(string name, float x, float y)
+        {
+            GameObject go = Named(name);
+            Camera cam = Camera.main;
+            Func<Vector3, Vector3> screen = p => cam != null ? cam.WorldToScreenPoint(p) : p;
+            var data = new PointerEventData();
+            UnityEngine.Input.mousePosition = screen(go.transform.position);
+            data.position = UnityEngine.Input.mousePosition;
+            foreach (IPointerDownHandler h in go.GetComponentsOf<IPointerDownHandler>()) Guard(name, () => h.OnPointerDown(data));
+            foreach (IBeginDragHandler h in go.GetComponentsOf<IBeginDragHandler>()) Guard(name, () => h.OnBeginDrag(data));
+            UnityEngine.Input.mousePosition = screen(new Vector3(x, y, go.transform.position.z));
+            data.position = UnityEngine.Input.mousePosition;
+            foreach (IDragHandler h in go.GetComponentsOf<IDragHandler>()) Guard(name, () => h.OnDrag(data));
+            foreach (IEndDragHandler h in go.GetComponentsOf<IEndDragHandler>()) Guard(name, () => h.OnEndDrag(data));
+            foreach (IPointerUpHandler h in go.GetComponentsOf<IPointerUpHandler>()) Guard(name, () => h.OnPointerUp(data));
+        }
+
+        void Guard(string where, Action a)
+        {
+            try { a(); }
+            catch (Exception e) { Report(where, e); }
+        }
+
+        /// <summary>What the player sees change: the scene, animations started, texts that changed or came into view.</summary>
+        string Screen()
+        {
+            if (Engine.ActiveSceneIndex != scene)
+            {
+                scene = Engine.ActiveSceneIndex;
+                Write("[scene " + scene + "]");
+            }
+            foreach (Animator a in Engine.FindAll<Animator>())
+            {
+                foreach (string trigger in a.Triggers) Write("[anim] " + a.name + ": " + trigger);
+                a.Triggers.Clear();
+            }
+            var visible = new HashSet<Text>();
+            foreach (Text t in Engine.FindAll<Text>().Where(t => t.gameObject.activeInHierarchy))
+            {
+                visible.Add(t);
+                string before;
+                if (t.text.Length > 0 && (!shown.TryGetValue(t, out before) || before != t.text))
+                    Write(t.name + ": " + t.text.Replace("\n", " / "));
+                shown[t] = t.text;
+            }
+            foreach (Text t in shown.Keys.Where(t => !visible.Contains(t)).ToList()) shown.Remove(t);
+            string s = output.ToString();
+            output.Clear();
+            return s;
+        }
+    }
+
+    static class Components
+    {
+        public static IEnumerable<T> GetComponentsOf<T>(this GameObject go) where T : class
+        {
+            return Engine.FindAll<Component>().Where(c => c.gameObject == go).OfType<T>().ToList();
+        }
+    }
+}
