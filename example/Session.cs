@@ -13,7 +13,9 @@ namespace WarGroupsHost
     /// <summary>
     /// The engine's part: scenes, frames, the player's typed input and the screen. A command is
     /// `Component.Method [args]` (a button's handler or an animation event on the newest active instance),
-    /// `click name` (OnPointerClick), `drag name x y` (drag an object to a map point), `wait seconds`.
+    /// `click name` (OnPointerClick), `drag name x z` (drag an object to a map point), `set name value` (type into an
+    /// input field, move a slider, pick a dropdown option, tick a toggle), `wait seconds`. Where several active objects
+    /// share a name or component, `name#n` / `Component#n.Method` picks the n-th (oldest first), else the newest.
     /// After each command one frame runs and the screen shows what changed.
     /// </summary>
     public class Session
@@ -52,9 +54,10 @@ namespace WarGroupsHost
             {
                 if (verb == "wait") { Engine.Run(Number(words[1])); return; }
                 if (verb == "click") { Click(words[1]); Engine.Frame(); return; }
+                if (verb == "set") { Set(words[1], string.Join(" ", words.Skip(2))); Engine.Frame(); return; }
                 if (verb == "drag") { Drag(words[1], Number(words[2]), Number(words[3])); Engine.Frame(); return; }
                 int dot = verb.IndexOf('.');
-                if (dot < 0) { Write("? commands: Component.Method [args] | click name | drag name x y | wait seconds"); return; }
+                if (dot < 0) { Write("? commands: Component.Method [args] | click name | drag name x z | set name value | wait seconds"); return; }
                 int before = Engine.ActiveSceneIndex;
                 Call(verb.Substring(0, dot), verb.Substring(dot + 1), words.Skip(1).ToArray());
                 Engine.Frame();
@@ -89,7 +92,7 @@ namespace WarGroupsHost
 
         void Call(string typeName, string method, string[] args)
         {
-            Component target = Active().LastOrDefault(c => c.GetType().Name == typeName);
+            Component target = Pick(Active(), typeName, c => c.GetType().Name);
             if (target == null) { Write("? no active " + typeName); return; }
             MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= args.Length
@@ -120,9 +123,34 @@ namespace WarGroupsHost
 
         GameObject Named(string name)
         {
-            GameObject go = Active().Select(c => c.gameObject).LastOrDefault(g => g.name == name);
+            GameObject go = Pick(Active().Select(c => c.gameObject).Distinct(), name, g => g.name);
             if (go == null) throw new ArgumentException("no active object " + name);
             return go;
+        }
+
+        /// <summary>`key` or `key#n`: the newest match, or the n-th oldest.</summary>
+        static T Pick<T>(IEnumerable<T> all, string key, Func<T, string> keyOf) where T : class
+        {
+            int hash = key.IndexOf('#');
+            List<T> found = all.Where(x => keyOf(x) == (hash < 0 ? key : key.Substring(0, hash))).ToList();
+            if (hash < 0) return found.LastOrDefault();
+            int n = int.Parse(key.Substring(hash + 1), CultureInfo.InvariantCulture);
+            return n >= 1 && n <= found.Count ? found[n - 1] : null;
+        }
+
+        /// <summary>The player's input into a field: text, a slider's value, a dropdown's option, a toggle.</summary>
+        void Set(string name, string value)
+        {
+            GameObject go = Named(name);
+            InputField input = go.GetComponent<InputField>();
+            Slider slider = go.GetComponent<Slider>();
+            Dropdown dropdown = go.GetComponent<Dropdown>();
+            Toggle toggle = go.GetComponent<Toggle>();
+            if (input != null) input.text = value;
+            else if (slider != null) slider.value = Number(value);
+            else if (dropdown != null) dropdown.value = int.Parse(value, CultureInfo.InvariantCulture);
+            else if (toggle != null) toggle.isOn = value == "1" || value.ToLowerInvariant() == "true";
+            else throw new ArgumentException(name + " takes no input");
         }
 
         void Click(string name)

@@ -1,17 +1,16 @@
 // Stand-in for the ad network's component (Ads_Script): an ad request shows nothing and grants nothing. Each request prints
 // one line to the console. Not a real ad service.
-using System;
 using UnityEngine;
 
 public class Ads_Script : MonoBehaviour
 {
     public void request_inter_infinity()
     {
-        Console.WriteLine("[ads] interstitial requested");
+        Application.Output("[ads] interstitial requested");
     }
 
     public void request_video()
     {
-        Console.WriteLine("[ads] rewarded video requested");
+        Application.Output("[ads] rewarded video requested");
     }
 }

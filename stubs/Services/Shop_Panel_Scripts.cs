@@ -1,7 +1,6 @@
 // Stand-in for the in-app store panel (IAP.Shop_Panel_Scripts, on the shop prefab): a store that answers unpaid. It never
 // sets a purchase flag (PlayerPrefs "wchv" War Content, "noads"); opening it prints one line saying nothing was bought.
 // Not a real store.
-using System;
 using UnityEngine;
 
 namespace IAP
@@ -26,7 +25,7 @@ namespace IAP
 
         void Announce()
         {
-            Console.WriteLine(contentPage
+            Application.Output(contentPage
                 ? "[store] War Content page opened: nothing bought (store stand-in, unpaid)"
                 : "[store] shop panel opened: nothing bought (store stand-in, unpaid)");
         }

@@ -101,7 +101,6 @@ public class MainScript : MonoBehaviour {//Основной сценарий с�
 	private float TimeMinute;//Набежавшее время до следующей игровой минуты
 	private float NextMusicTime;//Когда можно запускать следующий трек
 	private GameObject[] FastMessages = new GameObject[3];//Видимые быстрые сообщения
-	private GameObject LastMessagePanel;//Последнее окно сообщения (очередь)
 	private GameObject MoneyPanel;//Открытая панель денег
 
 	void Awake () {//
@@ -194,14 +193,8 @@ public class MainScript : MonoBehaviour {//Основной сценарий с�
 	}
 
 	#region Сообщения
-	public void show_panel_message(string title = "", string mess = "", bool showAds = false, bool showwc = false) {//Окно сообщения; если открыто другое - ждет его закрытия
-		GameObject mes = Instantiate(Prefab_Message);
-		if (LastMessagePanel) {
-			mes.SetActive(false);
-			LastMessagePanel.GetComponent<Message_Scripts>().NextMessage = mes;
-		}
-		LastMessagePanel = mes;
-		mes.GetComponent<Message_Scripts>().r_Start(title, mess, showAds, showwc);
+	public void show_panel_message(string title = "", string mess = "", bool showAds = false, bool showwc = false) {//Окно сообщения (кнопки рекламы и War Content по желанию)
+		Instantiate(Prefab_Message).GetComponent<Message_Scripts>().r_Start(title, mess, showAds, showwc);
 	}
 
 	public void SendFastMessage(string text) {//Быстрое сообщение внизу экрана на 5 секунд
