@@ -78,6 +78,8 @@ namespace WarGroupsHost
                 IdEquip = 12 + i, Icon = new[] { new Sprite("mutant" + i), new Sprite("mutant" + i + "b") },
                 AttackSound = new[] { new AudioClip("bite" + i) }, DeathSound = new[] { new AudioClip("death" + i) },
             });
+            // As the inspector deserializes them, the lists hold exactly their items.
+            items.all_weapon.TrimExcess(); items.all_armore.TrimExcess(); items.all_equip.TrimExcess(); items.all_artifact.TrimExcess();
             items.array_all_npc = Ui.Many(6, i => new Global_npc_class { Icon = new Sprite("npc" + i) });
             items.ZombieIcon = Ui.Many(3, i => new Sprite("zombie" + i));
             return items;

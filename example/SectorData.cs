@@ -10,11 +10,11 @@ namespace WarGroupsHost
             { 0f, -1f, 2 }, { 2.5f, 1f, 1 }, { -3f, 3.5f, 0 }, { 0.5f, 4f, 0 }, { 5f, 0f, 2 },
         };
 
-        // Sector id: group with its base on location 0 (and holding 4), group with its base on location 9 (and holding 6)
+        // Sector id: group with its base on location 0 (and holding 4; the groups' start sectors as in the menu), group with its base on location 9 (and holding 6)
         public static readonly int[,] Bases =
         {
-            { 0, 4 }, { 1, 3 }, { 2, 4 }, { 3, 0 }, { 4, 2 }, { 5, 9 }, { 6, 5 }, { 7, 1 }, { 8, 6 },
-            { 9, 6 }, { 6, 4 }, { 8, 9 }, { 7, 6 }, { 0, 3 }, { 0, 7 }, { 9, 8 }, { 7, 0 }, { 6, 8 },
+            { 0, 4 }, { 3, 1 }, { 4, 3 }, { 7, 1 }, { 1, 2 }, { 9, 1 }, { 5, 6 }, { 2, 1 }, { 6, 2 },
+            { 6, 4 }, { 6, 4 }, { 8, 9 }, { 7, 6 }, { 0, 3 }, { 5, 3 }, { 9, 8 }, { 7, 0 }, { 6, 8 },
         };
 
         // Sector id: the sectors its roads lead to (the k-th road starts at location RoadLocals[k])
@@ -72,6 +72,11 @@ namespace WarGroupsHost
             "eenAeeene=n",
             "nnnennennn=",
         };
+
+        public static InventItem_Class[] Items(object[,] table)
+        {
+            return Ui.Many(table.GetLength(0), i => new InventItem_Class { TagItem = (string)table[i, 0], Id = (int)table[i, 1], CountItems = (int)table[i, 2] });
+        }
 
         public static int Relation(char c)
         {

@@ -56,7 +56,7 @@ namespace WarGroupsHost
             ls[0].Npc_on_local = new[] { Trader("Trader0", npc, ls[0], 0, a), QuestNpc("Quester0", npc, ls[0], 2, a) };
             ls[5].Npc_on_local = new[] { Trader("Trader5", npc, ls[5], 1, 999), QuestNpc("Quester5", npc, ls[5], 5, 999) };
             ls[9].Npc_on_local = new[] { Trader("Trader9", npc, ls[9], 0, b), null };
-            ls[7].array_Secret = Ui.Many(SectorData.Stash.GetLength(0), i => Item(SectorData.Stash, i));
+            ls[7].array_Secret = SectorData.Items(SectorData.Stash);
 
             int[] next = SectorData.Roads[id];
             for (int k = 0; k < next.Length; k++)
@@ -110,11 +110,6 @@ namespace WarGroupsHost
             return m < 0.01f ? new Vector3(0f, 0f, -1f) : new Vector3(p.x / m, 0f, p.z / m);
         }
 
-        static InventItem_Class Item(object[,] table, int row)
-        {
-            return new InventItem_Class { TagItem = (string)table[row, 0], Id = (int)table[row, 1], CountItems = (int)table[row, 2] };
-        }
-
         static GameObject Trader(string name, Transform parent, Local_Scripts at, int npc, int group)
         {
             GameObject go = Ui.Obj(name, parent);
@@ -124,7 +119,7 @@ namespace WarGroupsHost
             Trader_Scripts t = Ui.Add<Trader_Scripts>(go);
             t.Id_Npc = npc;
             t.dGp_npc = group;
-            t.ArrayItems = Ui.Many(SectorData.Stock.GetLength(0), i => Item(SectorData.Stock, i));
+            t.ArrayItems = SectorData.Items(SectorData.Stock);
             return go;
         }
 
@@ -149,9 +144,9 @@ namespace WarGroupsHost
         public static GameObject MainScript { get { return ms ? ms : ms = BuildMainScript(); } }
         public static GameObject GameUI { get { return gameUI ? gameUI : gameUI = BuildGameUI(); } }
         public static GameObject WayPanel { get { return wayPanel ? wayPanel : wayPanel = Pf<WayPanel_Scripts>("WayPanel", p => p.IconsLocals = Ui.Many(18, i => new Sprite("sector" + i))).gameObject; } }
-        public static GameObject ConfigFast { get { return configFast ? configFast : configFast = Pf<FG_Config_Panel>("ConfigFast").gameObject; } }
+        public static GameObject ConfigFast { get { return configFast ? configFast : configFast = BuildConfigFast(); } }
         public static GameObject Corpse { get { return corpse ? corpse : corpse = Pf<DeathWarrior_Scripts>("Corpse", c => { c.tag = "corpse"; Ui.Add<Image>(c.gameObject); }).gameObject; } }
-        public static GameObject Loot { get { return loot ? loot : loot = Pf<PanelLoot_scripts>("PanelLoot", p => { Ui.Add<Animator>(p.gameObject); p.ArrayItemsIncorpse = new InventItem_Class[0]; }, "SquadeInformer").gameObject; } }
+        public static GameObject Loot { get { return loot ? loot : loot = BuildLoot(); } }
         public static GameObject InfoHelp { get { return infoHelp ? infoHelp : infoHelp = Engine.MakePrefab(Ui.Label("InfoHelp", null).gameObject); } }
         public static GameObject LoadScene { get { return loadScene ? loadScene : loadScene = Pf<SceneReloader_Scripts>("LoadScene", s => { Ui.Add<Animator>(s.gameObject); s.Afterloader = Ui.Obj("Afterloader", s.transform); }).gameObject; } }
         public static GameObject Pause { get { return pause ? pause : pause = BuildPause(); } }
@@ -248,7 +243,7 @@ namespace WarGroupsHost
             {
                 tr.tag = "trader";
                 Ui.Add<Image>(tr.gameObject);
-                tr.ArrayItems = Ui.Many(SectorData.Stock.GetLength(0), i => new InventItem_Class { TagItem = (string)SectorData.Stock[i, 0], Id = (int)SectorData.Stock[i, 1], CountItems = (int)SectorData.Stock[i, 2] });
+                tr.ArrayItems = SectorData.Items(SectorData.Stock);
             }).gameObject;
 
             ms.Prefab_Message = Pf<Message_Scripts>("PanelMessage", m =>
@@ -362,7 +357,9 @@ namespace WarGroupsHost
             ui.btn_upgrade_panel = Ui.Obj("btn_upgrade_panel", t, false);
             Ui.Add<Button>(ui.btn_upgrade_panel);
             ui.t_uppabel_label = Ui.Label("t_uppabel_label", ui.btn_upgrade_panel.transform);
-            ui.SquadeInformer = Pfx<SquadeInformerPanelScripts>("SquadeInformer", t);
+            SquadeInformerPanelScripts informer = Child<SquadeInformerPanelScripts>("SquadeInformer", t, null, false);
+            informer.Informer = null;
+            ui.SquadeInformer = informer.gameObject;
             ui.PanelCreater = Ui.Obj("PanelCreater", t, false);
             ui.PanelCreater.tag = "creater";
             foreach (string p in new[] { "PanelSquade", "PanelLocal", "PanelMonster", "panel_time", "Panel_other_buttons", "pnss_mysq", "pnss_nmsq", "IconNoise" })
@@ -388,14 +385,6 @@ namespace WarGroupsHost
             ui.MGC = null;
             ui.MS = null;
             return Engine.MakePrefab(ui.gameObject);
-        }
-
-        /// <summary>An inactive child holding a filled component whose Informer starts empty.</summary>
-        static GameObject Pfx<T>(string name, Transform parent) where T : Component, new()
-        {
-            T c = Ui.Make<T>(name, parent, false);
-            typeof(T).GetField("Informer")?.SetValue(c, null);
-            return c.gameObject;
         }
 
         static IteractionPanel_Scripts Interaction()
@@ -573,6 +562,40 @@ namespace WarGroupsHost
                     });
                 }
             });
+        }
+
+        /// <summary>The fast-game setup: five player rows (group, base, team), five teams, the mode HUD prefabs.</summary>
+        static GameObject BuildConfigFast()
+        {
+            return Pf<FG_Config_Panel>("ConfigFast", p =>
+            {
+                Ui.Add<Animator>(p.gameObject);
+                p.PlayersArray = Ui.Many(5, i => Child<FG_Config_Player>("player" + i, p.transform, c =>
+                {
+                    c.GroupId = 999;
+                    c.LocalId = 999;
+                    c.MainFGPanel = p.gameObject;
+                }).gameObject);
+                p.TeamsGroups = Ui.Many(5, i => new TeamFight_Class { NameTeam = "Team " + (i + 1), TEAM = Ui.Many(5, j => 999) });
+                p.ArrayClosetGroup = Ui.Many(5, i => 999);
+                p.ArrayClosetLocal = Ui.Many(5, i => 999);
+                p.Pref_PanelHud_survive = Pf<Survive_Scripts>("HudSurvive").gameObject;
+                p.Pref_PanelHud_operation = Pf<Operation_Scripts>("HudOperation").gameObject;
+                p.Pref_PanelHud_teamfight = Pf<TeamfightPanel_Scripts>("HudTeamfight").gameObject;
+                p.Pref_PanelHud_deadmatch = Pf<BestGroup_Scripts>("HudBestGroup").gameObject;
+            }).gameObject;
+        }
+
+        static GameObject BuildLoot()
+        {
+            return Pf<PanelLoot_scripts>("PanelLoot", p =>
+            {
+                Ui.Add<Animator>(p.gameObject);
+                p.ArrayItemsIncorpse = new InventItem_Class[0];
+                p.Prefab_Item = Template<PanelLoot_Item_scripts>("Prefab_Item", Ui.Obj("InventRc", p.transform).transform, c => c.MainPanel = p.gameObject).gameObject;
+                p.InventRc = (RectTransform)p.Prefab_Item.transform.parent;
+                p.Panel_InfoItem = Ui.Obj("Panel_InfoItem", p.transform, false);
+            }, "SquadeInformer").gameObject;
         }
 
         static GameObject BuildPause()

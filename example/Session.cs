@@ -52,7 +52,7 @@ namespace WarGroupsHost
             string verb = words[0];
             try
             {
-                if (verb == "wait") { Engine.Run(Number(words[1])); return; }
+                if (verb == "wait") { Wait(Number(words[1])); return; }
                 if (verb == "click") { Click(words[1]); Engine.Frame(); return; }
                 if (verb == "set") { Set(words[1], string.Join(" ", words.Skip(2))); Engine.Frame(); return; }
                 if (verb == "drag") { Drag(words[1], Number(words[2]), Number(words[3])); Engine.Frame(); return; }
@@ -66,6 +66,22 @@ namespace WarGroupsHost
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
             {
                 Write("? " + e.Message);
+            }
+        }
+
+        /// <summary>Lets the game run; texts that come into view meanwhile (popups, short messages) are shown as they come.</summary>
+        void Wait(float seconds)
+        {
+            int frames = Math.Max(1, (int)Math.Round(seconds / Engine.FrameTime));
+            for (int i = 0; i < frames && !Engine.QuitRequested; i++)
+            {
+                Engine.Frame();
+                foreach (Text t in Engine.FindAll<Text>())
+                    if (t.text.Length > 0 && !shown.ContainsKey(t) && t.gameObject.activeInHierarchy)
+                    {
+                        Write(t.name + ": " + t.text.Replace("\n", " / "));
+                        shown[t] = t.text;
+                    }
             }
         }
 
@@ -162,8 +178,8 @@ namespace WarGroupsHost
             if (b != null && b.interactable) Guard(name, b.onClick.Invoke);
         }
 
-        /// <summary>Presses on the object, moves the pointer to the map point (x, y) and lets go there.</summary>
-        void Drag(string name, float x, float y)
+        /// <summary>Presses on the object, moves the pointer to the map point (x, z) and lets go there.</summary>
+        void Drag(string name, float x, float z)
         {
             GameObject go = Named(name);
             Camera cam = Camera.main;
@@ -173,7 +189,7 @@ namespace WarGroupsHost
             data.position = UnityEngine.Input.mousePosition;
             foreach (IPointerDownHandler h in go.GetComponentsOf<IPointerDownHandler>()) Guard(name, () => h.OnPointerDown(data));
             foreach (IBeginDragHandler h in go.GetComponentsOf<IBeginDragHandler>()) Guard(name, () => h.OnBeginDrag(data));
-            UnityEngine.Input.mousePosition = screen(new Vector3(x, y, go.transform.position.z));
+            UnityEngine.Input.mousePosition = screen(new Vector3(x, go.transform.position.y, z));
             data.position = UnityEngine.Input.mousePosition;
             foreach (IDragHandler h in go.GetComponentsOf<IDragHandler>()) Guard(name, () => h.OnDrag(data));
             foreach (IEndDragHandler h in go.GetComponentsOf<IEndDragHandler>()) Guard(name, () => h.OnEndDrag(data));

@@ -98,7 +98,7 @@ namespace UnityEngine
             }
             if (value is IList list && t.IsGenericType)
             {
-                var copy = (IList)Activator.CreateInstance(t);
+                var copy = (IList)Activator.CreateInstance(t, list.Count);
                 foreach (object item in list) copy.Add(CloneValue(item, map, depth + 1));
                 return copy;
             }

@@ -212,13 +212,6 @@ namespace UnityEngine
             if (pendingScene != null) LoadPending();
         }
 
-        /// <summary>Runs frames for that many seconds of unscaled time.</summary>
-        public static void Run(float seconds)
-        {
-            int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
-            for (int i = 0; i < frames && !QuitRequested; i++) Frame();
-        }
-
         static void Triggers()
         {
             List<SphereCollider> all = FindAll<SphereCollider>().Where(c => c.enabled && c.gameObject.activeInHierarchy).ToList();
@@ -236,13 +229,17 @@ namespace UnityEngine
                 contacts.Add(pair);
                 Notify(pair.Item1, pair.Item2, "OnTriggerEnter");
             }
+            // As in the engine, a collider that is disabled, deactivated or destroyed leaves without OnTriggerExit.
+            var live = new HashSet<SphereCollider>(all);
             foreach (var pair in contacts.Where(p => !now.Contains(p)).ToList())
             {
                 contacts.Remove(pair);
-                if (pair.Item1.destroyed || pair.Item2.destroyed) continue;
-                Notify(pair.Item1, pair.Item2, "OnTriggerExit");
+                if (live.Contains(pair.Item1) && live.Contains(pair.Item2)) Notify(pair.Item1, pair.Item2, "OnTriggerExit");
             }
         }
+
+        /// <summary>A disabled collider is out of the physics scene: enabled again, it enters anew.</summary>
+        internal static void ForgetContacts(SphereCollider collider) { contacts.RemoveWhere(p => p.Item1 == collider || p.Item2 == collider); }
 
         static bool Related(Transform a, Transform b)
         {

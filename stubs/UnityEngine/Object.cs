@@ -226,15 +226,21 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
+    // The game's map is a canvas laid flat on the ground, where its units walk on the X-Z plane. The stand-in has no
+    // rotations, so every canvas lies that way: anchored (x, y) is local (x, z), and anchored z is the height.
     public sealed class RectTransform : Transform
     {
         [SerializeField] internal Vector2 m_SizeDelta = new Vector2(100, 100);
         public Vector2 anchoredPosition
         {
-            get { return new Vector2(m_LocalPosition.x, m_LocalPosition.y); }
-            set { m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
+            get { return new Vector2(m_LocalPosition.x, m_LocalPosition.z); }
+            set { m_LocalPosition = new Vector3(value.x, m_LocalPosition.y, value.y); }
         }
-        public Vector3 anchoredPosition3D { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
+        public Vector3 anchoredPosition3D
+        {
+            get { return new Vector3(m_LocalPosition.x, m_LocalPosition.z, m_LocalPosition.y); }
+            set { m_LocalPosition = new Vector3(value.x, value.z, value.y); }
+        }
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
     }
 
@@ -244,7 +250,13 @@ namespace UnityEngine
         public bool enabled
         {
             get { return m_Enabled; }
-            set { if (m_Enabled == value) return; m_Enabled = value; if (m_GameObject != null) Engine.Refresh(m_GameObject); }
+            set
+            {
+                if (m_Enabled == value) return;
+                m_Enabled = value;
+                if (!value && this is SphereCollider sphere) Engine.ForgetContacts(sphere);
+                if (m_GameObject != null) Engine.Refresh(m_GameObject);
+            }
         }
     }
 

@@ -145,16 +145,18 @@ namespace UnityEngine
 
         float UnitsPerPixel { get { return 2f * m_OrthographicSize / Screen.height; } }
 
+        // An orthographic camera looking down on the ground: screen x is world x, screen y is world z, and a screen
+        // point's z is its distance below the camera.
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
             Vector3 c = transform.position;
-            return new Vector3(c.x + (p.x - Screen.width / 2f) * UnitsPerPixel, c.y + (p.y - Screen.height / 2f) * UnitsPerPixel, p.z);
+            return new Vector3(c.x + (p.x - Screen.width / 2f) * UnitsPerPixel, c.y - p.z, c.z + (p.y - Screen.height / 2f) * UnitsPerPixel);
         }
 
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             Vector3 c = transform.position;
-            return new Vector3((p.x - c.x) / UnitsPerPixel + Screen.width / 2f, (p.y - c.y) / UnitsPerPixel + Screen.height / 2f, p.z - c.z);
+            return new Vector3((p.x - c.x) / UnitsPerPixel + Screen.width / 2f, (p.z - c.z) / UnitsPerPixel + Screen.height / 2f, c.y - p.y);
         }
     }
 
