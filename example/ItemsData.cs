@@ -21,6 +21,7 @@ namespace WarGroupsHost
         {
             Items items = Ui.Prefab<Items>("Items");
             GameObject bullet = Ui.Prefab<BulletScripts>("Bullet").gameObject;
+            bullet.GetComponent<BulletScripts>().speedbullet = 10f;// map units a second: the longest shot (5) lands in its 0.5 s
             // id: level, price, size, damage, range, speed class (10 slow, 11 medium, 12 fast), class (5 pistol, 1 shotgun, 2 rifle, 3 sniper), War Content, seconds a shot
             int[,] w =
             {
@@ -79,7 +80,8 @@ namespace WarGroupsHost
                 AttackSound = new[] { new AudioClip("bite" + i) }, DeathSound = new[] { new AudioClip("death" + i) },
             });
             // As the inspector deserializes them, the lists hold exactly their items.
-            items.all_weapon.TrimExcess(); items.all_armore.TrimExcess(); items.all_equip.TrimExcess(); items.all_artifact.TrimExcess();
+            items.all_weapon.Capacity = items.all_weapon.Count; items.all_armore.Capacity = items.all_armore.Count;
+            items.all_equip.Capacity = items.all_equip.Count; items.all_artifact.Capacity = items.all_artifact.Count;
             items.array_all_npc = Ui.Many(6, i => new Global_npc_class { Icon = new Sprite("npc" + i) });
             items.ZombieIcon = Ui.Many(3, i => new Sprite("zombie" + i));
             return items;

@@ -184,6 +184,7 @@ namespace WarGroupsHost
             mm_multiplayer_scripts mp = Ui.Add<mm_multiplayer_scripts>(panel);
             mp.Pref_icon_selecter = icons.gameObject;
             mp.ArrayPriceIcon = AvatarPrice;
+            mp.build_ver = 10;
             Transform load = Put(mp, panel.transform, "Panel_load", false).transform, error = Put(mp, panel.transform, "Panel_Error", false).transform;
             Transform play = Put(mp, panel.transform, "Panel_Play", false).transform;
             Put(mp, load, "t_mp_label_load");
@@ -198,7 +199,7 @@ namespace WarGroupsHost
             invite.Pref_Inv_Panel = Ui.Prefab<mmInvite_panel_scripts>("InvitePanel").gameObject;
             Ui.Fill(invite);
             mp.Prefab_Invite = invite.gameObject;
-            mp.prefab_Now_Game_Panel = Ui.Prefab<GameIsReady_Scripts>("GameIsReadyPanel").gameObject;
+            mp.prefab_Now_Game_Panel = ReadyPanel();
             Ui.Fill(mp);
         }
 

@@ -32,28 +32,29 @@ namespace WarGroupsHost
         // Stash on location 7: tag, id, count
         public static readonly object[,] Stash = { { "Weapon", 9, 1 }, { "Equip", 1, 3 }, { "Art", 2, 1 } };
 
-        // Trader stock: tag, id, count
+        // Trader stock: tag, id, count (weapon 13 needs level 3; weapon 7 also War Content; energy drinks are what quest NPCs ask for)
         public static readonly object[,] Stock =
         {
-            { "Weapon", 1, 3 }, { "Weapon", 5, 2 }, { "Weapon", 8, 2 }, { "Weapon", 9, 1 }, { "Weapon", 13, 1 },
+            { "Weapon", 1, 3 }, { "Weapon", 5, 2 }, { "Weapon", 8, 2 }, { "Weapon", 9, 1 }, { "Weapon", 13, 1 }, { "Weapon", 7, 1 },
             { "Armore", 2, 3 }, { "Armore", 5, 2 }, { "Armore", 9, 1 }, { "Armore", 14, 1 },
-            { "Equip", 0, 10 }, { "Equip", 1, 5 }, { "Equip", 4, 5 }, { "Equip", 5, 10 }, { "Equip", 10, 1 }, { "Equip", 11, 1 },
+            { "Equip", 0, 10 }, { "Equip", 1, 5 }, { "Equip", 4, 5 }, { "Equip", 5, 10 }, { "Equip", 10, 1 }, { "Equip", 11, 1 }, { "Equip", 9, 20 },
         };
 
-        // Group id: money, level, leader (npc id), then weapon and armour of ranks 0..4 (novice, regular, veteran, master, legend)
+        // Group id: money, level, leader (npc id), then weapon and armour of ranks 0..4 (novice, regular, veteran, master, legend);
+        // novices and regulars are cheap: a bot with no money left still buys such squads (Bot_gc_Scripts goes up to 4000 + 750 * level in debt)
         public static readonly int[,] Groups =
         {
-            { 20000, 1, 5, 0, 0, 4, 1, 8, 2, 9, 4, 11, 8 },      // Loners
-            { 25000, 2, 4, 1, 0, 4, 2, 8, 3, 10, 5, 13, 9 },     // Duty
-            { 25000, 2, 1, 1, 0, 5, 1, 9, 2, 10, 4, 11, 8 },     // Freedom
-            { 15000, 1, 0, 0, 0, 4, 0, 5, 1, 9, 3, 10, 6 },      // Bandits
-            { 30000, 3, 3, 1, 1, 8, 1, 9, 3, 10, 5, 13, 10 },    // Military
-            { 20000, 1, 2, 0, 0, 1, 1, 8, 2, 9, 4, 10, 7 },      // Scientists
-            { 30000, 4, 5, 2, 0, 8, 2, 10, 4, 11, 6, 13, 12 },   // Monolith
-            { 30000, 3, 3, 1, 1, 8, 2, 9, 3, 11, 5, 13, 10 },    // Mercenaries
-            { 20000, 2, 5, 0, 0, 4, 1, 8, 2, 10, 4, 11, 8 },     // Clear Sky
-            { 15000, 1, 0, 0, 0, 4, 0, 5, 1, 8, 2, 9, 5 },       // Renegades
-            { 20000, 1, 1, 0, 0, 4, 1, 8, 2, 9, 4, 11, 8 },      // My group
+            { 20000, 1, 5, 0, 0, 1, 0, 8, 2, 9, 4, 11, 8 },      // Loners
+            { 25000, 2, 4, 0, 0, 1, 0, 8, 3, 10, 5, 13, 9 },     // Duty
+            { 25000, 2, 1, 0, 0, 1, 0, 9, 2, 10, 4, 11, 8 },     // Freedom
+            { 15000, 1, 0, 0, 0, 1, 0, 5, 1, 9, 3, 10, 6 },      // Bandits
+            { 30000, 3, 3, 0, 0, 1, 0, 9, 3, 10, 5, 13, 10 },    // Military
+            { 20000, 1, 2, 0, 0, 1, 0, 8, 2, 9, 4, 10, 7 },      // Scientists
+            { 30000, 4, 5, 0, 0, 1, 0, 10, 4, 11, 6, 13, 12 },   // Monolith
+            { 30000, 3, 3, 0, 0, 1, 0, 9, 3, 11, 5, 13, 10 },    // Mercenaries
+            { 20000, 2, 5, 0, 0, 1, 0, 8, 2, 10, 4, 11, 8 },     // Clear Sky
+            { 15000, 1, 0, 0, 0, 1, 0, 5, 1, 8, 2, 9, 5 },       // Renegades
+            { 20000, 1, 1, 0, 0, 1, 0, 8, 2, 9, 4, 11, 8 },      // My group
         };
         public static readonly float[] TrainingSeconds = { 5, 8, 12, 16, 20 };
 

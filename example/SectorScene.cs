@@ -41,7 +41,7 @@ namespace WarGroupsHost
                 go.tag = "local";
                 go.transform.position = Spot(i, 0f, 0f);
                 Ui.Add<Image>(go);
-                Ui.Add<SphereCollider>(go).radius = 0.5f;
+                Ui.Add<SphereCollider>(go).radius = 0.3f;// with a fighter's 0.1: inside at 0.4, the capture circle's distance
                 Local_Scripts l = Ui.Add<Local_Scripts>(go);
                 l.LocalId = i;
                 l.ProtectId = (int)SectorData.Locals[i, 2];
@@ -137,7 +137,7 @@ namespace WarGroupsHost
     }
 
     /// <summary>The prefabs of the sector scenes (assets, built once): what the Loader and MainScript are given in the inspector.</summary>
-    static class Sectors
+    static partial class Sectors
     {
         static GameObject ms, gameUI, wayPanel, configFast, corpse, loot, infoHelp, loadScene, pause;
 
@@ -189,6 +189,9 @@ namespace WarGroupsHost
         {
             MainScript ms = Ui.Add<MainScript>(Ui.Obj("MainScript"));
             Transform t = ms.transform;
+            // mutants first: on unloading they go before the groups (a survival wave's last mutant still pays them)
+            ms.m_mutant_cnt = Ui.Obj("m_mutant_cnt", t).transform;
+            ms.m_mutant_cnt.localScale = new Vector3(0.01f, 0.01f, 0.01f);// the map canvas: 100 px a map unit (survival waves come at its edge, 460 px)
             ms.AllGC = Ui.Many(11, i => Group(i, t));
             int n = SectorData.Relations.Length;
             ms.DefaultRelatives = Ui.Many(n * n, i => SectorData.Relation(SectorData.Relations[i / n][i % n]));
@@ -199,7 +202,6 @@ namespace WarGroupsHost
             ms.AS_Interface = Ui.Add<AudioSource>(Ui.Obj("AS_Interface", t));
             ms.AS_Ambient = Ui.Add<AudioSource>(Ui.Obj("AS_Ambient", t));
             ms.Music_Background = Ui.Many(3, i => new AudioClip("music" + i));
-            ms.m_mutant_cnt = Ui.Obj("m_mutant_cnt", t).transform;
             ms.m_circle_distane_attack = (RectTransform)Ui.Add<Image>(Ui.Obj("m_circle_distane_attack", t, false)).transform;
             GameObject line = Ui.Obj("LineRender", t, false);
             ms.LineRender = Ui.Add<LineRenderer>(line);
@@ -258,7 +260,8 @@ namespace WarGroupsHost
             ms.Prefab_savedmes = Engine.MakePrefab(Ui.Label("SavedMessage", null, "SAVED").gameObject);
             ms.Prefab_NewLevel = Pf<new_level_panel_scripts>("NewLevelPanel", p => Ui.Add<Animator>(p.gameObject)).gameObject;
             ms.Prefab_MoneyMessage = Pf<Mes_added_expirence_scripts>("MoneyPanel", p => { Ui.Add<Animator>(p.gameObject); p.speedChange = 3f; }).gameObject;
-            ms.Prefab_CapturePoint = Pf<CapturePoint_Scripts>("CapturePoint", c => Ui.Add<Image>(c.gameObject), "LocalZahvat", "SquafeZahvat").gameObject;
+            // inactive: MainScript.checkCapture sets its fields, then activates it (Awake reads id_zhv)
+            ms.Prefab_CapturePoint = Pf<CapturePoint_Scripts>("CapturePoint", c => { Ui.Add<Image>(c.gameObject); c.gameObject.SetActive(false); }, "LocalZahvat", "SquafeZahvat").gameObject;
             ms.Prefab_BlowOut = Pf<BlowOut_Script>("BlowOut", p => Ui.Add<Animator>(p.gameObject)).gameObject;
             ms.Prefab_SectorCapture = Pf<Sector_Capture_panel_Scripts>("SectorCapturePanel", p => { Ui.Add<Animator>(p.gameObject); p.sl_add = Slider("sl_add", p.transform, 1000f); }).gameObject;
             ms.Prefab_GameOwer = Pf<WarGroups_GameOwerPanel_Scripts>("GameOwerPanel", p => Ui.Add<Animator>(p.gameObject)).gameObject;
@@ -267,21 +270,7 @@ namespace WarGroupsHost
             ms.Prefab_Iteraction = Interaction().gameObject;
             ms.Invent_Prefab = Inventory().gameObject;
             ms.prefab_pda = Pda().gameObject;
-            ms.Prefab_TradePanel = Pf<Tradeanel_Scripts>("TradePanel", p =>
-            {
-                Ui.Add<Animator>(p.gameObject);
-                p.ArrayObjInst = new GameObject[0];
-                p.ArrayObjInstTrader = new GameObject[0];
-                p.Pref_my_item = Template<Trade_Item_Scripts>("Pref_my_item", Ui.Obj("MyInvRc", p.transform).transform, c => c.MainPanel = p.gameObject).gameObject;
-                p.MyInvRc = (RectTransform)p.Pref_my_item.transform.parent;
-                p.Pref_trad_item = Template<Trade_Item_Scripts>("Pref_trad_item", Ui.Obj("TrInvRc", p.transform).transform, c => c.MainPanel = p.gameObject).gameObject;
-                p.TrInvRc = (RectTransform)p.Pref_trad_item.transform.parent;
-                p.btn_buy = Button("btn_buy", p.transform).transform.parent.gameObject;
-                p.btn_sell = Button("btn_sell", p.transform).transform.parent.gameObject;
-                p.PanelSellBuy = Ui.Obj("PanelSellBuy", p.transform, false);
-                p.Panel_InfoItem = Ui.Obj("Panel_InfoItem", p.transform, false);
-                p.Panel_ValidInfoText = Ui.Obj("Panel_ValidInfoText", p.transform, false);
-            }, "SquadeInformer", "TraderInformer").gameObject;
+            ms.Prefab_TradePanel = TradePanel();
             ms.Prefab_exchange = Pf<exchange_panel_scripts>("ExchangePanel", p =>
             {
                 Ui.Add<Animator>(p.gameObject);
@@ -292,21 +281,14 @@ namespace WarGroupsHost
                 p.Cont_2 = p.Pref_2_item.transform.parent.gameObject;
                 p.rct_2 = (RectTransform)p.Cont_2.transform;
             }, "sqi_1", "sqi_2", "Sq_inf_1", "Sq_inf_2").gameObject;
-            ms.Prefab_QuesterPanel = Pf<QuesterPanel_Scripts>("QuesterPanel", p =>
-            {
-                Ui.Add<Animator>(p.gameObject);
-                p.array_btn_getTask = Ui.Many(3, i => Ui.Add<Button>(Ui.Obj("btn_getTask" + i, p.transform, false)).gameObject);
-                p.Scroll_my_task = Ui.Obj("Scroll_my_task", p.transform, false);
-                p.Prefab_CompleteTask = Ui.Obj("Prefab_CompleteTask", Ui.Obj("content", p.Scroll_my_task.transform).transform, false);
-                Ui.Add<Button>(p.Prefab_CompleteTask);
-            }, "InformerQuestNpc", "SquadeInformer").gameObject;
+            ms.Prefab_QuesterPanel = QuesterPanel();
             ms.Prefab_Search_Secret = Pf<Search_sercret_panel_Scripts>("SearchSecretPanel", p => Ui.Add<Animator>(p.gameObject)).gameObject;
             ms.Pref_MultiplayergGo = Pf<MultiplayerGo>("MultiplayerGo").gameObject;
-            ms.Prefab_mp_create_game = Pf<MultiplayerGame_Configurator_script>("MpCreateGame").gameObject;
-            ms.GameWinMpGame = Pf<Multiplayer_wlpnl_Scripts>("MpGameOver", p => Ui.Add<Animator>(p.gameObject)).gameObject;
+            ms.Prefab_mp_create_game = MpConfigurator();
+            ms.GameWinMpGame = MpGameOver();
             ms.Pref_panelIcons = Pf<Panel_Select_Icons>("PanelIcons", p =>
             {
-                p.ArrayIconsWarrior = Ui.Many(24, i => new Sprite("icon_warrior" + i));
+                p.ArrayIconsWarrior = Ui.Many(48, i => new Sprite("icon_warrior" + i));
                 p.ArrayIconGroups = Ui.Many(16, i => new Sprite("icon_group" + i));
                 p.ArrayMpIcon = Ui.Many(16, i => new Sprite("icon_mp" + i));
             }).gameObject;
@@ -437,6 +419,7 @@ namespace WarGroupsHost
                 p.sl_hung = Slider("sl_hung", t, 100f);
                 p.sl_all_health = Slider("sl_all_health", t, 2000f);
                 p.Panel_added_warrior = Ui.Obj("Panel_added_warrior", t, false);
+                p.Panel_editName = Ui.Obj("Panel_editName", t, false);
                 for (int r = 0; r < RankLevels.Length; r++)
                 {
                     int rank = r;
@@ -575,14 +558,16 @@ namespace WarGroupsHost
                     c.GroupId = 999;
                     c.LocalId = 999;
                     c.MainFGPanel = p.gameObject;
+                    c.dd_team = Ui.Add<Dropdown>(Ui.Obj("dd_team", c.transform));
+                    c.dd_team.options = Ui.Many(5, t => new Dropdown.OptionData("TEAM " + (t + 1))).ToList();
                 }).gameObject);
-                p.TeamsGroups = Ui.Many(5, i => new TeamFight_Class { NameTeam = "Team " + (i + 1), TEAM = Ui.Many(5, j => 999) });
+                p.TeamsGroups = Ui.Many(5, i => new TeamFight_Class { NameTeam = (i + 1).ToString(), TEAM = Ui.Many(5, j => 999) });
                 p.ArrayClosetGroup = Ui.Many(5, i => 999);
                 p.ArrayClosetLocal = Ui.Many(5, i => 999);
-                p.Pref_PanelHud_survive = Pf<Survive_Scripts>("HudSurvive").gameObject;
-                p.Pref_PanelHud_operation = Pf<Operation_Scripts>("HudOperation").gameObject;
-                p.Pref_PanelHud_teamfight = Pf<TeamfightPanel_Scripts>("HudTeamfight").gameObject;
-                p.Pref_PanelHud_deadmatch = Pf<BestGroup_Scripts>("HudBestGroup").gameObject;
+                p.Pref_PanelHud_survive = HudSurvive();
+                p.Pref_PanelHud_operation = HudOperation();
+                p.Pref_PanelHud_teamfight = HudTeamfight();
+                p.Pref_PanelHud_deadmatch = HudBestGroup();
             }).gameObject;
         }
 

@@ -13,16 +13,18 @@ namespace WarGroupsHost
     /// <summary>
     /// The engine's part: scenes, frames, the player's typed input and the screen. A command is
     /// `Component.Method [args]` (a button's handler or an animation event on the newest active instance),
-    /// `click name` (OnPointerClick), `drag name x z` (drag an object to a map point), `set name value` (type into an
-    /// input field, move a slider, pick a dropdown option, tick a toggle), `wait seconds`. Where several active objects
+    /// `click name` (OnPointerClick), `drag name x z` (drag an object to a map point), `where name` (map positions),
+    /// `set name value` (type into an input field, move a slider, pick a dropdown option, tick a toggle), `wait seconds`. Where several active objects
     /// share a name or component, `name#n` / `Component#n.Method` picks the n-th (oldest first), else the newest.
+    /// `peer ...` plays the other participant of a multiplayer room (see Peer).
     /// After each command one frame runs and the screen shows what changed.
     /// </summary>
     public class Session
     {
         readonly StringBuilder output = new StringBuilder();
         readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
-        int scene = -1;
+        GooglePlayGames.BasicApi.Multiplayer.RemotePlayer peer;
+        int loads = -1;
 
         public Session()
         {
@@ -54,14 +56,16 @@ namespace WarGroupsHost
             {
                 if (verb == "wait") { Wait(Number(words[1])); return; }
                 if (verb == "click") { Click(words[1]); Engine.Frame(); return; }
+                if (verb == "where") { Where(words[1]); return; }
                 if (verb == "set") { Set(words[1], string.Join(" ", words.Skip(2))); Engine.Frame(); return; }
                 if (verb == "drag") { Drag(words[1], Number(words[2]), Number(words[3])); Engine.Frame(); return; }
+                if (verb == "peer") { Peer(words[1], words.Skip(2).ToArray()); Engine.Frame(); return; }
                 int dot = verb.IndexOf('.');
-                if (dot < 0) { Write("? commands: Component.Method [args] | click name | drag name x z | set name value | wait seconds"); return; }
-                int before = Engine.ActiveSceneIndex;
+                if (dot < 0) { Write("? commands: Component.Method [args] | click name | drag name x z | set name value | where name | wait seconds | peer ..."); return; }
+                int before = Engine.SceneLoads;
                 Call(verb.Substring(0, dot), verb.Substring(dot + 1), words.Skip(1).ToArray());
                 Engine.Frame();
-                if (Engine.ActiveSceneIndex != before) Engine.Frame();
+                if (Engine.SceneLoads != before) Engine.Frame();
             }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
             {
@@ -127,9 +131,12 @@ namespace WarGroupsHost
             Write(line);
         }
 
-        static object Convert(string s, Type t)
+        /// <summary>A typed argument: a number, a word, or the name of an object for an object or component parameter.</summary>
+        object Convert(string s, Type t)
         {
             if (t == typeof(string)) return s;
+            if (t == typeof(GameObject)) return Named(s);
+            if (typeof(Component).IsAssignableFrom(t)) return Named(s).GetComponentsOf<Component>().FirstOrDefault(t.IsInstanceOfType);
             if (t == typeof(int)) return int.Parse(s, CultureInfo.InvariantCulture);
             if (t == typeof(float)) return Number(s);
             if (t == typeof(bool)) return s == "1" || s.ToLowerInvariant() == "true";
@@ -154,6 +161,13 @@ namespace WarGroupsHost
             return n >= 1 && n <= found.Count ? found[n - 1] : null;
         }
 
+        /// <summary>Where objects of that name lie on the map (x, z), as the player sees them.</summary>
+        void Where(string name)
+        {
+            foreach (GameObject go in Active().Select(c => c.gameObject).Distinct().Where(g => g.name == name))
+                Write(name + " at " + go.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture) + " " + go.transform.position.z.ToString("0.0", CultureInfo.InvariantCulture));
+        }
+
         /// <summary>The player's input into a field: text, a slider's value, a dropdown's option, a toggle.</summary>
         void Set(string name, string value)
         {
@@ -162,6 +176,8 @@ namespace WarGroupsHost
             Slider slider = go.GetComponent<Slider>();
             Dropdown dropdown = go.GetComponent<Dropdown>();
             Toggle toggle = go.GetComponent<Toggle>();
+            Selectable control = go.GetComponent<Selectable>();
+            if (control != null && !control.interactable) { Write("? " + name + " is locked"); return; }
             if (input != null) input.text = value;
             else if (slider != null) slider.value = Number(value);
             else if (dropdown != null) dropdown.value = int.Parse(value, CultureInfo.InvariantCulture);
@@ -196,6 +212,32 @@ namespace WarGroupsHost
             foreach (IPointerUpHandler h in go.GetComponentsOf<IPointerUpHandler>()) Guard(name, () => h.OnPointerUp(data));
         }
 
+        /// <summary>
+        /// The other player: `peer join [id]` joins the room the player waits in, `peer invite [id]` invites the player
+        /// (ids order the participants: the first is the match's host), `peer send text` (spaces join the words),
+        /// `peer leave`, `peer show` prints what it received since the last show (`[peer] message`) and who is in its room.
+        /// </summary>
+        void Peer(string what, string[] args)
+        {
+            if (what == "join" || what == "invite")
+            {
+                string id = args.Length > 0 ? args[0] : "rival";
+                peer = new GooglePlayGames.BasicApi.Multiplayer.RemotePlayer(id, char.ToUpper(id[0]) + id.Substring(1));
+                if (what == "invite") Guard("peer", () => peer.Invite());
+                else Guard("peer", () => { if (!peer.JoinWaitingRoom()) Write("? no room waits for a player"); });
+            }
+            else if (peer == null) Write("? no peer: peer join|invite [id]");
+            else if (what == "send") Guard("peer", () => peer.Send(string.Join(" ", args)));
+            else if (what == "leave") Guard("peer", peer.Leave);
+            else if (what == "show")
+            {
+                foreach (string m in peer.ReceivedMessages) Write("[peer] " + m);
+                peer.ClearReceived();
+                Write("[peer] room: " + string.Join(", ", peer.GetConnectedParticipants().Select(p => p.DisplayName)));
+            }
+            else Write("? peer join|invite [id] | send text | leave | show");
+        }
+
         void Guard(string where, Action a)
         {
             try { a(); }
@@ -205,14 +247,15 @@ namespace WarGroupsHost
         /// <summary>What the player sees change: the scene, animations started, texts that changed or came into view.</summary>
         string Screen()
         {
-            if (Engine.ActiveSceneIndex != scene)
+            if (Engine.SceneLoads != loads)
             {
-                scene = Engine.ActiveSceneIndex;
-                Write("[scene " + scene + "]");
+                loads = Engine.SceneLoads;
+                Write("[scene " + Engine.ActiveSceneIndex + "]");
             }
             foreach (Animator a in Engine.FindAll<Animator>())
             {
-                foreach (string trigger in a.Triggers) Write("[anim] " + a.name + ": " + trigger);
+                foreach (var trigger in a.Triggers.GroupBy(t => t))
+                    Write("[anim] " + a.name + ": " + trigger.Key + (trigger.Count() > 1 ? " (x" + trigger.Count() + ")" : ""));
                 a.Triggers.Clear();
             }
             var visible = new HashSet<Text>();

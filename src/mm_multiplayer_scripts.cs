@@ -400,6 +400,7 @@ public class mm_multiplayer_scripts : MonoBehaviour {
     if (mm_main_scripts.MainMenuClass.reload_main_money(-ArrayPriceIcon[nowiconselect])) {
       press_close_buy_icon();
       PlayerPrefs.SetInt("icmp", nowiconselect);
+      PlayerPrefs.SetInt("icmp_"+nowiconselect, 1);
       ic_mp_player.sprite = Pref_icon_selecter.GetComponent<Panel_Select_Icons>().ArrayMpIcon[nowiconselect];
     }
     else {

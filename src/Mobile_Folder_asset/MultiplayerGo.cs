@@ -157,12 +157,12 @@ public class MultiplayerGo : MonoBehaviour {
     public static void Added_Static(int ad_rate, int ad_money, int ad_exp) {
         int Rank = 25;
         long RateLong = 0;
-        PlayGamesPlatform.Instance.LoadScores("LEADERBOARD_ID_PLACEHOLDER", LeaderboardStart.PlayerCentered, 1, LeaderboardCollection.Public, LeaderboardTimeSpan.AllTime, (LeaderboardScoreData data) => {
+        PlayGamesPlatform.Instance.LoadScores("YOUR_LEADERBOARD_ID", LeaderboardStart.PlayerCentered, 1, LeaderboardCollection.Public, LeaderboardTimeSpan.AllTime, (LeaderboardScoreData data) => {
             RateLong = data.PlayerScore.value;
             Rank = (int)RateLong;
             Rank += ad_rate;
             Rank = Mathf.Clamp(Rank, 0, 10000);
-            Social.ReportScore(Rank, "LEADERBOARD_ID_PLACEHOLDER", (bool success) => { });
+            Social.ReportScore(Rank, "YOUR_LEADERBOARD_ID", (bool success) => { });
         });
         int myMoney = PlayerPrefs.GetInt("pfmn");
         myMoney += ad_money;
@@ -219,7 +219,7 @@ public class MultiplayerGo : MonoBehaviour {
         for (int i = 0; i < online_warriors.Length; i++) {
             if (online_warriors[i] != null && uid_warrior == online_warriors[i].UID) {
                 online_warriors[i].Index_Armore = new_arm_id;
-                online_warriors[i].Refresh_Weapon();
+                online_warriors[i].Refresh_Armore();
                 break;
             }
         }

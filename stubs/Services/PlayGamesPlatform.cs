@@ -160,9 +160,13 @@ namespace GooglePlayGames
             if (callback != null) callback(true);
         }
 
-        // The real one opens the achievements screen; here there is no screen to show.
+        // The real one opens the achievements screen; here it prints one line per achievement with the steps recorded.
         public void ShowAchievementsUI()
         {
+            if (!user.authenticated) return;
+            if (achievementSteps.Count == 0) Application.Output("[achievements] none yet");
+            foreach (var a in achievementSteps.OrderBy(a => a.Key, StringComparer.Ordinal))
+                Application.Output("[achievements] " + a.Key + ": " + a.Value + " step(s)");
         }
 
         // Stand-in only (tests): the steps recorded for an achievement (0 if none).

@@ -30,6 +30,8 @@ namespace UnityEngine
         /// <summary>Seconds of unscaled time in one frame.</summary>
         public static float FrameTime = 0.05f;
         public static int ActiveSceneIndex = -1;
+        /// <summary>How many scenes have been loaded: a reload of the same scene counts too.</summary>
+        public static int SceneLoads;
         public static Action<string> Log = s => Console.Error.WriteLine(s);
 
         internal static void Register(GameObject go)
@@ -79,6 +81,7 @@ namespace UnityEngine
                 if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
             Sweep();
             ActiveSceneIndex = scene.index;
+            SceneLoads++;
             Time.levelLoadTime = Time.time;
             contacts.Clear();
             building = true;

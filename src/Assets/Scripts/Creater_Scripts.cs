@@ -35,13 +35,13 @@ public class Creater_Scripts : MonoBehaviour
     {
         if(array_Squades[IdCreat].NameSq != string.Empty)
         {
+            Loader.msc.AddMoney(array_Squades[IdCreat].price, Loader.lngc.IdGroup);
+            Loader.msc.MGC.GetComponent<Groups_Scripts>().WarriorInSector -= array_Squades[IdCreat].warriorscount;
             if(IndexNow == IdCreat)
             {
                 times = 0;
                 Create = false;
                 sl_Progress.value = 0;
-                Loader.msc.AddMoney(array_Squades[IdCreat].price, Loader.lngc.IdGroup);
-                Loader.msc.MGC.GetComponent<Groups_Scripts>().WarriorInSector -= array_Squades[IdCreat].warriorscount;
                 IndexNow = 999;
                 clear();
             }

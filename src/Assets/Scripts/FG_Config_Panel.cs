@@ -146,7 +146,7 @@ public class FG_Config_Panel : MonoBehaviour
                 Loader.msc.show_panel_message(string.Empty, Loader.lngc.EventsText[138]);
                 BaksRec = Instantiate(Pref_PanelHud_teamfight);
                 Loader.lngc.TeamPanel = BaksRec;
-                BaksRec.GetComponent<TeamfightPanel_Scripts>().PlayerTeam = PlayersArray[0].GetComponent<FG_Config_Player>().GroupId;
+                BaksRec.GetComponent<TeamfightPanel_Scripts>().PlayerTeam = PlayersArray[0].GetComponent<FG_Config_Player>().TeamId;
                 BaksRec.GetComponent<TeamfightPanel_Scripts>().TeamsGroups[0] = TeamsGroups[0];
                 BaksRec.GetComponent<TeamfightPanel_Scripts>().TeamsGroups[1] = TeamsGroups[1];
                 BaksRec.GetComponent<TeamfightPanel_Scripts>().TeamsGroups[2] = TeamsGroups[2];

@@ -27,7 +27,6 @@ public class MainScript : MonoBehaviour {//Основной сценарий с�
 	public int other_mission_complete;//Выполнено обычных заданий
 	public int MonsterHave;//Живых мутантов в секторе
 	public int MonsterMax = 5;//Сколько мутантов бродит по ничьим локациям
-	public int MoneyForLocal = 100;//Доход группировки за каждую свою локацию в игровой час
 	public int upPoint;//Очки прокачки
 
 	public int up_capturing = 20;//Прокачка: секунд на захват локации
@@ -126,12 +125,8 @@ public class MainScript : MonoBehaviour {//Основной сценарий с�
 			CheckToChangeDayNight(true);
 			MainMethods_Scripts.ambientPlay();//Звуки окружения и фоновая музыка
 
-			for (int g = 0; g < AllGC.Length; g++) {//Доход группировок с их локаций
-				Groups_Scripts gc = AllGC[g].GetComponent<Groups_Scripts>();
-				if (gc.LocalCapture > 0) {
-					AddMoney(gc.LocalCapture * MoneyForLocal, g);
-					gc.call_new_squades();//Боты на новые деньги набирают отряды
-				}
+			for (int g = 0; g < AllGC.Length; g++) {//Боты раз в час пополняют отряды
+				AllGC[g].GetComponent<Groups_Scripts>().call_new_squades();
 			}
 
 			if (Loader.lngc.IdGame == 1 && HourToBlow < 100) {//Выбросы только в войне группировок
@@ -459,6 +454,7 @@ public class MainScript : MonoBehaviour {//Основной сценарий с�
 
 		if (Loader.lngc.IdGame == 1 && ThisSectorCaptured == 0 && MGC.GetComponent<Groups_Scripts>().LocalCapture >= Loader.lngc.LocalsArray.Length) {//Весь сектор наш
 			ThisSectorCaptured = 1;
+			upPoint++;//Очко прокачки за сектор (панель захвата показывает его в наградах)
 			bool AllZone = true;
 			for (int s = 0; s < GroupSave_Class.CurCls.ArraySector.Length; s++) {
 				if (s != Loader.lngc.IdSector && GroupSave_Class.CurCls.ArraySector[s].sector_captured == 0) {
@@ -550,13 +546,14 @@ public class MainScript : MonoBehaviour {//Основной сценарий с�
 
 	public void Create_Legend_Squade(int idGroup) {//Легендарный отряд группировки у ее базы
 		Groups_Scripts gc = AllGC[idGroup].GetComponent<Groups_Scripts>();
-		if (!gc.BaseLocal) {
-			return;
+		GameObject Spawn = gc.BaseLocal;
+		if (!Spawn) {//Базы нет (своя группировка игрока) - отряд приходит по дороге, как из другого сектора
+			Spawn = WaysOnSector[0];
 		}
 		CreaterSqClass CSC = new CreaterSqClass();
 		CSC.NameSq = MainMethods_Scripts.get_squade_name();
 		CSC.Warrior_Array_idsrank = new int[4] { 4, 2, 1, 1 };//Легенда и его бойцы
-		GameObject go = create_new_squade(CSC, idGroup, gc.BaseLocal.GetComponent<RectTransform>().anchoredPosition, gc.BaseLocal.transform.position, false);
+		GameObject go = create_new_squade(CSC, idGroup, Spawn.GetComponent<RectTransform>().anchoredPosition, Spawn.transform.position, false);
 		go.GetComponent<Squade_Scripts>().Warriors[0].GetComponent<Warrior_Scripts>().NameWarrior = gc.NameLegend;
 	}
 

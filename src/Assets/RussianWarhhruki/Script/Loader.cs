@@ -584,7 +584,6 @@ public class Loader : MonoBehaviour {//
 						ddonloadsq[p].GetComponent<Squade_Scripts>().Warriors[h].GetComponent<Warrior_Scripts>().GC=MGC;//Запишем принадлежность воина к группировке
 						ddonloadsq[p].GetComponent<Squade_Scripts>().Warriors[h].SetActive(true);//Включаем
 
-						msc.MGC.GetComponent<Groups_Scripts>().WarriorInSector++;//Добавляем воина в размер группировки
 					}
 				}
 				ddonloadsq[p].GetComponent<Squade_Scripts>().SquadeMoveStart(TrueWay.GetComponent<RectTransform>().transform.position+new Vector3(Random.Range(-0.2f,0.2f),0,Random.Range(-0.2f,0.2f)));//Отпавим путь
@@ -710,7 +709,7 @@ public class Loader : MonoBehaviour {//
                 nameNames = nameNames_rus;
                 break;
             case 1:
-                nameLocals = nameLocals_rus;
+                nameLocals = nameLocals_eng;
                 nameItems = nameItems_eng;
                 nameEvent = nameEvent_eng;
                 nameNpc = nameNpc_eng;
