@@ -298,31 +298,30 @@ namespace WarGroupsHost
             return Engine.MakePrefab(ms.gameObject);
         }
 
-        /// <summary>Group i: Groups_Scripts (internal to the scripts' assembly, so set by name as the inspector does).</summary>
+        /// <summary>Group i: Groups_Scripts with its money, level, leader, voice, icon, relations and ranks.</summary>
         static GameObject Group(int i, Transform parent)
         {
             GameObject go = Ui.Obj("Group" + i, parent);
-            Type type = typeof(Loader).Assembly.GetType("Groups_Scripts");
-            Component g = (Component)typeof(Ui).GetMethod("Add").MakeGenericMethod(type).Invoke(null, new object[] { go });
+            Groups_Scripts g = Ui.Add<Groups_Scripts>(go);
             Items items = ItemsData.Prefab.GetComponent<Items>();
             int n = SectorData.Relations.Length;
-            var values = new System.Collections.Generic.Dictionary<string, object>
+            g.IdGroup = i;
+            g.money = SectorData.Groups[i, 0];
+            g.LevelGroup = SectorData.Groups[i, 1];
+            g.idLeader_npc = SectorData.Groups[i, 2];
+            g.IdVoices = i;
+            g.IconGp = new Sprite("group" + i);
+            g.Relative = Ui.Many(n, j => SectorData.Relation(SectorData.Relations[i][j]));
+            g.ArrayWarrior = Ui.Many(5, r =>
             {
-                { "IdGroup", i }, { "money", SectorData.Groups[i, 0] }, { "LevelGroup", SectorData.Groups[i, 1] },
-                { "idLeader_npc", SectorData.Groups[i, 2] }, { "IdVoices", i }, { "IconGp", new Sprite("group" + i) },
-                { "Relative", Ui.Many(n, j => SectorData.Relation(SectorData.Relations[i][j])) },
-                { "ArrayWarrior", Ui.Many(5, r =>
-                    {
-                        int w = SectorData.Groups[i, 3 + 2 * r], a = SectorData.Groups[i, 4 + 2 * r];
-                        return new SquadeGroup_Class
-                        {
-                            Name = "rank" + r, Weapons = w, Armores = a, time_to_training = SectorData.TrainingSeconds[r],
-                            PriceWarrior = items.all_weapon[w].Price + items.all_armore[a].Price,
-                            ArrayIcon = new[] { new Sprite("warrior" + i + "_" + r), new Sprite("warrior" + i + "_" + r + "b") },
-                        };
-                    }) },
-            };
-            foreach (var v in values) type.GetField(v.Key).SetValue(g, v.Value);
+                int w = SectorData.Groups[i, 3 + 2 * r], a = SectorData.Groups[i, 4 + 2 * r];
+                return new SquadeGroup_Class
+                {
+                    Name = "rank" + r, Weapons = w, Armores = a, time_to_training = SectorData.TrainingSeconds[r],
+                    PriceWarrior = items.all_weapon[w].Price + items.all_armore[a].Price,
+                    ArrayIcon = new[] { new Sprite("warrior" + i + "_" + r), new Sprite("warrior" + i + "_" + r + "b") },
+                };
+            });
             return go;
         }
 

@@ -742,11 +742,6 @@ public class MainScript : MonoBehaviour {//Основной сценарий с�
 					play_effect(Loader.Voice.DetectorOpen);
 				}
 				break;
-			case "pda"://Найденный ПДА: открываем все локации сектора
-				for (int i = 0; i < Loader.lngc.LocalsArray.Length; i++) {
-					Loader.lngc.LocalsArray[i].GetComponent<Local_Scripts>().Status = 1;
-				}
-				break;
 			default://Аптечки, еда, антирад
 				if (eq.add_hp > 0) {
 					sc.HealSquade(eq.add_hp);
