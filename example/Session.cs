@@ -164,8 +164,10 @@ namespace WarGroupsHost
         /// <summary>Where objects of that name lie on the map (x, z), as the player sees them.</summary>
         void Where(string name)
         {
-            foreach (GameObject go in Active().Select(c => c.gameObject).Distinct().Where(g => g.name == name))
-                Write(name + " at " + go.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture) + " " + go.transform.position.z.ToString("0.0", CultureInfo.InvariantCulture));
+            List<GameObject> found = Active().Select(c => c.gameObject).Distinct().Where(g => g.name == name).ToList();
+            for (int i = 0; i < found.Count; i++)
+                Write(name + (found.Count > 1 ? "#" + (i + 1) : "") + " at " + found[i].transform.position.x.ToString("0.0", CultureInfo.InvariantCulture)
+                      + " " + found[i].transform.position.z.ToString("0.0", CultureInfo.InvariantCulture));
         }
 
         /// <summary>The player's input into a field: text, a slider's value, a dropdown's option, a toggle.</summary>
