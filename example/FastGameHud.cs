@@ -39,7 +39,7 @@ namespace WarGroupsHost
             {
                 Ui.Add<Animator>(p.gameObject);
                 p.PrefabEndGame = FastEnd;
-                p.arrayGroups = Ui.Many(5, i => Child<BestGroupItem_Scripts>("group" + i, p.transform, c => c.IdGp = 999).gameObject);
+                p.arrayGroups = Ui.Many(5, i => Ui.Make<BestGroupItem_Scripts>("group" + i, p.transform, c => c.IdGp = 999).gameObject);
             }).gameObject;
         }
     }

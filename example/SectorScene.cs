@@ -154,11 +154,8 @@ namespace WarGroupsHost
         /// <summary>A prefab: the component, the fields that `set` gives, the rest filled; `runtime` fields are the script's own state and stay null.</summary>
         static T Pf<T>(string name, Action<T> set = null, params string[] runtime) where T : Component, new()
         {
-            T c = Ui.Add<T>(Ui.Obj(name));
-            set?.Invoke(c);
-            Ui.Fill(c);
+            T c = Ui.Prefab(name, set);
             foreach (string f in runtime) typeof(T).GetField(f).SetValue(c, null);
-            Engine.MakePrefab(c.gameObject);
             return c;
         }
 
@@ -338,7 +335,7 @@ namespace WarGroupsHost
             ui.btn_upgrade_panel = Ui.Obj("btn_upgrade_panel", t, false);
             Ui.Add<Button>(ui.btn_upgrade_panel);
             ui.t_uppabel_label = Ui.Label("t_uppabel_label", ui.btn_upgrade_panel.transform);
-            SquadeInformerPanelScripts informer = Child<SquadeInformerPanelScripts>("SquadeInformer", t, null, false);
+            SquadeInformerPanelScripts informer = Ui.Make<SquadeInformerPanelScripts>("SquadeInformer", t, null, false);
             informer.Informer = null;
             ui.SquadeInformer = informer.gameObject;
             ui.PanelCreater = Ui.Obj("PanelCreater", t, false);
@@ -386,19 +383,10 @@ namespace WarGroupsHost
             }, "MySquade", "LocalNow", "MS");
         }
 
-        /// <summary>A child holding a component: the fields that `set` gives, the rest filled.</summary>
-        static T Child<T>(string name, Transform parent, Action<T> set = null, bool active = true) where T : Component, new()
-        {
-            T c = Ui.Add<T>(Ui.Obj(name, parent, active));
-            set?.Invoke(c);
-            Ui.Fill(c);
-            return c;
-        }
-
         /// <summary>An inactive template child that the scripts clone into its parent.</summary>
         static T Template<T>(string name, Transform parent, Action<T> set = null) where T : Component, new()
         {
-            return Child(name, parent, set, false);
+            return Ui.Make(name, parent, set, false);
         }
 
         static readonly int[] RankLevels = { 0, 1, 3, 5 };
@@ -422,7 +410,7 @@ namespace WarGroupsHost
                 for (int r = 0; r < RankLevels.Length; r++)
                 {
                     int rank = r;
-                    Child<Inventory_WarAdded_Scripts>("recruit" + r, p.Panel_added_warrior.transform, w =>
+                    Ui.Make<Inventory_WarAdded_Scripts>("recruit" + r, p.Panel_added_warrior.transform, w =>
                     {
                         w.IdRank = rank;
                         w.NeedgpLvl = RankLevels[rank];
@@ -552,7 +540,7 @@ namespace WarGroupsHost
             return Pf<FG_Config_Panel>("ConfigFast", p =>
             {
                 Ui.Add<Animator>(p.gameObject);
-                p.PlayersArray = Ui.Many(5, i => Child<FG_Config_Player>("player" + i, p.transform, c =>
+                p.PlayersArray = Ui.Many(5, i => Ui.Make<FG_Config_Player>("player" + i, p.transform, c =>
                 {
                     c.GroupId = 999;
                     c.LocalId = 999;

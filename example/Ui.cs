@@ -29,19 +29,19 @@ namespace WarGroupsHost
             return c;
         }
 
-        /// <summary>An object with a component whose unset fields are filled (see Fill).</summary>
-        public static T Make<T>(string name, Transform parent = null, bool active = true) where T : Component, new()
+        /// <summary>An object with a component: the fields that `set` gives, the rest filled (see Fill).</summary>
+        public static T Make<T>(string name, Transform parent = null, Action<T> set = null, bool active = true) where T : Component, new()
         {
-            GameObject go = Obj(name, parent, active);
-            T c = Add<T>(go);
+            T c = Add<T>(Obj(name, parent, active));
+            set?.Invoke(c);
             Fill(c);
             return c;
         }
 
-        /// <summary>A prefab (an asset) holding a filled component.</summary>
-        public static T Prefab<T>(string name) where T : Component, new()
+        /// <summary>A prefab (an asset) holding such a component.</summary>
+        public static T Prefab<T>(string name, Action<T> set = null) where T : Component, new()
         {
-            T c = Make<T>(name);
+            T c = Make(name, null, set);
             Engine.MakePrefab(c.gameObject);
             return c;
         }
