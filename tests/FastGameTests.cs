@@ -5,12 +5,13 @@ using Xunit;
 
 namespace Tests
 {
+    using static Play;
+
     /// <summary>The fast game (IdGame 2) on Garbage: the setup panel, the four variants and their end panel.</summary>
     public class FastGameTests
     {
-        static string Open(Play play, params string[] before) => play.Do(new[] { "LoadScripts.SetLang 1", "LoadScripts.LoadScene", "mm_main_scripts.OpenPanel 0",
-            "mm_main_scripts.EnableNowPanelPanel" }.Concat(before).Concat(new[] { "mm_playpanel_scripts.Press_Show_SubPanel 2", "click fast_map1", "click btn_start_fast",
-            "SceneReloader_Scripts.LoadScene" }).ToArray());
+        static string Open(Play play, params string[] before) => play.Menu() + play.Do(before.Concat(new[] { "mm_playpanel_scripts.Press_Show_SubPanel 2",
+            "click fast_map1", "click btn_start_fast", "SceneReloader_Scripts.LoadScene" }).ToArray());
 
         /// <summary>The variant: 0 survival, 1 operation, 2 team fight, 3 domination.</summary>
         static string Variant(Play play, int v) => play.Do("set dd_game_variable " + v, "FG_Config_Panel.ReloadGameVariable");
@@ -24,12 +25,6 @@ namespace Tests
         static string Start(Play play) => play.Do("FG_Config_Panel.Prss_Start_Game");
 
         static string Captured(Play play, int local, int group) => play.Do($"MainScript.Local_Captured {local} {group} 999 false");
-
-        static Groups_Scripts Group(int id) => Loader.msc.AllGC[id].GetComponent<Groups_Scripts>();
-
-        static Local_Scripts Local(int id) => Loader.lngc.LocalsArray[id].GetComponent<Local_Scripts>();
-
-        static int Int(string key) => PlayerPrefs.GetInt(key);
 
         static string Until(Play play, string text, int seconds)
         {

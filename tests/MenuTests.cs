@@ -1,53 +1,30 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
+    using static Play;
+
     public class MenuTests
     {
-        static string Open(Play play, int panel) =>
-            play.Do("LoadScripts.SetLang 1", "LoadScripts.LoadScene", "mm_main_scripts.OpenPanel " + panel, "mm_main_scripts.EnableNowPanelPanel");
-
-        static string Data(string file) => Application.persistentDataPath + "/" + file;
-
-        static void Write(string file, object value)
-        {
-            using (FileStream f = File.Create(Data(file))) new BinaryFormatter().Serialize(f, value);
-        }
-
         /// <summary>A War Groups save as Loader writes it: the group played, the sector played last, the sectors visited.</summary>
         static void Save(int group, int last, params int[] visited)
         {
             var save = new GroupSave_Class { lastsectorplay = last, GlobalInfluence = 4500, other_mission_complete = 2 };
             save.ArrayGroups = Enumerable.Range(0, 11).Select(i => new Groups_Svcls { level = 3, money = 7000 + i }).ToArray();
             foreach (int s in visited.Append(last)) { save.ArraySector[s].IdSector = s; save.ArraySector[s].Sector_Influence = 1000 + 100 * s; }
-            Write("Wg_sys_" + group + ".sgf", new List<GroupSave_Class> { save });
+            Write("Wg_sys_" + group + ".sgf", save);
             PlayerPrefs.SetInt("last_wargroups_group_id", group);
         }
 
-        static void Warehouse(params (string tag, int id, int count)[] items)
-        {
-            var p = new mm_player_Class();
-            for (int i = 0; i < items.Length; i++) p.ItemsArray[i] = new InventItem_Class { TagItem = items[i].tag, Id = items[i].id, CountItems = items[i].count };
-            Write("Wg_sys_msc.sgf", new List<mm_player_Class> { p });
-        }
-
-        static mm_player_Class Profile()
-        {
-            using (FileStream f = File.OpenRead(Data("Wg_sys_msc.sgf"))) return ((List<mm_player_Class>)new BinaryFormatter().Deserialize(f)).Last();
-        }
-
-        static int Int(string key) => PlayerPrefs.GetInt(key);
 
         [Fact]
         public void M2_panels_open_and_close_the_policy_prints_and_exit_quits()
         {
             using var play = new Play();
-            Assert.Contains("btn_profile_sub2: WAREHOUSE", Open(play, 1));
+            Assert.Contains("btn_profile_sub2: WAREHOUSE", play.Menu(1));
             Assert.Contains("[anim] MainPanel: Close", play.Do("mm_main_scripts.PressClosePanel", "mm_main_scripts.OpenPanel 0"));
             Assert.False(play.Find<mm_main_scripts>().Panel_Profile.activeSelf);
             Assert.Contains("t_name_player: Player", play.Do("mm_main_scripts.EnableNowPanelPanel", "mm_playpanel_scripts.Press_Show_SubPanel 1"));
@@ -62,7 +39,7 @@ namespace Tests
         {
             using var play = new Play();
             Save(1, 6, 4);
-            Open(play, 0);
+            play.Menu(0);
             Assert.Contains("t_wg_panel_label: DUTY(LEVEL 3): <COLOR=SILVER>YANTAR</COLOR>", play.Screen);
             Assert.Contains("t_wgpi_info_alles: MONEY: 7001    MISSIONS COMPLETED: 2", play.Screen);
             Assert.Equal(1600, play.Find<mm_playpanel_scripts>().sl_capture_sector.value);
@@ -76,7 +53,7 @@ namespace Tests
         public void M4_a_new_campaign_starts_in_the_group_sector_with_sector_and_time_locked()
         {
             using var play = new Play();
-            Open(play, 0);
+            play.Menu(0);
             Assert.Contains("t_wgng_labelgroup: FREEDOM", play.Do("mm_playpanel_scripts.wg_press_new_game", "mm_playpanel_scripts.wg_press_tonewgroupinfo 2"));
             Assert.Contains("caption: Army Warehouses", play.Screen);
             var panel = play.Find<mm_playpanel_scripts>();
@@ -93,7 +70,7 @@ namespace Tests
             using var play = new Play();
             Save(5, 6);
             Save(3, 1);
-            Assert.Contains("t_wg_panel_label: BANDITS(LEVEL 3)", Open(play, 0));
+            Assert.Contains("t_wg_panel_label: BANDITS(LEVEL 3)", play.Menu(0));
             Assert.Contains("t_nameGroups: Scientists", play.Do("mm_playpanel_scripts.wg_press_showloadsfiles"));
             Assert.Contains("t_ls_title: SCIENTISTS", play.Do("OtherSaveGame_Scripts.Prss_LoadThisSave"));
             Assert.Contains("t_wg_panel_label: SCIENTISTS(LEVEL 3): <COLOR=SILVER>YANTAR</COLOR>", play.Do("mm_playpanel_scripts.wg_press_loadgame"));
@@ -106,7 +83,7 @@ namespace Tests
         {
             using var play = new Play();
             Save(1, 4, 6, 9);
-            Open(play, 0);
+            play.Menu(0);
             play.Do("mm_playpanel_scripts.Press_Map_Info", "click global_sector9");
             Assert.Contains("t_gm_spn_info_name_sector: <COLOR=ORANGE>PRIPYAT</COLOR> / <SIZE=7>SECTOR INFLUENCE 1900 / 3000 </SIZE>", play.Screen);
             Assert.False(play.Find<mm_playpanel_scripts>().ArrayLocalsGlobalMap[5].activeSelf);
@@ -123,7 +100,7 @@ namespace Tests
             PlayerPrefs.SetInt("pfmn", 12000);
             PlayerPrefs.SetInt("fgag", 3);
             PlayerPrefs.SetInt("fgbs", 1200);
-            Open(play, 0);
+            play.Menu(0);
             Assert.Contains("t_fast_stat: <SIZE=10>FAST GAME STATS</SIZE> / GAMES PLAYED: 3 / BEST SCORE: 1200", play.Do("mm_playpanel_scripts.Press_Show_SubPanel 2"));
             Assert.Contains("t_openlocal_btn: Unlock map for 10000 RUB", play.Do("click fast_map7"));
             Assert.Contains("t_name_btn: ARMY WAREHOUSES PLAY", play.Do("click btn_openlocal"));
@@ -139,11 +116,11 @@ namespace Tests
         {
             using var play = new Play();
             PlayerPrefs.SetInt("pfmn", 25000);
-            Open(play, 1);
+            play.Menu(1);
             Assert.Contains("t_money_profile: RUB 5000", play.Do("click merc2", "mm_profilePanel_scripts.Press_Buy_Merc"));
             Assert.Equal(new[] { 1, 0, 1, 0, 0, 0 }, Profile().MrcMy.Select(m => m.SquadeExist));
             play.Restart();
-            Open(play, 1);
+            play.Menu(1);
             Assert.Equal(1, play.Find<mm_profilePanel_scripts>().ArrayMercs[2].GetComponent<mm_profilePanel_merc_item_scripts>().SqExist);
             play.NoErrors();
         }
@@ -153,7 +130,7 @@ namespace Tests
         {
             using var play = new Play();
             Warehouse(("Armore", 4, 1), ("Weapon", 8, 3));
-            Open(play, 1);
+            play.Menu(1);
             Assert.Contains("t_inve_capacity: 2", play.Do("mm_profilePanel_scripts.Press_Show_SubPanel 2"));
             Assert.Contains("t_price_sale_label: SALE PRICE: <COLOR=ORANGE>3000 RUB</COLOR>", play.Do("mm_invent_item_scripts.Press_toItem"));
             play.Find<mm_profilePanel_scripts>().CountInventSold.value = 2;
@@ -167,13 +144,13 @@ namespace Tests
         public void M10_the_custom_group_needs_war_content_then_is_edited_saved_and_deleted()
         {
             using var play = new Play();
-            Open(play, 1);
+            play.Menu(1);
             play.Do("mm_profilePanel_scripts.Press_Show_SubPanel 1", "mm_profile_my_groups_scripts.Press_Create_New_Null");
             Assert.NotNull(play.Find<IAP.Shop_Panel_Scripts>());
             PlayerPrefs.SetString("mgp_name", "Wolves");
             PlayerPrefs.SetString("mgp_namelegend", "Grey");
             play.Restart();
-            Assert.Contains("t_new_group10: Wolves", Open(play, 1));
+            Assert.Contains("t_new_group10: Wolves", play.Menu(1));
             play.Do("mm_profilePanel_scripts.Press_Show_SubPanel 1", "mm_profile_my_groups_scripts.Press_to_warriorIcon 3", "click Preficon(Clone)",
                     "mm_profile_my_groups_scripts.Press_to_Groups", "click Pref_gpicon(Clone)", "mm_profile_my_groups_scripts.Press_Change_Equip 1");
             var my = play.Find<mm_profile_my_groups_scripts>();
@@ -208,7 +185,7 @@ namespace Tests
         public void M12_settings_change_language_icon_packs_and_chat_mute()
         {
             using var play = new Play();
-            Open(play, 2);
+            play.Menu(2);
             play.Do("mm_setting_panel_scripts.Press_StkIconChange 1", "mm_setting_panel_scripts.Press_MutIconChange 1");
             var set = play.Find<mm_setting_panel_scripts>();
             Assert.Equal((1, 1, false, false), (Int("icstid"), Int("icmid"), set.btn_stk_ic_new.interactable, set.btn_mt_ic_new.interactable));
@@ -224,7 +201,7 @@ namespace Tests
         public void M13_the_shop_opens_the_store_and_grants_nothing()
         {
             using var play = new Play();
-            Open(play, 2);
+            play.Menu(2);
             play.Do("click btn_open_wc", "mm_main_scripts.get_warc_info");
             Assert.NotNull(play.Find<IAP.Shop_Panel_Scripts>());
             Assert.False(PlayerPrefs.HasKey("wchv"));
@@ -237,7 +214,7 @@ namespace Tests
         {
             using var play = new Play();
             PlayerPrefs.SetInt("pfmn", 4000);
-            Open(play, 0);
+            play.Menu(0);
             Assert.Contains("t_openlocal_btn: Not enough money", play.Do("mm_playpanel_scripts.Press_Show_SubPanel 2", "click fast_map3", "click btn_openlocal"));
             Assert.Contains("t_merc_buy_label: NOT ENOUGH MONEY", play.Do("mm_main_scripts.OpenPanel 1", "mm_main_scripts.EnableNowPanelPanel", "click merc1", "mm_profilePanel_scripts.Press_Buy_Merc"));
             play.Do("mm_main_scripts.Press_to_GiftsCase", "mm_caseGift_Scripts.Prees_Buy_1k");
@@ -273,9 +250,9 @@ namespace Tests
             using var play = new Play();
             PlayerPrefs.SetString("mgp_name", "Wolves");
             foreach (int g in new[] { 0, 4, 10 }) Save(g, 1);
-            Open(play, 0);
+            play.Menu(0);
             Assert.Equal("Loners,Military,Wolves", Rows(play));
-            File.Delete(Data("Wg_sys_4.sgf"));
+            File.Delete(Application.persistentDataPath + "/Wg_sys_4.sgf");
             Assert.Equal("Loners,Wolves", Rows(play));
             play.NoErrors();
         }

@@ -6,6 +6,8 @@ using Xunit;
 
 namespace Tests
 {
+    using static Play;
+
     /// <summary>Multiplayer (IdGame 3) through the Google Play Games stand-in; the other player is the host's `peer`.</summary>
     public class MultiplayerTests
     {
@@ -34,8 +36,6 @@ namespace Tests
 
         static string Room(Play play) => play.Do("peer show").Split('\n').Last(l => l.StartsWith("[peer] room:")).Substring(12).Trim();
 
-        static Groups_Scripts Group(int id) => Loader.msc.AllGC[id].GetComponent<Groups_Scripts>();
-        static Local_Scripts Local(int id) => Loader.lngc.LocalsArray[id].GetComponent<Local_Scripts>();
         static Warrior_Scripts Warrior(string uid) => Engine.FindAll<Warrior_Scripts>().FirstOrDefault(w => w.UID == uid);
         static Squade_Scripts Squad(string uid) => Engine.FindAll<Squade_Scripts>().FirstOrDefault(s => s.UID == uid);
         static string[] Uids(string crtsq) => crtsq.Split('&')[6].Split('!');

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -10,6 +8,8 @@ using Xunit;
 
 namespace Tests
 {
+    using static Play;
+
     /// <summary>The running sector: a Loners campaign on Cordon (their base Local0 and Local4; the Military's Local9 and Local6).</summary>
     public class SectorLifeTests
     {
@@ -17,15 +17,13 @@ namespace Tests
         static Play Start()
         {
             var play = new Play();
-            play.Do("LoadScripts.SetLang 1", "LoadScripts.LoadScene", "mm_main_scripts.OpenPanel 0", "mm_main_scripts.EnableNowPanelPanel", "mm_playpanel_scripts.wg_press_new_game",
-                "mm_playpanel_scripts.wg_press_tonewgroupinfo 0", "mm_playpanel_scripts.WarGroups_CreateNewGame", "SceneReloader_Scripts.LoadScene", "wait 1");
+            play.Campaign(0);
+            play.Do("wait 1");
             return play;
         }
 
         static MainScript ms => Loader.msc;
         static GameObject[] Locals => Loader.lngc.LocalsArray;
-        static Groups_Scripts Group(int id) => ms.AllGC[id].GetComponent<Groups_Scripts>();
-        static Local_Scripts Local(int id) => Locals[id].GetComponent<Local_Scripts>();
         static Vector3 Spot(int local) => Locals[local].transform.position;
         static IEnumerable<T> Live<T>() where T : Component => Engine.FindAll<T>().Where(c => c.gameObject.activeInHierarchy);
         static List<Warrior_Scripts> Fighters(int group) => Live<Warrior_Scripts>().Where(w => w.IdGroups == group).ToList();
@@ -56,10 +54,7 @@ namespace Tests
             return ms.create_new_squade(sq, group, new Vector3(at.x, at.z, 0f), at, false).GetComponent<Squade_Scripts>();
         }
 
-        static GroupSave_Class Saved()
-        {
-            using (FileStream f = File.OpenRead(Application.persistentDataPath + "/Wg_sys_0.sgf")) return ((List<GroupSave_Class>)new BinaryFormatter().Deserialize(f)).Last();
-        }
+        static GroupSave_Class Saved() => Saved<GroupSave_Class>("Wg_sys_0.sgf");
 
         /// <summary>The clock (a game minute a second) reaches the next hour.</summary>
         static string NextHour(Play play) { ms.mm = 59; return play.Do("wait 1.1"); }

@@ -1,23 +1,19 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
 {
+    using static Play;
+
     /// <summary>The sector's menus in a new Duty campaign (sector Bar: Duty's base Local0 and Local4, Freedom's Local9 and Local6).</summary>
     public class SectorMenuTests
     {
-        static string Start(Play play) => play.Do("LoadScripts.SetLang 1", "LoadScripts.LoadScene", "mm_main_scripts.OpenPanel 0", "mm_main_scripts.EnableNowPanelPanel",
-            "mm_playpanel_scripts.wg_press_new_game", "mm_playpanel_scripts.wg_press_tonewgroupinfo 1", "mm_playpanel_scripts.WarGroups_CreateNewGame",
-            "SceneReloader_Scripts.LoadScene", "wait 1");
+        static string Start(Play play) => play.Campaign(1) + play.Do("wait 1");
 
         static string Pda(Play play, int tab) => play.Do("GameUI_Scripts.Press_Pda_Open", "pda_panel_Scripts.Open_Panel " + tab);
-
-        static Groups_Scripts Gc(int id) => Loader.msc.AllGC[id].GetComponent<Groups_Scripts>();
 
         static Squade_Scripts[] Squads(int group) => Engine.FindAll<Squade_Scripts>().Where(s => s.GroupId == group).ToArray();
 
@@ -25,9 +21,9 @@ namespace Tests
 
         static Vector3 Local(int i) => Loader.lngc.LocalsArray[i].transform.position;
 
-        static int Money => Gc(1).money;
+        static int Money => Group(1).money;
 
-        static int Price(params int[] ranks) => ranks.Sum(r => Gc(1).ArrayWarrior[r].PriceWarrior);
+        static int Price(params int[] ranks) => ranks.Sum(r => Group(1).ArrayWarrior[r].PriceWarrior);
 
         [Fact]
         public void G8_an_upgrade_bought_with_money_not_points_is_used_by_the_trader()
@@ -58,7 +54,7 @@ namespace Tests
             Assert.Contains("<COLOR=SILVER>PRICE: " + price + " RUB</COLOR> <COLOR=SILVER>TRAINING TIME 21 SEC</COLOR>", play.Screen);
             Assert.Contains("t_money: " + (money - price) + " <color=orange>RUB</color>", play.Do("Pda_SquadePanel_Scripts.Prss_Button_Create_New"));
             Assert.Contains("A new squad is ready", play.Do("pda_panel_Scripts.Press_Close_Pda", "wait 22"));
-            Assert.Equal((2, 4 + 3), (Squads(1).Length, Gc(1).WarriorInSector));
+            Assert.Equal((2, 4 + 3), (Squads(1).Length, Group(1).WarriorInSector));
             Assert.Equal(new[] { 1, 1, 0 }, Fighters(Squads(1).Last()).Select(w => w.IdRank));
             Assert.All(Fighters(Squads(1).Last()), w => Assert.True(Vector3.Distance(w.transform.position, Local(0)) < 1f));
             play.NoErrors();
@@ -122,11 +118,6 @@ namespace Tests
             Assert.Contains("t_label_task: <COLOR=ORANGE>CAPTURE SECTOR</COLOR> BAR <COLOR=RED>[NOT COMPLETED]</COLOR>", pda);
             Assert.Contains("t_label_task: <COLOR=ORANGE>PROFESSOR SEMYONOV</COLOR> REPRESENTS DUTY SECTOR: BAR / <SIZE=7>" + job + " REWARD: ", pda);
             play.NoErrors();
-        }
-
-        static mm_player_Class Profile()
-        {
-            using (FileStream f = File.OpenRead(Application.persistentDataPath + "/Wg_sys_msc.sgf")) return ((List<mm_player_Class>)new BinaryFormatter().Deserialize(f)).Last();
         }
 
         [Fact]
@@ -254,21 +245,21 @@ namespace Tests
             for (int i = 0; i < 4; i++) Queue(play, 1, 1);
             Creater_Scripts creater = play.Find<Creater_Scripts>();
             string[] names = creater.array_Squades.Select(q => q.NameSq).ToArray();
-            Assert.Equal((money - 4 * n, 8), (Money, Gc(1).WarriorInSector));
+            Assert.Equal((money - 4 * n, 8), (Money, Group(1).WarriorInSector));
             Assert.Contains("t_message: THE TRAINING QUEUE IS FULL", Queue(play, 1, 1));
             play.Do("Message_Scripts.destr", "Pda_SquadePanel_Scripts.Press_to_clean_warrior 0", "Creater_Scripts.PrssCancel 2"); // a waiting one
-            Assert.Equal((money - 3 * n, 7, names[0].ToUpper()), (Money, Gc(1).WarriorInSector, creater.t_name_now_squade.text));
+            Assert.Equal((money - 3 * n, 7, names[0].ToUpper()), (Money, Group(1).WarriorInSector, creater.t_name_now_squade.text));
             play.Do("Creater_Scripts.PrssCancel 0"); // the one in training: the next slot starts
-            Assert.Equal((money - 2 * n, 6, names[1].ToUpper()), (Money, Gc(1).WarriorInSector, creater.t_name_now_squade.text));
+            Assert.Equal((money - 2 * n, 6, names[1].ToUpper()), (Money, Group(1).WarriorInSector, creater.t_name_now_squade.text));
             play.Do("MainScript.AddMoney -1000000 1", "MainScript.AddMoney " + (4 * n - 1) + " 1");
             Assert.Contains("t_message: NOT ENOUGH MONEY", Queue(play, 1, 4));
             play.Do("Message_Scripts.destr", "MainScript.AddMoney " + (4 * n + 1) + " 1", "Pda_SquadePanel_Scripts.Prss_Button_Create_New");
             Queue(play, 1, 4);
-            Assert.Equal((0, 14, 4, 4), (Money, Gc(1).WarriorInSector, creater.array_Squades[0].warriorscount, creater.array_Squades[2].warriorscount));
+            Assert.Equal((0, 14, 4, 4), (Money, Group(1).WarriorInSector, creater.array_Squades[0].warriorscount, creater.array_Squades[2].warriorscount));
             Assert.Contains("t_message: FIGHTER LIMIT FOR THIS SECTOR REACHED", Queue(play, 1, 1));
             play.Do("Message_Scripts.destr", "pda_panel_Scripts.Press_Close_Pda", "wait 6");
             Assert.Equal((names[3], creater.array_Squades[0].NameSq.ToUpper()), (creater.array_Squades[3].NameSq, creater.t_name_now_squade.text)); // slot 0 before the older slot 3
-            Assert.Equal((1, 14), (Squads(1).Last().Warriors.Count(w => w), Gc(1).WarriorInSector));
+            Assert.Equal((1, 14), (Squads(1).Last().Warriors.Count(w => w), Group(1).WarriorInSector));
             play.Do("MainScript.Local_Captured 0 2 1 0", "MainScript.Local_Captured 4 2 1 0"); // Freedom takes both Duty locations
             Pda(play, 1);
             Assert.Contains("t_message: YOU HAVE NO BASE", play.Do("Pda_SquadePanel_Scripts.Prss_Button_Create_New"));
@@ -298,7 +289,7 @@ namespace Tests
             Assert.True(play.Find<Contakt_Scripts>().btn_pa_war.interactable);
             Assert.Equal(1, Squads(2).Last().RelSq);
             Assert.Contains("War declared", play.Do("Contakt_Scripts.Prss_go_to_war"));
-            Assert.Equal((-500, -500), (Gc(1).Relative[2], Gc(2).Relative[1]));
+            Assert.Equal((-500, -500), (Group(1).Relative[2], Group(2).Relative[1]));
             Assert.All(Squads(2), s => Assert.Equal(2, s.RelSq));
             Assert.True(Loader.msc.checkFight(1, 2));
             play.NoErrors();

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
 namespace Tests;
+
+using static Play;
 
 /// <summary>The squad panels in a new campaign as Duty: its squad of four at the base (Local0) with a trader and a quest NPC.</summary>
 public class SquadPanelTests
@@ -16,8 +16,8 @@ public class SquadPanelTests
     static Play Campaign()
     {
         var p = new Play();
-        p.Do("LoadScripts.SetLang 1", "LoadScripts.LoadScene", "mm_main_scripts.OpenPanel 0", "mm_main_scripts.EnableNowPanelPanel", "mm_playpanel_scripts.wg_press_new_game",
-            "mm_playpanel_scripts.wg_press_tonewgroupinfo 1", "mm_playpanel_scripts.WarGroups_CreateNewGame", "SceneReloader_Scripts.LoadScene", "wait 3");
+        p.Campaign(1);
+        p.Do("wait 3");
         return p;
     }
 
@@ -67,18 +67,6 @@ public class SquadPanelTests
     }
 
     static string Inv(InventItem_Class[] items) => string.Join(",", items.Where(i => i.TagItem != "").Select(i => i.TagItem + i.Id + "x" + i.CountItems));
-    static string File_ => Application.persistentDataPath + "/Wg_sys_msc.sgf";
-
-    /// <summary>Writes the profile warehouse as the menu does, or (no items) reads what it holds.</summary>
-    static string Warehouse(params (string tag, int id, int count)[] items)
-    {
-        var p = new mm_player_Class();
-        if (items.Length == 0)
-            using (FileStream f = File.OpenRead(File_)) return Inv(((List<mm_player_Class>)new BinaryFormatter().Deserialize(f)).Last().ItemsArray);
-        for (int i = 0; i < items.Length; i++) p.ItemsArray[i] = new InventItem_Class { TagItem = items[i].tag, Id = items[i].id, CountItems = items[i].count };
-        using (FileStream f = File.Create(File_)) new BinaryFormatter().Serialize(f, new List<mm_player_Class> { p });
-        return null;
-    }
 
     static DeathWarrior_Scripts Corpse(Vector3 at) => Engine.FindAll<DeathWarrior_Scripts>().OrderBy(d => Vector3.Distance(d.transform.position, at)).First();
 
@@ -164,7 +152,7 @@ public class SquadPanelTests
         Assert.Equal("Equip0x3,Equip5x2,Weapon1x1", Inv(Squad));
         p.Do(TakeAll);
         Assert.Equal("Equip0x5,Equip5x2,Weapon1x1," + string.Join(",", Enumerable.Range(0, 9).Select(i => "Art" + i + "x1")), Inv(Squad));
-        Assert.Equal("Art9x1", Warehouse());
+        Assert.Equal("Art9x1", Inv(Profile().ItemsArray));
         p.NoErrors();
     }
 
