@@ -81,12 +81,14 @@ namespace WarGroupsHost
             {
                 Engine.Frame();
                 foreach (Text t in Engine.FindAll<Text>())
-                    if (t.text.Length > 0 && !shown.ContainsKey(t) && t.gameObject.activeInHierarchy)
-                    {
-                        Write(t.name + ": " + t.text.Replace("\n", " / "));
-                        shown[t] = t.text;
-                    }
+                    if (t.text.Length > 0 && !shown.ContainsKey(t) && t.gameObject.activeInHierarchy) Show(t);
             }
+        }
+
+        void Show(Text t)
+        {
+            Write(t.name + ": " + t.text.Replace("\n", " / "));
+            shown[t] = t.text;
         }
 
         static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -121,14 +123,7 @@ namespace WarGroupsHost
             ParameterInfo[] ps = m.GetParameters();
             object[] values = ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
             try { m.Invoke(target, values); }
-            catch (TargetInvocationException e) { Report(typeName + "." + method, e.InnerException); }
-        }
-
-        void Report(string where, Exception e)
-        {
-            string line = "[error] " + where + ": " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
-            Engine.Errors.Add(line);
-            Write(line);
+            catch (TargetInvocationException e) { Engine.Report(typeName + "." + method, e.InnerException); }
         }
 
         /// <summary>A typed argument: a number, a word, or the name of an object for an object or component parameter.</summary>
@@ -243,7 +238,7 @@ namespace WarGroupsHost
         void Guard(string where, Action a)
         {
             try { a(); }
-            catch (Exception e) { Report(where, e); }
+            catch (Exception e) { Engine.Report(where, e); }
         }
 
         /// <summary>What the player sees change: the scene, animations started, texts that changed or came into view.</summary>
@@ -265,8 +260,7 @@ namespace WarGroupsHost
             {
                 visible.Add(t);
                 string before;
-                if (t.text.Length > 0 && (!shown.TryGetValue(t, out before) || before != t.text))
-                    Write(t.name + ": " + t.text.Replace("\n", " / "));
+                if (t.text.Length > 0 && (!shown.TryGetValue(t, out before) || before != t.text)) Show(t);
                 shown[t] = t.text;
             }
             foreach (Text t in shown.Keys.Where(t => !visible.Contains(t)).ToList()) shown.Remove(t);

@@ -131,14 +131,14 @@ namespace UnityEngine
             object[] call = new object[ps.Length];
             for (int i = 0; i < ps.Length; i++) call[i] = i < args.Length ? args[i] : (ps[i].HasDefaultValue ? ps[i].DefaultValue : null);
             try { m.Invoke(target, call); }
-            catch (TargetInvocationException e) { Report(target, name, e.InnerException); }
+            catch (TargetInvocationException e) { Report(target.GetType().Name + "." + name, e.InnerException); }
             return true;
         }
 
-        static void Report(Component target, string name, Exception e)
+        /// <summary>An exception in a script's code, kept in Errors and logged; the loop goes on.</summary>
+        public static void Report(string where, Exception e)
         {
-            string where = e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
-            string line = "[error] " + target.GetType().Name + "." + name + ": " + e.GetType().Name + ": " + e.Message + " " + where;
+            string line = "[error] " + where + ": " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
             Errors.Add(line);
             Log(line);
         }
