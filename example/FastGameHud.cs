@@ -8,22 +8,22 @@ namespace WarGroupsHost
     {
         static GameObject fastEnd;
 
-        public static GameObject FastEnd { get { return fastEnd ? fastEnd : fastEnd = Pf<FastGame_EndPfb_Spripts>("FastGameEnd").gameObject; } }
+        public static GameObject FastEnd { get { return fastEnd ? fastEnd : fastEnd = Ui.Prefab<FastGame_EndPfb_Spripts>("FastGameEnd").gameObject; } }
 
         static GameObject HudSurvive()
         {
-            return Pf<Survive_Scripts>("HudSurvive", p => { Ui.Add<Animator>(p.gameObject); p.PrefabEndGame = FastEnd; }).gameObject;
+            return Ui.Prefab<Survive_Scripts>("HudSurvive", p => { Ui.Add<Animator>(p.gameObject); p.PrefabEndGame = FastEnd; }).gameObject;
         }
 
         // The stashes hold Equip 30, the item to find (Operation_Scripts.Rstart)
         static GameObject HudOperation()
         {
-            return Pf<Operation_Scripts>("HudOperation", p => { p.PrefabEndGame = FastEnd; p.iditem = 30; }).gameObject;
+            return Ui.Prefab<Operation_Scripts>("HudOperation", p => { p.PrefabEndGame = FastEnd; p.iditem = 30; }).gameObject;
         }
 
         static GameObject HudTeamfight()
         {
-            return Pf<TeamfightPanel_Scripts>("HudTeamfight", p =>
+            return Ui.Prefab<TeamfightPanel_Scripts>("HudTeamfight", p =>
             {
                 Ui.Add<Animator>(p.gameObject);
                 p.Prefab_GameOwer = FastEnd;
@@ -35,7 +35,7 @@ namespace WarGroupsHost
         // One row per player slot; 999 = nobody (BestGroupItem_Scripts.UpdateInfo)
         static GameObject HudBestGroup()
         {
-            return Pf<BestGroup_Scripts>("HudBestGroup", p =>
+            return Ui.Prefab<BestGroup_Scripts>("HudBestGroup", p =>
             {
                 Ui.Add<Animator>(p.gameObject);
                 p.PrefabEndGame = FastEnd;

@@ -21,8 +21,8 @@ namespace WarGroupsHost
         {
             Items items = Ui.Prefab<Items>("Items");
             GameObject bullet = Ui.Prefab<BulletScripts>("Bullet").gameObject;
-            bullet.GetComponent<BulletScripts>().speedbullet = 10f;// map units a second: the longest shot (5) lands in its 0.5 s
-            // id: level, price, size, damage, range, speed class (10 slow, 11 medium, 12 fast), class (5 pistol, 1 shotgun, 2 rifle, 3 sniper), War Content, seconds a shot
+            bullet.GetComponent<BulletScripts>().speedbullet = 10f;// map units a second: the longest shot (5 units, 500 px) lands in its 0.5 s
+            // id: level, price, size, damage, range (map units; the game measures it in the map canvas's pixels), speed class (10 slow, 11 medium, 12 fast), class (5 pistol, 1 shotgun, 2 rifle, 3 sniper), War Content, seconds a shot
             int[,] w =
             {
                 { 0, 800, 1, 6, 2, 12, 5, 0 }, { 0, 1500, 1, 8, 2, 12, 5, 0 }, { 1, 2500, 1, 10, 2, 11, 5, 0 }, { 2, 4000, 1, 12, 2, 11, 5, 0 },
@@ -34,7 +34,7 @@ namespace WarGroupsHost
             for (int i = 0; i < w.GetLength(0); i++)
                 items.all_weapon.Add(new Weapon_Class
                 {
-                    Id = i, LvlWeapon = w[i, 0], Price = w[i, 1], Size = w[i, 2], Damage = w[i, 3], Range = w[i, 4], SpeedClass = w[i, 5],
+                    Id = i, LvlWeapon = w[i, 0], Price = w[i, 1], Size = w[i, 2], Damage = w[i, 3], Range = w[i, 4] * 100, SpeedClass = w[i, 5],
                     WpnClass = w[i, 6], WeaponDonate = w[i, 7], Speed = seconds[i], Icon = new Sprite("weapon" + i), Shoot = new AudioClip("shot" + i), Bullet = bullet,
                 });
             for (int i = 0; i < 25; i++)

@@ -23,7 +23,7 @@ namespace WarGroupsHost
         /// <summary>The match setup panel: ten group buttons, a base button per location (shown by LoadLocals), the two players.</summary>
         static GameObject MpConfigurator()
         {
-            return Pf<MultiplayerGame_Configurator_script>("MpCreateGame", p =>
+            return Ui.Prefab<MultiplayerGame_Configurator_script>("MpCreateGame", p =>
             {
                 Transform t = p.transform;
                 Ui.Add<Animator>(p.gameObject);
@@ -42,7 +42,7 @@ namespace WarGroupsHost
         /// <summary>The match HUD: both players' strength sliders and names, the chat (hidden until opened) and its mute toggle.</summary>
         static GameObject MpPlayerUI()
         {
-            return Pf<Multiplayer_GamePlayer_UI_Script>("MpPlayerUI", p =>
+            return Ui.Prefab<Multiplayer_GamePlayer_UI_Script>("MpPlayerUI", p =>
             {
                 Transform t = p.transform;
                 Ui.Add<Animator>(p.gameObject);
@@ -62,7 +62,7 @@ namespace WarGroupsHost
         /// <summary>The match's end panel: both players, the outcome, the rewards, a crown over the winner, the button back to the menu.</summary>
         static GameObject MpGameOver()
         {
-            return Pf<Multiplayer_wlpnl_Scripts>("MpGameOver", p =>
+            return Ui.Prefab<Multiplayer_wlpnl_Scripts>("MpGameOver", p =>
             {
                 Transform t = p.transform;
                 Ui.Add<Animator>(p.gameObject);

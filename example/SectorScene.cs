@@ -22,6 +22,7 @@ namespace WarGroupsHost
             scroll.OrthoZoomSpeed = 0.01f;
 
             Transform map = Ui.Obj("Map").transform;
+            map.localScale = Sectors.Px;// the game's map is a canvas in pixels: its code places traders and fighters at pixel offsets
             GameObject texture = Ui.Obj("MapTexture", map);
             texture.tag = "Maptextures";
             Ui.Add<Image>(texture).sprite = new Sprite("sector" + id);
@@ -41,7 +42,7 @@ namespace WarGroupsHost
                 go.tag = "local";
                 go.transform.position = Spot(i, 0f, 0f);
                 Ui.Add<Image>(go);
-                Ui.Add<SphereCollider>(go).radius = 0.3f;// with a fighter's 0.1: inside at 0.4, the capture circle's distance
+                Ui.Add<SphereCollider>(go).radius = 30f;// px: with a fighter's 10, inside at 40 (0.4 map units), the capture circle's distance
                 Local_Scripts l = Ui.Add<Local_Scripts>(go);
                 l.LocalId = i;
                 l.ProtectId = (int)SectorData.Locals[i, 2];
@@ -143,21 +144,13 @@ namespace WarGroupsHost
 
         public static GameObject MainScript { get { return ms ? ms : ms = BuildMainScript(); } }
         public static GameObject GameUI { get { return gameUI ? gameUI : gameUI = BuildGameUI(); } }
-        public static GameObject WayPanel { get { return wayPanel ? wayPanel : wayPanel = Pf<WayPanel_Scripts>("WayPanel", p => p.IconsLocals = Ui.Many(18, i => new Sprite("sector" + i))).gameObject; } }
+        public static GameObject WayPanel { get { return wayPanel ? wayPanel : wayPanel = Ui.Prefab<WayPanel_Scripts>("WayPanel", p => p.IconsLocals = Ui.Many(18, i => new Sprite("sector" + i))).gameObject; } }
         public static GameObject ConfigFast { get { return configFast ? configFast : configFast = BuildConfigFast(); } }
-        public static GameObject Corpse { get { return corpse ? corpse : corpse = Pf<DeathWarrior_Scripts>("Corpse", c => { c.tag = "corpse"; Ui.Add<Image>(c.gameObject); }).gameObject; } }
+        public static GameObject Corpse { get { return corpse ? corpse : corpse = Ui.Prefab<DeathWarrior_Scripts>("Corpse", c => { c.tag = "corpse"; Ui.Add<Image>(c.gameObject); }).gameObject; } }
         public static GameObject Loot { get { return loot ? loot : loot = BuildLoot(); } }
         public static GameObject InfoHelp { get { return infoHelp ? infoHelp : infoHelp = Engine.MakePrefab(Ui.Label("InfoHelp", null).gameObject); } }
-        public static GameObject LoadScene { get { return loadScene ? loadScene : loadScene = Pf<SceneReloader_Scripts>("LoadScene", s => { Ui.Add<Animator>(s.gameObject); s.Afterloader = Ui.Obj("Afterloader", s.transform); }).gameObject; } }
+        public static GameObject LoadScene { get { return loadScene ? loadScene : loadScene = Ui.Prefab<SceneReloader_Scripts>("LoadScene", s => { Ui.Add<Animator>(s.gameObject); s.Afterloader = Ui.Obj("Afterloader", s.transform); }).gameObject; } }
         public static GameObject Pause { get { return pause ? pause : pause = BuildPause(); } }
-
-        /// <summary>A prefab: the component, the fields that `set` gives, the rest filled; `runtime` fields are the script's own state and stay null.</summary>
-        static T Pf<T>(string name, Action<T> set = null, params string[] runtime) where T : Component, new()
-        {
-            T c = Ui.Prefab(name, set);
-            foreach (string f in runtime) typeof(T).GetField(f).SetValue(c, null);
-            return c;
-        }
 
         /// <summary>A prefab that keeps exactly what `set` gives (gameplay objects whose empty references mean "none").</summary>
         static T Bare<T>(string name, Action<T> set) where T : Component, new()
@@ -182,13 +175,16 @@ namespace WarGroupsHost
             return s;
         }
 
+        /// <summary>The map canvas: 100 px a map unit.</summary>
+        public static readonly Vector3 Px = new Vector3(0.01f, 0.01f, 0.01f);
+
         static GameObject BuildMainScript()
         {
             MainScript ms = Ui.Add<MainScript>(Ui.Obj("MainScript"));
             Transform t = ms.transform;
             // mutants first: on unloading they go before the groups (a survival wave's last mutant still pays them)
             ms.m_mutant_cnt = Ui.Obj("m_mutant_cnt", t).transform;
-            ms.m_mutant_cnt.localScale = new Vector3(0.01f, 0.01f, 0.01f);// the map canvas: 100 px a map unit (survival waves come at its edge, 460 px)
+            ms.m_mutant_cnt.localScale = Px;// survival waves come at the map's edge, 460 px
             ms.AllGC = Ui.Many(11, i => Group(i, t));
             int n = SectorData.Relations.Length;
             ms.DefaultRelatives = Ui.Many(n * n, i => SectorData.Relation(SectorData.Relations[i / n][i % n]));
@@ -217,11 +213,11 @@ namespace WarGroupsHost
             {
                 w.tag = "wrc";
                 w.prefab_flag = flag;
-                Ui.Add<SphereCollider>(w.gameObject);
+                Ui.Add<SphereCollider>(w.gameObject).radius = 50f;
                 w.my_sq_icon = Ui.Add<Image>(Ui.Obj("wc", w.transform)).transform;
                 GameObject body = Ui.Obj("body", w.transform);
                 body.tag = "warrior";
-                Ui.Add<SphereCollider>(body).radius = 0.1f;
+                Ui.Add<SphereCollider>(body).radius = 10f;
             }).gameObject;
             ms.Prefab_Squade = Bare<Squade_Scripts>("Squade", s =>
             {
@@ -245,7 +241,7 @@ namespace WarGroupsHost
                 tr.ArrayItems = SectorData.Items(SectorData.Stock);
             }).gameObject;
 
-            ms.Prefab_Message = Pf<Message_Scripts>("PanelMessage", m =>
+            ms.Prefab_Message = Ui.Prefab<Message_Scripts>("PanelMessage", m =>
             {
                 Ui.Add<Animator>(m.gameObject);
                 m.t_ads_label = Button("btn_ads", m.transform, false);
@@ -255,20 +251,20 @@ namespace WarGroupsHost
             }, "NextMessage", "ObjectSeder").gameObject;
             ms.Prefab_FastMessage = Engine.MakePrefab(Ui.Label("FastMessage", null).gameObject);
             ms.Prefab_savedmes = Engine.MakePrefab(Ui.Label("SavedMessage", null, "SAVED").gameObject);
-            ms.Prefab_NewLevel = Pf<new_level_panel_scripts>("NewLevelPanel", p => Ui.Add<Animator>(p.gameObject)).gameObject;
-            ms.Prefab_MoneyMessage = Pf<Mes_added_expirence_scripts>("MoneyPanel", p => { Ui.Add<Animator>(p.gameObject); p.speedChange = 3f; }).gameObject;
+            ms.Prefab_NewLevel = Ui.Prefab<new_level_panel_scripts>("NewLevelPanel", p => Ui.Add<Animator>(p.gameObject)).gameObject;
+            ms.Prefab_MoneyMessage = Ui.Prefab<Mes_added_expirence_scripts>("MoneyPanel", p => { Ui.Add<Animator>(p.gameObject); p.speedChange = 3f; }).gameObject;
             // inactive: MainScript.checkCapture sets its fields, then activates it (Awake reads id_zhv)
-            ms.Prefab_CapturePoint = Pf<CapturePoint_Scripts>("CapturePoint", c => { Ui.Add<Image>(c.gameObject); c.gameObject.SetActive(false); }, "LocalZahvat", "SquafeZahvat").gameObject;
-            ms.Prefab_BlowOut = Pf<BlowOut_Script>("BlowOut", p => Ui.Add<Animator>(p.gameObject)).gameObject;
-            ms.Prefab_SectorCapture = Pf<Sector_Capture_panel_Scripts>("SectorCapturePanel", p => { Ui.Add<Animator>(p.gameObject); p.sl_add = Slider("sl_add", p.transform, 1000f); }).gameObject;
-            ms.Prefab_GameOwer = Pf<WarGroups_GameOwerPanel_Scripts>("GameOwerPanel", p => Ui.Add<Animator>(p.gameObject)).gameObject;
-            ms.Prefab_FindArt = Pf<FindArt_Scripts>("FindArt", p => Ui.Add<Animator>(p.gameObject), "AnomaliesNow", "SquadeFinder").gameObject;
+            ms.Prefab_CapturePoint = Ui.Prefab<CapturePoint_Scripts>("CapturePoint", c => { Ui.Add<Image>(c.gameObject); c.gameObject.SetActive(false); }, "LocalZahvat", "SquafeZahvat").gameObject;
+            ms.Prefab_BlowOut = Ui.Prefab<BlowOut_Script>("BlowOut", p => Ui.Add<Animator>(p.gameObject)).gameObject;
+            ms.Prefab_SectorCapture = Ui.Prefab<Sector_Capture_panel_Scripts>("SectorCapturePanel", p => { Ui.Add<Animator>(p.gameObject); p.sl_add = Slider("sl_add", p.transform, 1000f); }).gameObject;
+            ms.Prefab_GameOwer = Ui.Prefab<WarGroups_GameOwerPanel_Scripts>("GameOwerPanel", p => Ui.Add<Animator>(p.gameObject)).gameObject;
+            ms.Prefab_FindArt = Ui.Prefab<FindArt_Scripts>("FindArt", p => Ui.Add<Animator>(p.gameObject), "AnomaliesNow", "SquadeFinder").gameObject;
             ms.Prefab_upgrade_panel = Upgrades().gameObject;
             ms.Prefab_Iteraction = Interaction().gameObject;
             ms.Invent_Prefab = Inventory().gameObject;
             ms.prefab_pda = Pda().gameObject;
             ms.Prefab_TradePanel = TradePanel();
-            ms.Prefab_exchange = Pf<exchange_panel_scripts>("ExchangePanel", p =>
+            ms.Prefab_exchange = Ui.Prefab<exchange_panel_scripts>("ExchangePanel", p =>
             {
                 Ui.Add<Animator>(p.gameObject);
                 p.Pref_1_item = Template<exchange_panel_item_scripts>("Pref_1_item", Ui.Obj("Cont_1", p.transform).transform, c => c.MainPanel = p.gameObject).gameObject;
@@ -279,17 +275,17 @@ namespace WarGroupsHost
                 p.rct_2 = (RectTransform)p.Cont_2.transform;
             }, "sqi_1", "sqi_2", "Sq_inf_1", "Sq_inf_2").gameObject;
             ms.Prefab_QuesterPanel = QuesterPanel();
-            ms.Prefab_Search_Secret = Pf<Search_sercret_panel_Scripts>("SearchSecretPanel", p => Ui.Add<Animator>(p.gameObject)).gameObject;
-            ms.Pref_MultiplayergGo = Pf<MultiplayerGo>("MultiplayerGo").gameObject;
+            ms.Prefab_Search_Secret = Ui.Prefab<Search_sercret_panel_Scripts>("SearchSecretPanel", p => Ui.Add<Animator>(p.gameObject)).gameObject;
+            ms.Pref_MultiplayergGo = Ui.Prefab<MultiplayerGo>("MultiplayerGo").gameObject;
             ms.Prefab_mp_create_game = MpConfigurator();
             ms.GameWinMpGame = MpGameOver();
-            ms.Pref_panelIcons = Pf<Panel_Select_Icons>("PanelIcons", p =>
+            ms.Pref_panelIcons = Ui.Prefab<Panel_Select_Icons>("PanelIcons", p =>
             {
                 p.ArrayIconsWarrior = Ui.Many(48, i => new Sprite("icon_warrior" + i));
                 p.ArrayIconGroups = Ui.Many(16, i => new Sprite("icon_group" + i));
                 p.ArrayMpIcon = Ui.Many(16, i => new Sprite("icon_mp" + i));
             }).gameObject;
-            ms.Pref_ShopContent = Pf<IAP.Shop_Panel_Scripts>("ShopContent").gameObject;
+            ms.Pref_ShopContent = Ui.Prefab<IAP.Shop_Panel_Scripts>("ShopContent").gameObject;
             Ui.Fill(ms);
             ms.MGC = null;
             return Engine.MakePrefab(ms.gameObject);
@@ -327,25 +323,31 @@ namespace WarGroupsHost
             GameUI_Scripts ui = Ui.Add<GameUI_Scripts>(Ui.Obj("GameUI"));
             Transform t = ui.transform;
             Ui.Add<Animator>(ui.gameObject);
-            ui.Ic_Warriors = Ui.Many(4, i => Ui.Add<Image>(Ui.Obj("Ic_Warrior" + i, t)));
-            ui.btn_HealSquade = Button("btn_HealSquade", t).transform.parent.gameObject;
-            ui.btn_make_base = Ui.Obj("btn_make_base", t, false);
-            Ui.Add<Button>(ui.btn_make_base);
+            ui.PanelCreater = Ui.Obj("PanelCreater", t, false);
+            ui.PanelCreater.tag = "creater";
+            foreach (string p in new[] { "PanelSquade", "PanelLocal", "PanelMonster", "panel_time", "Panel_other_buttons" })
+                typeof(GameUI_Scripts).GetField(p).SetValue(ui, Ui.Obj(p, t, false));
+            // each panel holds what it shows: a closed panel's buttons and texts are neither shown nor found
+            Transform local = ui.PanelLocal.transform, squad = ui.PanelSquade.transform;
+            Ui.Put(ui, local, "Ic_Prewiew_local ploc_t_name_local ploc_t_group ploc_t_protect");
+            Ui.Put(ui, local, "btn_make_base btn_upgrade_panel IconNoise", false);
+            Ui.Add<Button>(ui.btn_make_base).onClick.AddListener(ui.Press_Make_base);
             ui.t_make_base = Ui.Label("t_make_base", ui.btn_make_base.transform);
-            ui.btn_upgrade_panel = Ui.Obj("btn_upgrade_panel", t, false);
-            Ui.Add<Button>(ui.btn_upgrade_panel);
+            Ui.Add<Button>(ui.btn_upgrade_panel).onClick.AddListener(ui.press_open_upgrade_panel);
             ui.t_uppabel_label = Ui.Label("t_uppabel_label", ui.btn_upgrade_panel.transform);
+            Ui.Put(ui, squad, "psq_t_namesquade psq_t_damage psq_t_armore psq_t_radiation psq_t_hunger");
+            Ui.Put(ui, squad, "pnss_mysq pnss_nmsq", false);
+            ui.Ic_Warriors = Ui.Many(4, i => Ui.Add<Image>(Ui.Obj("Ic_Warrior" + i, squad)));
+            ui.btn_HealSquade = Button("btn_HealSquade", squad).transform.parent.gameObject;
+            Ui.Put(ui, ui.PanelMonster.transform, "t_mut_icon t_mut_name");
             SquadeInformerPanelScripts informer = Ui.Make<SquadeInformerPanelScripts>("SquadeInformer", t, null, false);
             informer.Informer = null;
             ui.SquadeInformer = informer.gameObject;
-            ui.PanelCreater = Ui.Obj("PanelCreater", t, false);
-            ui.PanelCreater.tag = "creater";
-            foreach (string p in new[] { "PanelSquade", "PanelLocal", "PanelMonster", "panel_time", "Panel_other_buttons", "pnss_mysq", "pnss_nmsq", "IconNoise" })
-                typeof(GameUI_Scripts).GetField(p).SetValue(ui, Ui.Obj(p, t, false));
 
             GameUI_SquadePanel_Scripts sq = Ui.Add<GameUI_SquadePanel_Scripts>(ui.gameObject);
-            sq.sliders_health = Ui.Many(4, i => Slider("sl_health" + i, ui.PanelSquade.transform, 500f));
+            sq.sliders_health = Ui.Many(4, i => Slider("sl_health" + i, squad, 500f));
             sq.sl_hp_mutant = Slider("sl_hp_mutant", ui.PanelMonster.transform, 500f);
+            Ui.Put(sq, squad, "t_radiation_squade");
             Ui.Fill(sq);
             sq.Informer = null;
             sq.enabled = false;
@@ -356,6 +358,7 @@ namespace WarGroupsHost
             cr.sl_Progress = Slider("sl_Progress", ui.PanelCreater.transform, 1f);
             cr.PanelInfo = Ui.Obj("PanelInfo", ui.PanelCreater.transform, false);
             cr.Panel_Null = Ui.Obj("Panel_Null", ui.PanelCreater.transform);
+            Ui.Put(cr, cr.PanelInfo.transform, "t_name_now_squade t_price t_countwarrior t_time");
             Ui.Fill(cr);
 
             Ui.Fill(ui);
@@ -367,7 +370,7 @@ namespace WarGroupsHost
 
         static IteractionPanel_Scripts Interaction()
         {
-            return Pf<IteractionPanel_Scripts>("IteractionPanel", p =>
+            return Ui.Prefab<IteractionPanel_Scripts>("IteractionPanel", p =>
             {
                 Ui.Add<Animator>(p.gameObject);
                 p.PanelNull = Ui.Obj("PanelNull", p.transform);
@@ -393,7 +396,7 @@ namespace WarGroupsHost
 
         static Inventory_Scripts Inventory()
         {
-            return Pf<Inventory_Scripts>("Inventory", p =>
+            return Ui.Prefab<Inventory_Scripts>("Inventory", p =>
             {
                 Transform t = p.transform;
                 Ui.Add<Animator>(p.gameObject);
@@ -424,7 +427,7 @@ namespace WarGroupsHost
 
         static pda_panel_Scripts Pda()
         {
-            return Pf<pda_panel_Scripts>("Pda", p =>
+            return Ui.Prefab<pda_panel_Scripts>("Pda", p =>
             {
                 Transform t = p.transform;
                 Ui.Add<Animator>(p.gameObject);
@@ -516,7 +519,7 @@ namespace WarGroupsHost
                 new[] { 0, 3, 6, 9 }, new[] { 0, 10, 20, 30 }, new[] { 0, 25, 50, 100 }, new[] { 0, 10, 20, 30 },
             };
             string[] names = { "up_perk_capturing", "up_sale_prices_perc", "up_art_stalk", "up_lootchence", "up_deftactic", "up_assaulttactic", "up_arthunter", "up_muthunter" };
-            return Pf<upgrade_panel_scripts>("UpgradePanel", p =>
+            return Ui.Prefab<upgrade_panel_scripts>("UpgradePanel", p =>
             {
                 Ui.Add<Animator>(p.gameObject);
                 p.Panel_up = Ui.Obj("Panel_up", p.transform, false);
@@ -537,7 +540,7 @@ namespace WarGroupsHost
         /// <summary>The fast-game setup: five player rows (group, base, team), five teams, the mode HUD prefabs.</summary>
         static GameObject BuildConfigFast()
         {
-            return Pf<FG_Config_Panel>("ConfigFast", p =>
+            return Ui.Prefab<FG_Config_Panel>("ConfigFast", p =>
             {
                 Ui.Add<Animator>(p.gameObject);
                 p.PlayersArray = Ui.Many(5, i => Ui.Make<FG_Config_Player>("player" + i, p.transform, c =>
@@ -560,7 +563,7 @@ namespace WarGroupsHost
 
         static GameObject BuildLoot()
         {
-            return Pf<PanelLoot_scripts>("PanelLoot", p =>
+            return Ui.Prefab<PanelLoot_scripts>("PanelLoot", p =>
             {
                 Ui.Add<Animator>(p.gameObject);
                 p.ArrayItemsIncorpse = new InventItem_Class[0];
@@ -572,7 +575,7 @@ namespace WarGroupsHost
 
         static GameObject BuildPause()
         {
-            return Pf<PausePanel_Scripts>("PausePanel", p =>
+            return Ui.Prefab<PausePanel_Scripts>("PausePanel", p =>
             {
                 Ui.Add<Animator>(p.gameObject);
                 p.t_lb_savegame = Button("btn_savegame", p.transform);

@@ -22,7 +22,7 @@ namespace WarGroupsHost
     public class Session
     {
         readonly StringBuilder output = new StringBuilder();
-        readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
+        readonly Dictionary<Component, string> shown = new Dictionary<Component, string>();
         GooglePlayGames.BasicApi.Multiplayer.RemotePlayer peer;
         int loads = -1;
 
@@ -81,14 +81,22 @@ namespace WarGroupsHost
             {
                 Engine.Frame();
                 foreach (Text t in Engine.FindAll<Text>())
-                    if (t.text.Length > 0 && !shown.ContainsKey(t) && t.gameObject.activeInHierarchy) Show(t);
+                    if (t.text.Length > 0 && !shown.ContainsKey(t) && t.gameObject.activeInHierarchy) Show(t, Value(t));
             }
         }
 
-        void Show(Text t)
+        void Show(Component c, string value)
         {
-            Write(t.name + ": " + t.text.Replace("\n", " / "));
-            shown[t] = t.text;
+            Write(c.name + ": " + value);
+            shown[c] = value;
+        }
+
+        /// <summary>What a text or a slider shows: the text, or the slider's value of its maximum.</summary>
+        static string Value(Component c)
+        {
+            Slider s = c as Slider;
+            if (s == null) return ((Text)c).text.Replace("\n", " / ");
+            return s.value.ToString("0.##", CultureInfo.InvariantCulture) + " / " + s.maxValue.ToString("0.##", CultureInfo.InvariantCulture);
         }
 
         static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -120,6 +128,9 @@ namespace WarGroupsHost
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= args.Length
                                      && x.GetParameters().Count(p => !p.HasDefaultValue) <= args.Length);
             if (m == null) { Write("? " + typeName + " has no " + method + " taking " + args.Length + " argument(s)"); return; }
+            // a button's handler is its tap: it needs one of its buttons on screen
+            List<Button> wired = Engine.FindAll<Button>().Where(b => b.onClick.listeners.Any(a => a.Target == target && a.Method == m)).ToList();
+            if (wired.Count > 0 && !wired.Any(b => b.gameObject.activeInHierarchy && b.interactable)) { Write("? " + wired[0].name + " is not on screen"); return; }
             ParameterInfo[] ps = m.GetParameters();
             object[] values = ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
             try { m.Invoke(target, values); }
@@ -241,7 +252,7 @@ namespace WarGroupsHost
             catch (Exception e) { Engine.Report(where, e); }
         }
 
-        /// <summary>What the player sees change: the scene, animations started, texts that changed or came into view.</summary>
+        /// <summary>What the player sees change: the scene, animations started, texts and sliders that changed or came into view.</summary>
         string Screen()
         {
             if (Engine.SceneLoads != loads)
@@ -255,15 +266,15 @@ namespace WarGroupsHost
                     Write("[anim] " + a.name + ": " + trigger.Key + (trigger.Count() > 1 ? " (x" + trigger.Count() + ")" : ""));
                 a.Triggers.Clear();
             }
-            var visible = new HashSet<Text>();
-            foreach (Text t in Engine.FindAll<Text>().Where(t => t.gameObject.activeInHierarchy))
+            var visible = new HashSet<Component>();
+            foreach (Component c in Engine.FindAll<Component>().Where(c => (c is Text || c is Slider) && c.gameObject.activeInHierarchy))
             {
-                visible.Add(t);
-                string before;
-                if (t.text.Length > 0 && (!shown.TryGetValue(t, out before) || before != t.text)) Show(t);
-                shown[t] = t.text;
+                visible.Add(c);
+                string before, now = Value(c);
+                if (now.Length > 0 && (!shown.TryGetValue(c, out before) || before != now)) Show(c, now);
+                shown[c] = now;
             }
-            foreach (Text t in shown.Keys.Where(t => !visible.Contains(t)).ToList()) shown.Remove(t);
+            foreach (Component c in shown.Keys.Where(c => !visible.Contains(c)).ToList()) shown.Remove(c);
             string s = output.ToString();
             output.Clear();
             return s;

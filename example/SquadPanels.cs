@@ -15,7 +15,7 @@ namespace WarGroupsHost
         // The squad's items (Bstat 0: sold) and the trader's (bought); the buy/sell panel and the locked-item note start hidden
         static GameObject TradePanel()
         {
-            return Pf<Tradeanel_Scripts>("TradePanel", p =>
+            return Ui.Prefab<Tradeanel_Scripts>("TradePanel", p =>
             {
                 Ui.Add<Animator>(p.gameObject);
                 p.ArrayObjInst = new GameObject[0];
@@ -45,7 +45,7 @@ namespace WarGroupsHost
         // The player's lines are buttons; the NPC's answers go to t_mestext. Lines for work, hand-in and its answers start hidden.
         static GameObject QuesterPanel()
         {
-            return Pf<QuesterPanel_Scripts>("QuesterPanel", p =>
+            return Ui.Prefab<QuesterPanel_Scripts>("QuesterPanel", p =>
             {
                 Ui.Add<Animator>(p.gameObject);
                 Transform t = p.transform;

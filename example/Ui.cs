@@ -38,10 +38,13 @@ namespace WarGroupsHost
             return c;
         }
 
-        /// <summary>A prefab (an asset) holding such a component.</summary>
-        public static T Prefab<T>(string name, Action<T> set = null) where T : Component, new()
+        /// <summary>A prefab (an asset) holding such a component; `runtime` fields are the script's own state (or handed in by
+        /// its creator) and stay null.</summary>
+        public static T Prefab<T>(string name, Action<T> set = null, params string[] runtime) where T : Component, new()
         {
-            T c = Make(name, null, set);
+            T c = Add<T>(Obj(name));
+            set?.Invoke(c);
+            Fill(c, runtime);
             Engine.MakePrefab(c.gameObject);
             return c;
         }
@@ -51,6 +54,23 @@ namespace WarGroupsHost
             Text t = Add<Text>(Obj(name, parent));
             t.text = text;
             return t;
+        }
+
+        /// <summary>Blank objects under the parent for the named fields of a script, typed as each field (Text, Button, Slider...
+        /// or a plain object); returns the last one.</summary>
+        public static GameObject Put(Component c, Transform parent, string fields, bool active = true)
+        {
+            GameObject go = null;
+            foreach (string name in fields.Split(' '))
+            {
+                FieldInfo f = c.GetType().GetField(name);
+                go = Obj(name, parent, active);
+                Type t = f.FieldType;
+                object v = t == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(t) ? (object)go.transform
+                    : typeof(Ui).GetMethod("Add").MakeGenericMethod(t).Invoke(null, new object[] { go });
+                f.SetValue(c, v);
+            }
+            return go;
         }
 
         public static TextAsset Texts(string name)
@@ -66,12 +86,12 @@ namespace WarGroupsHost
         /// UI and GameObject fields get blank child objects named after the field; sprites and clips get blank
         /// placeholders (the art is not in the files); TextAssets are read from the text files of the same name.
         /// </summary>
-        public static void Fill(Component c)
+        public static void Fill(Component c, params string[] leave)
         {
             for (Type t = c.GetType(); t != null && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
+                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField))) || leave.Contains(f.Name)) continue;
                     object v = f.GetValue(c);
                     object filled = Value(f.FieldType, v, f.Name, c.transform);
                     if (!ReferenceEquals(filled, v)) f.SetValue(c, filled);

@@ -99,11 +99,11 @@ namespace Tests
             using var play = new Play();
             PlayerPrefs.SetString("mgp_name", "Wolves");
             PlayerPrefs.SetString("mgp_namelegend", "Grey");
-            PlayerPrefs.SetString("mgp_relat", "0!-500!0!0!0!0!0!0!0!0!");
+            PlayerPrefs.SetString("mgp_relat", "0!-500!0!0!0!0!0!0!0!-500!");// the tenth: the Renegades
             foreach (var p in new[] { ("mgp_w4_wpn", 13), ("mgp_w4_arm", 20), ("mgp_w4_ic", 46), ("mgp_gpvoice", 4) }) PlayerPrefs.SetInt(p.Item1, p.Item2);
             Assert.Contains("[scene 1]", play.Campaign(10));
             Assert.Equal(("Wolves", "Wolves", 4), (Group(10).Name_Groups, Group(10).RpNameGroups, Group(10).IdVoices));
-            Assert.Equal((-500, -500, 0), (Group(10).Relative[1], Group(1).Relative[10], Group(10).Relative[0]));
+            Assert.Equal((-500, -500, 0, -500), (Group(10).Relative[1], Group(1).Relative[10], Group(10).Relative[0], Group(10).Relative[9]));
             Squade_Scripts legend = Squads(10).Single();
             Warrior_Scripts grey = Fighter(legend, 0);
             Assert.Equal(("Grey", 13, 20, "icon_warrior46"), (grey.NameWarrior, grey.Index_Weapon, grey.Index_Armore, grey.IconNPC.name));
@@ -111,7 +111,7 @@ namespace Tests
             Assert.Null(Group(10).BaseLocal);
             play.Do("GameUI_Scripts.Press_Pda_Open", "pda_panel_Scripts.Open_Panel 1", "Pda_Warrior_Scripts#1.Prss_to_Warrior");
             Assert.Contains("t_message: YOU HAVE NO BASE", play.Do("Pda_SquadePanel_Scripts.Prss_Button_Create_New"));
-            play.Do("Message_Scripts.destr", "pda_panel_Scripts.Press_Close_Pda", "drag Warrior(Clone)#1 -3 -3.5", "wait 60");
+            play.Do("Message_Scripts.destr", "pda_panel_Scripts.Press_Close_Pda", "drag Warrior(Clone)#1 -3 -3.5", "wait 90");
             Assert.Contains("ploc_t_group: Controlled by: <color=otange>Wolves</color>", play.Do("click Local1", "GameUI_Scripts.Press_Make_base"));
             Assert.Equal(Local(1).gameObject, Group(10).BaseLocal);
             play.NoErrors();
@@ -174,7 +174,8 @@ namespace Tests
             Assert.True(ui.btn_upgrade_panel.activeSelf);
             Assert.Contains("t_make_base: MAKE BASE", play.Do("click Local4"));
             Assert.True(ui.btn_make_base.activeSelf && !ui.btn_upgrade_panel.activeSelf);
-            play.Do("GameUI_Scripts.Press_Make_base");
+            Assert.Contains("? btn_make_base is not on screen", play.Do("click Warrior(Clone)#1", "GameUI_Scripts.Press_Make_base"));// the squad panel replaced it
+            play.Do("click Local4", "GameUI_Scripts.Press_Make_base");
             Assert.True(!ui.btn_make_base.activeSelf && ui.btn_upgrade_panel.activeSelf);
             Assert.Equal((Local(4).gameObject, 1, 0, 1), (Group(1).BaseLocal, Local(4).Base, Local(0).Base, Local(4).IdGpCapture));
             play.Do("click Local0");

@@ -71,6 +71,7 @@ namespace Tests
                 Assert.Equal((group, 1, 1), (l.IdGpCapture, l.Base, l.Status));
                 Assert.Equal(l.gameObject, Group(group).BaseLocal);
                 Assert.Equal("MapTrader(Clone)", l.Npc_on_local[0].name);
+                Assert.True(Vector3.Distance(l.Npc_on_local[0].transform.position, l.transform.position) < 0.5f);// beside its base
                 Squade_Scripts legend = Engine.FindAll<Squade_Scripts>().Single(s => s.GroupId == group);
                 Assert.Equal(Group(group).NameLegend, legend.Warriors[0].GetComponent<Warrior_Scripts>().NameWarrior);
                 Assert.Equal(group != 1, Group(group).GetComponent<Bot_gc_Scripts>() != null);
@@ -214,6 +215,8 @@ namespace Tests
             Assert.Contains("t_title_endgame: YOUR TEAM WON", screen);
             Assert.Contains("t_resinfo: RESULT: " + 750 * Group(1).LevelGroup, screen);
             Assert.Equal(750 * Group(1).LevelGroup, Int("pfmn"));
+            Assert.DoesNotContain("Controlled by", Captured(play, 9, 1));// a second capture of a held location: no message, no second win
+            Assert.Equal((750 * Group(1).LevelGroup, 1), (Int("pfmn"), Engine.FindAll<FastGame_EndPfb_Spripts>().Count));
             play.NoErrors();
         }
 

@@ -76,6 +76,7 @@ namespace Tests
             Assert.DoesNotContain("GAME IS READY", play.Do("mmInvite_panel_scripts.Press_Accept"));
             play.Do("peer invite alpha", "invitePref_scripts.Prss_to_this");
             Assert.Contains("t_lb_gameis_ready: GAME IS READY", play.Do("mmInvite_panel_scripts.Press_Accept"));
+            Assert.DoesNotContain(Engine.FindAll<invitePref_scripts>(), i => i.gameObject.activeSelf);// the accepted row is gone
             Assert.Equal("Alpha, Player", Room(play));
             play.NoErrors();
         }
@@ -178,11 +179,9 @@ namespace Tests
             Assert.True(Warrior("a1").transform.position.x > -4.9f);
             play.Do("peer send stp&a1");
             Assert.Equal(0f, Warrior("a1").GetComponent<UnityEngine.AI.NavMeshAgent>().speed);
-            play.Do("peer send str&a1", "peer send wp&a1&1.5&2");
+            play.Do("peer send str&a1", "peer send wp&a1&150&200");// the map canvas's pixels
             Assert.True(Warrior("a1").GetComponent<UnityEngine.AI.NavMeshAgent>().speed > 0f);
-            Vector2 at = Warrior("a1").GetComponent<RectTransform>().anchoredPosition;
-            Assert.Equal(1.5f, at.x, 1);
-            Assert.Equal(2f, at.y, 1);
+            Assert.True(Vector3.Distance(Warrior("a1").transform.position, new Vector3(1.5f, 0f, 2f)) < 0.1f);
 
             play.Do("peer send lcc&5&1&999", "peer send newbs&5&1");
             Assert.Equal((1, 1, 0), (Local(5).IdGpCapture, Local(5).Base, Local(0).Base));

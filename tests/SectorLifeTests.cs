@@ -51,7 +51,7 @@ namespace Tests
         {
             Vector3 at = Spot(local);
             var sq = new CreaterSqClass { NameSq = "Squad " + group, Warrior_Array_idsrank = ranks.Concat(Enumerable.Repeat(999, 4 - ranks.Length)).ToArray() };
-            return ms.create_new_squade(sq, group, new Vector3(at.x, at.z, 0f), at, false).GetComponent<Squade_Scripts>();
+            return ms.create_new_squade(sq, group, new Vector3(at.x * 100, at.z * 100, 0f), at, false).GetComponent<Squade_Scripts>();
         }
 
         static GroupSave_Class Saved() => Saved<GroupSave_Class>("Wg_sys_0.sgf");
@@ -333,6 +333,8 @@ namespace Tests
             play.Do("MainScript.Local_Captured 6 0 4 false");
             Assert.Null(Group(4).BaseLocal);
             Assert.True(Near(W(legend).MovePosition, Spot(6)));// help to the lost base
+            Until(play, () => Local(6).IdGpCapture == 4, 120);
+            Assert.Equal((Locals[6], 1), (Group(4).BaseLocal, Local(6).Base));// without a base, its capture becomes one
             play.NoErrors();
         }
 

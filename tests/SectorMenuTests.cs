@@ -116,6 +116,7 @@ namespace Tests
             Assert.Contains("t_goodbay: I'll be back", Quester(play, "QuesterPanel_Scripts.i_say_complete_work", "click 0")); // handed in without the items
             string pda = play.Do("QuesterPanel_Scripts.Press_GoodBye") + Pda(play, 0);
             Assert.Contains("t_label_task: <COLOR=ORANGE>CAPTURE SECTOR</COLOR> BAR <COLOR=RED>[NOT COMPLETED]</COLOR>", pda);
+            Assert.Contains("sl_influence: " + Loader.msc.SectorInfluence + " / 3000", pda);
             Assert.Contains("t_label_task: <COLOR=ORANGE>PROFESSOR SEMYONOV</COLOR> REPRESENTS DUTY SECTOR: BAR / <SIZE=7>" + job + " REWARD: ", pda);
             play.NoErrors();
         }

@@ -18,6 +18,7 @@ public class invitePref_scripts : MonoBehaviour
         GameObject my = Instantiate(Pref_Inv_Panel);
         my.GetComponent<mmInvite_panel_scripts>().IdInvite = IdInvite;
         my.GetComponent<mmInvite_panel_scripts>().NameSender = namesener;
+        my.GetComponent<mmInvite_panel_scripts>().myprefinvite = gameObject;
         my.GetComponent<mmInvite_panel_scripts>().rStart();
     }
 }

@@ -74,7 +74,7 @@ namespace UnityEngine
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray) return Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
-            if (t.Namespace == "UnityEngine" && t.IsValueType) return true;
+            if ((t.Namespace == "UnityEngine" && t.IsValueType) || t == typeof(Events.UnityAction)) return true;
             return t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
         }
 
@@ -89,6 +89,7 @@ namespace UnityEngine
             if (value == null) return null;
             if (value is Object o) { Object mapped; return map.TryGetValue(o, out mapped) ? mapped : o; }
             Type t = value.GetType();
+            if (value is Delegate d) return d.Target is Object target ? Delegate.CreateDelegate(t, CloneValue(target, map, depth), d.Method) : d;
             if (t.IsPrimitive || t.IsEnum || value is string || t.IsValueType || depth > 8) return value;
             if (value is Array array)
             {

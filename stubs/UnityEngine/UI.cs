@@ -7,9 +7,11 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
+    // The listeners stand for the inspector's persistent calls: Instantiate points them at the copied objects.
+    [Serializable]
     public class UnityEvent
     {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
+        [SerializeField] internal List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
@@ -70,7 +72,7 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
-        [NonSerialized] readonly Events.UnityEvent m_OnClick = new Events.UnityEvent();
+        [SerializeField] Events.UnityEvent m_OnClick = new Events.UnityEvent();
         public Events.UnityEvent onClick { get { return m_OnClick; } }
     }
 

@@ -406,6 +406,9 @@ public class MainScript : MonoBehaviour {//Основной сценарий с�
 	public void Local_Captured(int localId, int idGroupNew, int idGroupOld, bool online) {//Захват состоялся
 		Local_Scripts ls = Loader.lngc.LocalsArray[localId].GetComponent<Local_Scripts>();
 		int OldGp = ls.IdGpCapture;//Прежнего хозяина берем у самой локации
+		if (OldGp == idGroupNew) {
+			return;//Локация уже захвачена (второй круг захвата того же отряда)
+		}
 		Groups_Scripts gcNew = AllGC[idGroupNew].GetComponent<Groups_Scripts>();
 		ls.IdGpCapture = idGroupNew;
 		ls.GetColor();
@@ -429,6 +432,9 @@ public class MainScript : MonoBehaviour {//Основной сценарий с�
 				gcOld.BaseLocal = null;
 				gcOld.CheckOtherLocalForBase();
 			}
+		}
+		if (gcNew.BaseLocal == null && gcNew.GetComponent<Bot_gc_Scripts>()) {
+			gcNew.CheckOtherLocalForBase();//Бот без базы: захваченная локация становится базой
 		}
 		if (idGroupNew == Loader.lngc.IdGroup || OldGp == Loader.lngc.IdGroup) {
 			string mes = ls.NameLocal + ": " + Loader.lngc.EventsText[0] + " " + gcNew.RpNameGroups;

@@ -848,7 +848,7 @@ public class Loader : MonoBehaviour {//
 
             string rels = PlayerPrefs.GetString("mgp_relat");
             string[] ss = rels.Split('!');
-            for (int p=0;p<9;p++)
+            for (int p=0;p<10;p++)
             {//Созаем отношения, поскольку изначально группа их не имеет
                 int asd = int.Parse(ss[p]);
                 msc.AllGC[p].GetComponent<Groups_Scripts>().Relative[IdGroup] = asd;
