@@ -213,7 +213,7 @@ namespace WarGroupsHost
             {
                 w.tag = "wrc";
                 w.prefab_flag = flag;
-                Ui.Add<SphereCollider>(w.gameObject).radius = 50f;
+                Ui.Add<SphereCollider>(w.gameObject);
                 w.my_sq_icon = Ui.Add<Image>(Ui.Obj("wc", w.transform)).transform;
                 GameObject body = Ui.Obj("body", w.transform);
                 body.tag = "warrior";

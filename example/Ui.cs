@@ -29,12 +29,12 @@ namespace WarGroupsHost
             return c;
         }
 
-        /// <summary>An object with a component: the fields that `set` gives, the rest filled (see Fill).</summary>
-        public static T Make<T>(string name, Transform parent = null, Action<T> set = null, bool active = true) where T : Component, new()
+        /// <summary>An object with a component: the fields that `set` gives, the rest but `leave` filled (see Fill).</summary>
+        public static T Make<T>(string name, Transform parent = null, Action<T> set = null, bool active = true, params string[] leave) where T : Component, new()
         {
             T c = Add<T>(Obj(name, parent, active));
             set?.Invoke(c);
-            Fill(c);
+            Fill(c, leave);
             return c;
         }
 
@@ -42,9 +42,7 @@ namespace WarGroupsHost
         /// its creator) and stay null.</summary>
         public static T Prefab<T>(string name, Action<T> set = null, params string[] runtime) where T : Component, new()
         {
-            T c = Add<T>(Obj(name));
-            set?.Invoke(c);
-            Fill(c, runtime);
+            T c = Make(name, null, set, true, runtime);
             Engine.MakePrefab(c.gameObject);
             return c;
         }
