@@ -51,6 +51,7 @@ namespace WarGroupsHost
         void Execute(string command)
         {
             List<string> words = Split(command);
+            if (words.Count == 0) return;
             string verb = words[0];
             try
             {
@@ -67,7 +68,7 @@ namespace WarGroupsHost
                 Engine.Frame();
                 if (Engine.SceneLoads != before) Engine.Frame();
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            catch (Exception e) when (e is FormatException || e is OverflowException || e is IndexOutOfRangeException || e is ArgumentException)
             {
                 Write("? " + e.Message);
             }
