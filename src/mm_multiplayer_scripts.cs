@@ -320,11 +320,11 @@ public class mm_multiplayer_scripts : MonoBehaviour {
       nexpnow-=1000;
     }
     sl_exp.value = nexpnow;
-    if (NowLevel > 3)   NowLevel = 1;
-    if (NowLevel > 7)  NowLevel = 2;
-    if (NowLevel > 10)  NowLevel = 3;
-    if (NowLevel > 15)  NowLevel = 4;
-    if (NowLevel > 25)  NowLevel = 5;
+    if (NowLevel > 3)   NowTextIdlevel = 1;
+    if (NowLevel > 7)  NowTextIdlevel = 2;
+    if (NowLevel > 10)  NowTextIdlevel = 3;
+    if (NowLevel > 15)  NowTextIdlevel = 4;
+    if (NowLevel > 25)  NowTextIdlevel = 4; //Legend is the last rank text (78..82)
     t_player_stat.text = (mm_main_scripts.MainMenuClass.EventText[78+NowTextIdlevel] + "\n" + mm_main_scripts.MainMenuClass.EventText[76]+" "+ NowLevel).ToUpper();
     PlayerPrefs.SetInt("pllvl", NowLevel);
   }

@@ -61,6 +61,18 @@ namespace Tests
             play.NoErrors();
         }
 
+        [Theory]
+        [InlineData(4500, "REGULAR / LEVEL 4", 4)]
+        [InlineData(12500, "MASTER / LEVEL 12", 12)]
+        [InlineData(30500, "LEGEND / LEVEL 30", 30)]
+        public void P1_past_3000_experience_the_level_keeps_counting_and_the_rank_rises(int exp, string stat, int level)
+        {
+            using var play = new Play();
+            PlayerPrefs.SetInt("pfexp", exp);
+            Assert.Contains("t_player_stat: " + stat, Tab(play));
+            Assert.Equal(level, PlayerPrefs.GetInt("pllvl"));
+        }
+
         [Fact]
         public void P2_an_invitation_is_listed_then_declined_or_accepted()
         {

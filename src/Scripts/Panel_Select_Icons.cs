@@ -25,6 +25,8 @@ public class Panel_Select_Icons : MonoBehaviour
     public void show_warriors(GameObject gpw)  //Запуск окна что нарисовать аву игроку
     {
         GameObjectPanelWait = gpw;
+        posx = 5;
+        posy = -5;
 
         int k = 0; //Счетчик иконок в ряду
         for (int i = 0; i < ArrayIconsWarrior.Length; i++)
@@ -57,6 +59,8 @@ public class Panel_Select_Icons : MonoBehaviour
     public void show_groups(GameObject gpw)  //Запуск окна выбора иконки группы
     {
         GameObjectPanelWait = gpw;
+        posx = 5;
+        posy = -5;
 
         int k = 0; //Счетчик иконок в ряду
         for (int i = 0; i < ArrayIconGroups.Length; i++)

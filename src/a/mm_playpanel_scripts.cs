@@ -211,9 +211,10 @@ public class mm_playpanel_scripts : MonoBehaviour
             btn_Map_to_Info.interactable = true;
 
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + Path, FileMode.Open);
-            SaveGameList = (List<GroupSave_Class>)bf.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(Application.persistentDataPath + Path, FileMode.Open))
+            {
+                SaveGameList = (List<GroupSave_Class>)bf.Deserialize(file);
+            }
 
             foreach (GroupSave_Class player in SaveGameList)
             {

@@ -242,12 +242,12 @@ public class mm_profilePanel_scripts : MonoBehaviour
                 }
                 if (ItemclassesArray[i].TagItem == TagItem & ItemclassesArray[i].Id == IdItem)
                 {
-                    ItemclassesArray[i].CountItems += 1;
+                    ItemclassesArray[i].CountItems += Count;
                     haveitem = true;
                     break;
                 }
             }
-            if (!haveitem && ItemclassesArray[nullitem].TagItem == string.Empty)
+            if (!haveitem && nullitem != 999)
             {
                 ItemclassesArray[nullitem].Id = IdItem;
                 ItemclassesArray[nullitem].TagItem = TagItem;
@@ -320,9 +320,10 @@ public class mm_profilePanel_scripts : MonoBehaviour
         if (File.Exists(Application.persistentDataPath + "/Wg_sys_msc.sgf"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/Wg_sys_msc.sgf", FileMode.Open);
-            mm_profilePanel_scripts.Cpls = (List<mm_player_Class>)bf.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(Application.persistentDataPath + "/Wg_sys_msc.sgf", FileMode.Open))
+            {
+                mm_profilePanel_scripts.Cpls = (List<mm_player_Class>)bf.Deserialize(file);
+            }
             foreach (mm_player_Class i in mm_profilePanel_scripts.Cpls)
             {
                 mm_player_Class.curcls = i;

@@ -315,7 +315,7 @@ public int[] RelativeArray;
             RelativeArray = new int[array_t_label_relat_group.Length];
             string loaded = PlayerPrefs.GetString("mgp_relat");
             string[] Values = loaded.Split('!');
-            for (int i = 0; i < RelativeArray.Length; i++)
+            for (int i = 0; i < RelativeArray.Length && i < Values.Length - 1; i++)
             {
                 RelativeArray[i] = int.Parse(Values[i]);
             }
