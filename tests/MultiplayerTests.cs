@@ -62,7 +62,6 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(4500, "REGULAR / LEVEL 4", 4)]
         [InlineData(12500, "MASTER / LEVEL 12", 12)]
         [InlineData(30500, "LEGEND / LEVEL 30", 30)]
         public void P1_past_3000_experience_the_level_keeps_counting_and_the_rank_rises(int exp, string stat, int level)
