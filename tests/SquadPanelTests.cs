@@ -109,6 +109,23 @@ public class SquadPanelTests
     }
 
     [Fact]
+    public void A_full_bag_keeps_on_the_fighter_the_weapon_and_armour_it_has_no_slot_for()
+    {
+        using var p = Campaign();
+        Add("Weapon", 9, 2);
+        Add("Armore", 5, 2);
+        for (int i = 12; i < 20; i++) Add("Equip", i, 1);
+        string bag = Inv(Squad);
+        Warrior_Scripts leader = First(Squad);
+        Select(p);
+        p.Do(Bag, "Inventory_Scripts.Press_To_WarWeapon", "Inventory_Scripts.Press_To_WarArmore");
+        Use(p, "Weapon");
+        Use(p, "Armore");
+        Assert.Equal((bag, 13, 9), (Inv(Squad), leader.Index_Weapon, leader.Index_Armore));
+        p.NoErrors();
+    }
+
+    [Fact]
     public void G13_renaming_shows_the_War_Content_lock()
     {
         using var p = Campaign();
@@ -292,6 +309,37 @@ public class SquadPanelTests
     }
 
     [Fact]
+    public void Tasks_ask_for_mutant_parts_or_artifacts()
+    {
+        using var p = Campaign();
+        for (int i = 0; i < 8; i++) Talk(p, "I_say_Hello", "I_Say_NeedWork", "I_say_i_accept_task 0", "Press_GoodBye");
+        int[] parts = Loader.itmc.array_all_mutant.Select(m => m.IdEquip).ToArray();
+        Assert.Contains(Loader.msc.ArrayMyTask, t => t.TagNeedItem == "Art");
+        Assert.All(Loader.msc.ArrayMyTask.Where(t => t.TagNeedItem == "Equip"), t => Assert.Contains(t.IdNeedItem, parts));
+        p.NoErrors();
+    }
+
+    [Theory]
+    [InlineData("click 0")]
+    [InlineData("QuesterPanel_Scripts.Press_i_true")]
+    [InlineData("QuesterPanel_Scripts.Press_i_false")]
+    public void A_task_answer_once_the_squad_is_gone_closes_the_dialog_and_time_runs(string answer)
+    {
+        using var p = Campaign();
+        Talk(p, "I_say_Hello", "I_Say_NeedWork", "I_say_i_accept_task 0", "Press_GoodBye");
+        Task_Svcls task = Loader.msc.ArrayMyTask[0];
+        Add(task.TagNeedItem, task.IdNeedItem, task.CountNeedItem);
+        List<Warrior_Scripts> fighters = Squad.Warriors.Where(w => w).Select(w => w.GetComponent<Warrior_Scripts>()).ToList();
+        Talk(p, "I_say_Hello", "i_say_complete_work");
+        if (answer != "click 0") p.Do("click 0");
+        foreach (Warrior_Scripts w in fighters) { w.Health = 0; w.CheckHealth(); }
+        p.Do("wait 0");
+        Assert.Contains("THE SQUAD NO LONGER EXISTS", p.Do(answer));
+        Assert.Equal((false, (float)Loader.lngc.TimScale), ((bool)p.Find<QuesterPanel_Scripts>(), Time.timeScale));
+        p.NoErrors();
+    }
+
+    [Fact]
     public void Prices_sale_percent_artifact_bonus_relation_discount()
     {
         using var p = Campaign();
@@ -368,7 +416,7 @@ public class SquadPanelTests
         Select(p);
         p.Do(Bag, "Inventory_Scripts.Press_To_Warrior 3");
         Assert.Contains("FIGHTER LIMIT FOR THIS SECTOR REACHED", p.Do("Inventory_WarAdded_Scripts#1.Press_buy"));
-        Assert.Contains("RECRUITING IS ON COOLDOWN, PLEASE WAIT", p.Do(Ok, "Inventory_WarAdded_Scripts#1.Press_buy"));
+        Assert.Contains("FIGHTER LIMIT FOR THIS SECTOR REACHED", p.Do(Ok, "Inventory_WarAdded_Scripts#1.Press_buy")); // a refusal starts no cooldown
         p.Do(Ok, "Inventory_Scripts.Press_Close_Invent", "wait 26");
         Duty.WarriorInSector = 3;
         Duty.money = 1000;

@@ -9,7 +9,7 @@ public class MainMethods_Scripts
     {
         Task_Svcls CurTask = new Task_Svcls();
 
-        int Clastask = Random.Range(0, 1); //Тахническое число
+        int Clastask = Random.Range(0, 2); //Тахническое число
         int idItem = 999;   //Предмет который нужно будет сдать
         string tagitem = "Null";    //класс предмета
         int countitem = 1;          //колличество предмета которок нужно сдать
@@ -20,14 +20,14 @@ public class MainMethods_Scripts
         {
             case 0: //Сдача предмета
 
-                idItem = Random.Range(15, Loader.itmc.array_all_mutant.Length);   //Определение предмета для сдачи
+                idItem = Loader.itmc.array_all_mutant[Random.Range(0, Loader.itmc.array_all_mutant.Length)].IdEquip;   //Определение предмета для сдачи - то, что оставляет мутант
                 tagitem = "Equip";                                          //Сноска на массив предметов - экипировка
                 countitem = Random.Range(5, 15);                          //Определение количества 5-15
                 moneyreward = Loader.itmc.all_equip[idItem].Price * countitem;  //Определение цены предмета - Цена предмета умножается на количество предметов
                 break;
 
             case 1:
-                idItem = Random.Range(0, Loader.itmc.all_artifact.Capacity);      //Определение предмета для сдачи
+                idItem = Random.Range(0, Loader.itmc.all_artifact.Count);      //Определение предмета для сдачи
                 tagitem = "Art";                                            //Сноска на массив предметов - артефактов
                 countitem = Random.Range(1, 5);                           //Определение необходимого количества
                 moneyreward = 2500 + Loader.itmc.all_artifact[idItem].Price * countitem;    //Определение цены предмета - Цена предмета умножается на количество предметов + цену сдачи

@@ -205,7 +205,7 @@ public class QuesterPanel_Scripts : MonoBehaviour
 		if (!SquadeInformer)
 		{
 			Loader.msc.show_panel_message(Loader.lngc.EventsText[9], Loader.lngc.EventsText[76]);
-			UnityEngine.Object.Destroy(base.gameObject);
+			DestroyPanel();
 			return;
 		}
 		Iselectmytaskid = IdtaskinMsc;
@@ -228,7 +228,7 @@ public class QuesterPanel_Scripts : MonoBehaviour
 		if (!SquadeInformer)
 		{
 			Loader.msc.show_panel_message(Loader.lngc.EventsText[9], Loader.lngc.EventsText[76]);
-			UnityEngine.Object.Destroy(base.gameObject);
+			DestroyPanel();
 		}
 		else if (Loader.msc.DeleteitemfromSquade(SquadeInformer, Loader.msc.ArrayMyTask[Iselectmytaskid].CountNeedItem, Loader.msc.ArrayMyTask[Iselectmytaskid].IdNeedItem, Loader.msc.ArrayMyTask[Iselectmytaskid].TagNeedItem))
 		{
@@ -272,7 +272,7 @@ public class QuesterPanel_Scripts : MonoBehaviour
 		if (!SquadeInformer)
 		{
 			Loader.msc.show_panel_message(Loader.lngc.EventsText[9], Loader.lngc.EventsText[76]);
-			UnityEngine.Object.Destroy(base.gameObject);
+			DestroyPanel();
 			return;
 		}
 		Text text = t_mestext;

@@ -209,12 +209,13 @@ public class Inventory_Scripts : MonoBehaviour
         this.Pnl_info_statarmwpn.SetActive(false);
     }
 
-    public void DblClcToWeapon(int IdWpn = 0)
+    public bool DblClcToWeapon(int IdWpn = 0)
     {
         if ((UnityEngine.Object)this.SquadeInformer == (UnityEngine.Object)null)
         {
             Loader.msc.show_panel_message(Loader.lngc.EventsText[9], Loader.lngc.EventsText[76], false, false);
             this.Press_Close_Invent(false);
+            return false;
         }
         else
         {
@@ -243,6 +244,14 @@ public class Inventory_Scripts : MonoBehaviour
 
                 if (flag)
                 {
+                    if (index1 < 0)
+                    {
+                        this.NowWarrior.GetComponent<Warrior_Scripts>().Index_Weapon = indexWeapon;
+                        this.NowWarrior.GetComponent<Warrior_Scripts>().Refresh_Weapon();
+                        this.Refresh_Weapon_armore_info();
+                        return false;
+                    }
+
                     this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index1].TagItem = "Weapon";
                     this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index1].Id = indexWeapon;
                     this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index1].CountItems = 1;
@@ -252,17 +261,19 @@ public class Inventory_Scripts : MonoBehaviour
             }
 
             if (Loader.lngc.IdGame != 3)
-                return;
+                return true;
             Multiplayer_Listener.send_message("wn&" + this.NowWarrior.GetComponent<Warrior_Scripts>().UID + "&" + IdWpn, true);
+            return true;
         }
     }
 
-    public void DblClcToArmore(int IdWArm = 0)
+    public bool DblClcToArmore(int IdWArm = 0)
     {
         if ((UnityEngine.Object)this.SquadeInformer == (UnityEngine.Object)null)
         {
             Loader.msc.show_panel_message(Loader.lngc.EventsText[9], Loader.lngc.EventsText[76], false, false);
             this.Press_Close_Invent(false);
+            return false;
         }
         else
         {
@@ -291,6 +302,14 @@ public class Inventory_Scripts : MonoBehaviour
 
                 if (flag)
                 {
+                    if (index1 < 0)
+                    {
+                        this.NowWarrior.GetComponent<Warrior_Scripts>().Index_Armore = indexArmore;
+                        this.NowWarrior.GetComponent<Warrior_Scripts>().Refresh_Armore();
+                        this.Refresh_Weapon_armore_info();
+                        return false;
+                    }
+
                     this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index1].TagItem = "Armore";
                     this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index1].Id = indexArmore;
                     this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index1].CountItems = 1;
@@ -300,9 +319,10 @@ public class Inventory_Scripts : MonoBehaviour
             }
 
             if (Loader.lngc.IdGame != 3)
-                return;
+                return true;
             Multiplayer_Listener.send_message(
                 "ar&" + this.NowWarrior.GetComponent<Warrior_Scripts>().UID + "&" + IdWArm, true);
+            return true;
         }
     }
 

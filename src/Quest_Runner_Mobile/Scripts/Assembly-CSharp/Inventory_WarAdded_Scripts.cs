@@ -42,13 +42,13 @@ public class Inventory_WarAdded_Scripts : MonoBehaviour
     {
         if ((double)Time.time > (double)Loader.msc.last_time_buy_warrior + 25.0)
         {
-            Loader.msc.last_time_buy_warrior = Time.time;
             if (Loader.lngc.MGC.GetComponent<Groups_Scripts>().WarriorInSector < Loader.lngc.MGC.GetComponent<Groups_Scripts>().MaxWarriorInSector)
             {
                 if (Loader.lngc.MGC.GetComponent<Groups_Scripts>().money >= this.Price)
                 {
                     if (Loader.msc.added_warrior_to_squade(this.Invent.GetComponent<Inventory_Scripts>().SquadeInformer, Loader.lngc.IdGroup, this.Invent.GetComponent<Inventory_Scripts>().IdWarriorBuys, this.IdRank, this.RandomName, false) != null)
                     {
+                        Loader.msc.last_time_buy_warrior = Time.time;
                         Loader.msc.AddMoney(-this.Price, Loader.lngc.IdGroup);
                         this.Invent.GetComponent<Inventory_Scripts>().Press_Close_Invent(true);
                     }

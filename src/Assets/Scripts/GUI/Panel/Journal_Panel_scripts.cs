@@ -132,16 +132,16 @@ public class Journal_Panel_scripts : MonoBehaviour {
 		var ypos = -1.0f;
 		switch(TagItem){
 			case "Weapon":
-			CountItem = Loader.itmc.all_weapon.Capacity;
+			CountItem = Loader.itmc.all_weapon.Count;
 			break;
 			case "Armore":
-			CountItem = Loader.itmc.all_armore.Capacity;
+			CountItem = Loader.itmc.all_armore.Count;
 			break;
 			case "Equip":
-			CountItem = Loader.itmc.all_equip.Capacity-2;
+			CountItem = Loader.itmc.all_equip.Count-2;
 			break;
 			case "Art":
-			CountItem = Loader.itmc.all_artifact.Capacity;
+			CountItem = Loader.itmc.all_artifact.Count;
 			break;
 			case "Mutant":
 			CountItem = Loader.itmc.array_all_mutant.Length;

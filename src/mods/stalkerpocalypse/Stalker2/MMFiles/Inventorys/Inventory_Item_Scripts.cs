@@ -56,13 +56,13 @@ public class Inventory_Item_Scripts : MonoBehaviour, IPointerClickHandler, IPoin
 
 						//Если Оружие
 							case "Weapon":
-							MainPanel.GetComponent<Inventory_Scripts> ().DblClcToWeapon (Id);
+							_inv_sroll = MainPanel.GetComponent<Inventory_Scripts> ().DblClcToWeapon (Id);
 							Loader.msc.AS_Interface.PlayOneShot(Loader.Voice.WeaponChange); //Звук экипировки
 							break;
 
 						//Если Броня
 							case "Armore":
-							MainPanel.GetComponent<Inventory_Scripts> ().DblClcToArmore (Id);
+							_inv_sroll = MainPanel.GetComponent<Inventory_Scripts> ().DblClcToArmore (Id);
 							Loader.msc.AS_Interface.PlayOneShot(Loader.Voice.InventClick); //Звук экипировки
 							break;
 
