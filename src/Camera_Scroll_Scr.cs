@@ -66,7 +66,7 @@ public class Camera_Scroll_Scr : MonoBehaviour {
             Cam.orthographicSize += difference * OrthoZoomSpeed;
             Cam.orthographicSize = Mathf.Clamp(Camera.main.orthographicSize, 1.5f, 3.3f);
 
-            Speed -= OrthoZoomSpeed * 5;
+            Speed += difference * OrthoZoomSpeed * 5;
             Speed = Mathf.Clamp(Speed, 0.4f, Speedmax);
 
             Refresh_MinMaxes();

@@ -87,6 +87,7 @@ public class CapturePoint_Scripts : MonoBehaviour {
     {
         Abort_Capturing(); // удаляем захватывающий круг
         enabled = false;
+        if (!SquafeZahvat) return; // отряд погиб в последний момент: захвата нет
         int oldidgp = LocalZahvat.GetComponent<Local_Scripts>().IdGpCapture;
         int squadid = SquafeZahvat.GetComponent<Squade_Scripts>().GroupId ;
         int LocalId = LocalZahvat.GetComponent<Local_Scripts>().LocalId;

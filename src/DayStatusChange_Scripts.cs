@@ -21,6 +21,6 @@ public class DayStatusChange_Scripts : MonoBehaviour
 
     void Update ()
     {
-        MapTx.color = Color.Lerp(MapTx.color, Nowcolor, speed * Time.fixedDeltaTime);
+        MapTx.color = Color.Lerp(MapTx.color, Nowcolor, speed * Time.deltaTime);
     }
 }

@@ -155,6 +155,7 @@ namespace Tests
             int[] money = Loader.msc.AllGC.Select(g => g.GetComponent<Groups_Scripts>().money).ToArray();
             survive.Wawe = 9;
             survive.MonsterLive = 1;
+            survive.mt_Count = 0;// the wave's last mutant, none left to come
             string screen = play.Do("Survive_Scripts.Check_Wave_Complete");
             Assert.Equal(money.Select(m => m + 1500), Loader.msc.AllGC.Select(g => g.GetComponent<Groups_Scripts>().money));
             Assert.Contains("t_reward_next: REWARD FOR THE WAVE: 3750 RUB", screen);
@@ -163,6 +164,28 @@ namespace Tests
             Assert.Equal(0, PlayGamesPlatform.Instance.GetAchievementSteps("ACHIEVEMENT_ID_WAVE_20"));
             Assert.Contains("t_resinfo: WAVES SURVIVED: 9", play.Do("Survive_Scripts.endGame"));
             Assert.Equal(2250, Int("pfmn"));
+            Assert.Contains("t_addcoin: 45 RUB", play.Do("wait 0.05"));// 22.5 a frame, no part of it lost
+            play.NoErrors();
+        }
+
+        [Fact]
+        public void A_wave_split_in_batches_ends_only_when_its_last_batch_is_killed()
+        {
+            using var play = new Play();
+            Open(play);
+            Pick(play, 1, 0, 0);
+            Pick(play, 2, 8, 9);
+            Start(play);
+            Survive_Scripts survive = play.Find<Survive_Scripts>();
+            int money = Group(0).money;
+            play.Do("Survive_Scripts.Press_SkipTime", "wait 5.5");
+            Assert.True(survive.mt_Count > 0);// the next batch comes in 5 to 10 seconds
+            string[] kill = Engine.FindAll<Monster_Scripts>().Select(m => "Monster_Scripts#1.CheckHealth 100000 0").Append("wait 1").ToArray();
+            play.Do(kill);
+            Assert.Equal((1, money), (survive.Wawe, Group(0).money));
+            for (int t = 0; t < 10 && survive.mt_Count > 0; t++) play.Do("wait 1");
+            play.Do(Engine.FindAll<Monster_Scripts>().Select(m => "Monster_Scripts#1.CheckHealth 100000 0").ToArray());
+            Assert.Equal((2, money + 1500), (survive.Wawe, Group(0).money));
             play.NoErrors();
         }
 

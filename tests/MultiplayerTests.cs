@@ -260,6 +260,36 @@ namespace Tests
         }
 
         [Fact]
+        public void A_dropped_connection_shows_one_filled_end_panel()
+        {
+            using var play = new Play();
+            Tab(play);
+            Match(play);
+            PlayGamesPlatform.Instance.RealTime.LeaveRoom();
+            Assert.Contains("t_winlose_status: YOU LEFT THE GAME", play.Do("wait 0.05"));
+            Assert.Single(Engine.FindAll<Multiplayer_wlpnl_Scripts>());
+            Assert.Equal(0, PlayerPrefs.GetInt("pfmn"));
+            play.NoErrors();
+        }
+
+        [Fact]
+        public void A_squad_fights_a_mutant_without_telling_the_other_player()
+        {
+            using var play = new Play();
+            Tab(play);
+            Match(play);
+            play.Do("MainScript.CallMutant", "wait 1");
+            Warrior_Scripts mine = Engine.FindAll<Warrior_Scripts>().First(w => w.IdGroups == 8);
+            Monster_Scripts m = Engine.FindAll<Monster_Scripts>()[0];
+            m.transform.position = m.MovePosition = mine.transform.position;
+            Sent(play);
+            play.Do("wait 0.5");
+            Assert.True(Engine.FindAll<Warrior_Scripts>().Any(w => w.AttackTarget == m.transform));
+            Assert.DoesNotContain(Sent(play), x => x.StartsWith("watk"));
+            play.NoErrors();
+        }
+
+        [Fact]
         public void P9_avatar_icons_are_bought_once_with_rub_and_the_update_link_prints()
         {
             using var play = new Play();

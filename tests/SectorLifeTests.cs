@@ -339,6 +339,20 @@ namespace Tests
         }
 
         [Fact]
+        public void A_bot_without_a_base_still_picks_a_target_and_trains_again_at_its_next_base()
+        {
+            using var play = Start();
+            Bot_gc_Scripts bot = ms.AllGC[4].GetComponent<Bot_gc_Scripts>();
+            play.Do("MainScript.Local_Captured 9 0 4 false", "MainScript.Local_Captured 6 0 4 false");
+            Assert.Equal(0, bot.retGetFreeLowdistLocal());// no base to measure from: the first free or enemy place
+            Until(play, () => Local(6).IdGpCapture == 4, 120);// the squad in training found no base to come out at
+            Assert.Equal((Locals[6], 1), (Group(4).BaseLocal, Squads(4).Count));
+            Until(play, () => Squads(4).Count > 1, 60);
+            Assert.Equal(2, Squads(4).Count);
+            play.NoErrors();
+        }
+
+        [Fact]
         public void A_road_carries_only_the_squads_near_it_with_their_fighters_as_they_were()
         {
             using var play = Start();

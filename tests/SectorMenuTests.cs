@@ -188,6 +188,23 @@ namespace Tests
         }
 
         [Fact]
+        public void Tactics_upgrades_raise_the_damage_and_armour_of_a_squad_trained_after()
+        {
+            using var play = new Play();
+            Start(play);
+            play.Do("MainScript.AddMoney 30000 1", "click Local0", "GameUI_Scripts.press_open_upgrade_panel", "upgrade_panel_scripts.press_up_assault_tactic",
+                "upgrade_panel_scripts.press_up_money", "upgrade_panel_scripts.press_up_defence_tactic", "upgrade_panel_scripts.press_up_money", "upgrade_panel_scripts.Press_closePanl");
+            Assert.True(Loader.msc.up_attacking > 0 && Loader.msc.up_defence_tactic > 0);
+            Pda(play, 1);
+            play.Do("Pda_Warrior_Scripts#1.Prss_to_Warrior", "Pda_SquadePanel_Scripts.Prss_Button_Create_New", "pda_panel_Scripts.Press_Close_Pda", "wait 22");
+            Warrior_Scripts w = Fighters(Squads(1).Last()).Single();
+            int damage = Loader.itmc.all_weapon[w.Index_Weapon].Damage;
+            Assert.Equal(damage + damage * Loader.msc.up_attacking / 100, w.Damage_Weapon);
+            Assert.Equal(Loader.itmc.all_armore[w.Index_Armore].Armore + Loader.msc.up_defence_tactic, w.Armore);
+            play.NoErrors();
+        }
+
+        [Fact]
         public void G27_the_message_box_closes_and_its_ad_and_store_grant_nothing()
         {
             using var play = new Play();

@@ -107,7 +107,6 @@ public class MultiplayerGo : MonoBehaviour {
     public void i_leave_game() {
         if (!GameOver) {
             GameOver = true;
-            GameObject ff = Instantiate(Loader.msc.GameWinMpGame);
             int money = 0;
             int rates = 0;
             int exps = 0;

@@ -119,7 +119,7 @@ public class FG_Config_Panel : MonoBehaviour
                 GameObject GTR = Instantiate(Loader.msc.Pref_MapTrader);
                 GTR.transform.SetParent(Loader.lngc.m_npc_cnt.transform);
                 GTR.transform.localScale = new Vector3(1, 1, 1);
-                GTR.transform.rotation = new Quaternion(0, 0, 0, 0);
+                GTR.transform.rotation = Quaternion.identity;
                 GTR.GetComponent<Trader_Scripts>().Id_Npc = 0;
                 GTR.GetComponent<RectTransform>().anchoredPosition3D = LocalManage.GetComponent<RectTransform>().anchoredPosition3D + new Vector3(-23, UnityEngine.Random.Range(-10f,10f), 0);
                 LocalManage.GetComponent<Local_Scripts>().Npc_on_local = new GameObject[2];

@@ -40,8 +40,7 @@ public class FastGame_EndPfb_Spripts : MonoBehaviour
     void Update()
     {
         StartBask = Mathf.MoveTowards(StartBask, AddBaks, SpeedChage);
-        StartBask = Mathf.Floor(StartBask);
-        t_addcoin.text = string.Empty + StartBask + " RUB";
+        t_addcoin.text = string.Empty + Mathf.Floor(StartBask) + " RUB";
     }
 
     public void Prss_reloadGame()

@@ -234,7 +234,7 @@ public class Survive_Scripts : MonoBehaviour
 	public void Check_Wave_Complete()
 	{
 		MonsterLive--;
-		if (MonsterLive <= 0)
+		if (MonsterLive <= 0 && mt_Count <= 0)
 		{
 			for (int i = 0; i < Loader.msc.AllGC.Length; i++)
 			{

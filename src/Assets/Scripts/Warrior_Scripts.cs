@@ -65,12 +65,12 @@ public class Warrior_Scripts : MonoBehaviour, IPointerClickHandler, IPointerUpHa
         my_agent = gameObject.GetComponent<NavMeshAgent>();
         my_agent.speed = mspeed_def;
 
-        Refresh_Weapon();
-        Refresh_Armore();
-
         if (IdGroups == Loader.lngc.IdGroup) {
             MySquade = true;
         }
+
+        Refresh_Weapon();
+        Refresh_Armore();
 
         my_collider.enabled = true;
 
@@ -188,7 +188,7 @@ public class Warrior_Scripts : MonoBehaviour, IPointerClickHandler, IPointerUpHa
             Mark.transform.SetParent(Loader.lngc.MapCnvs);
             Mark.transform.position = MovePosition;
             Mark.transform.localScale = new Vector3(1, 1, 1);
-            Mark.transform.rotation = new Quaternion(0, 0, 0, 0);
+            Mark.transform.rotation = Quaternion.identity;
             Loader.msc.LineRender.GetComponent<MoveLiner_Scripts>().reload_sq_informer(Mark, my_agent);
 
             if (SquadeCore.GetComponent<Squade_Scripts>().FingArt) {
@@ -239,7 +239,7 @@ public class Warrior_Scripts : MonoBehaviour, IPointerClickHandler, IPointerUpHa
 
     public void SetNewMovePos(Vector3 MovePos, bool dont_send = false) {
         MovePosition = MovePos;
-        squade_move();
+        squade_move(dont_send);
         if (Loader.lngc.IdGame == 3 && !dont_send) {
             string mssg = "nmp&"+ UID + "&" + MovePosition.x + "&" + MovePosition.z;
             Multiplayer_Listener.send_message(mssg);
@@ -264,10 +264,10 @@ public class Warrior_Scripts : MonoBehaviour, IPointerClickHandler, IPointerUpHa
         AttackTarget = Target;
         Attack = true;
         my_collider.enabled = false;
-        squade_stop();
+        squade_stop(dont_send);
 
         if (Loader.lngc.IdGame == 3 && !dont_send) {
-            Multiplayer_Listener.send_message("watk&" + UID + "&" + Target.GetComponent<Warrior_Scripts>().UID, true);
+            if (Target.GetComponent<Warrior_Scripts>()) Multiplayer_Listener.send_message("watk&" + UID + "&" + Target.GetComponent<Warrior_Scripts>().UID, true);
 
             send_my_position();
         }

@@ -421,8 +421,11 @@ public class Loader : MonoBehaviour {//
         {			
 			BinaryFormatter binaryFormatter = new BinaryFormatter ();//Подгружаем двоичный форматер для реализации загрузки
 			FileStream file = File.Open(Application.persistentDataPath + filePath, FileMode.Open);//Открываем в директории файл с данным сохранением
-			SaveGameList = (List<GroupSave_Class>)binaryFormatter.Deserialize(file);//Десериализуем список
-			file.Close();//Закрываем файл 
+			try {
+				SaveGameList = (List<GroupSave_Class>)binaryFormatter.Deserialize(file);//Десериализуем список
+			} finally {
+				file.Close();//Закрываем файл 
+			}
 			
 			foreach(GroupSave_Class gc in SaveGameList){//Обрабатываем список сохранения
 				GroupSave_Class.CurCls=gc;//Даем статической переменной ссылку на текущий класс

@@ -64,20 +64,21 @@ public class Bot_gc_Scripts : MonoBehaviour
 
 			WarriorsNewSq = new int[] {1, 0, ID111, ID121};
 			if(MyGc.LevelGroup > 11) {
-				WarriorsNewSq = new int[] {3, 3, Random.Range(2, 3), Random.Range(1, 3)};
+				WarriorsNewSq = new int[] {3, 3, Random.Range(2, 4), Random.Range(1, 3)};
 			}
 			else if(MyGc.LevelGroup > 9) {
-				WarriorsNewSq = new int[] {3, Random.Range(2, 3), Random.Range(1, 3), ID111};
+				WarriorsNewSq = new int[] {3, Random.Range(2, 4), Random.Range(1, 3), ID111};
 			}
 			else if(MyGc.LevelGroup > 7) {
-				WarriorsNewSq = new int[] {Random.Range(2, 3), Random.Range(1, 3), Random.Range(0, 2), Random.Range(0, 1)};
+				WarriorsNewSq = new int[] {Random.Range(2, 4), Random.Range(1, 3), Random.Range(0, 2), Random.Range(0, 2)};
 			}
 			else if(MyGc.LevelGroup > 3) {
-				WarriorsNewSq = new int[] {Random.Range(1, 2), Random.Range(0, 2), 1, Random.Range(0, 1)};
+				WarriorsNewSq = new int[] {Random.Range(1, 3), Random.Range(0, 2), 1, Random.Range(0, 2)};
 			}
 			//предварительный рассчёт стоимости отряда
 			//я делаю его здесь, чтобы юнит, если он копит деньги на отряд не занимал очередь от других юнитов
 			price_all_squade = 0;
+			time_all_squade = 0;
 			for(int i = 0; i < WarriorsNewSq.Length; i++)
 			{
 				if(WarriorsNewSq[i] != 999) {
@@ -96,6 +97,7 @@ public class Bot_gc_Scripts : MonoBehaviour
 
 	private void create_new_squade()
 	{
+		creating = false;
 		if(MyGc.BaseLocal)
 		{
 			time_all_squade = 0;
@@ -107,7 +109,6 @@ public class Bot_gc_Scripts : MonoBehaviour
 			CSC.Warrior_Array_idsrank = WarriorsNewSq;
 			CSC.NameSq = MainMethods_Scripts.get_squade_name();
 			AddedSqonlist(Loader.msc.create_new_squade(CSC, IdMyGroup, uldwel, VSP, false));
-			creating = false;
 			check_group_to_new_warriors();
 		}
 	}
@@ -129,6 +130,7 @@ public class Bot_gc_Scripts : MonoBehaviour
 	{
 		if(Idcharacter != 1)
 		{
+			sq_on_base_now = 0;
 			for(int i = 0; i < ArraySqOnBase.Length; i++)
 			{
 				if(ArraySqOnBase[i])
@@ -177,6 +179,10 @@ public class Bot_gc_Scripts : MonoBehaviour
 			}
 		}
 
+		if(!MyGc.BaseLocal && array_low_distanc_local[0] != 999)
+		{
+			return array_low_distanc_local[0];//нет базы, от которой мерить: первая свободная или вражеская локация
+		}
 		float distance = 9999;
 		int ellocalID = 0;
 		if(LastBase)
