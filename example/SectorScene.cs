@@ -467,6 +467,7 @@ namespace WarGroupsHost
                 squads.btn_merc_open = Ui.Add<Button>(Ui.Obj("btn_merc_open", st));
                 squads.btn_create_new_squade = Ui.Add<Button>(Ui.Obj("btn_create_new_squade", st));
                 squads.btn_create_merc_squade = Ui.Add<Button>(Ui.Obj("btn_create_merc_squade", st)).gameObject;
+                squads.btn_create_merc_squade.GetComponent<Button>().onClick.AddListener(squads.Press_Create_MercSquade);// locked until a location is picked
                 squads.Panel_Merc = Ui.Obj("Panel_Merc", st, false);
                 squads.subPanel_merc_target = Ui.Obj("subPanel_merc_target", squads.Panel_Merc.transform, false);
                 squads.ArrayMercs = Ui.Many(6, i => Ui.Add<Button>(Ui.Obj("btn_merc" + i, squads.Panel_Merc.transform)).gameObject);

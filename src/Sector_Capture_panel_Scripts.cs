@@ -43,6 +43,7 @@ public class Sector_Capture_panel_Scripts : MonoBehaviour {
 
         int expfree = PlayerPrefs.GetInt("pfexp");
         expfree += Random.Range(25,35);
+        PlayerPrefs.SetInt("pfexp", expfree);
         int gift = PlayerPrefs.GetInt("freegift");
         gift += 1;
         PlayerPrefs.SetInt("freegift", gift);

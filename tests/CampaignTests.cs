@@ -112,7 +112,7 @@ namespace Tests
             play.Do("GameUI_Scripts.Press_Pda_Open", "pda_panel_Scripts.Open_Panel 1", "Pda_Warrior_Scripts#1.Prss_to_Warrior");
             Assert.Contains("t_message: YOU HAVE NO BASE", play.Do("Pda_SquadePanel_Scripts.Prss_Button_Create_New"));
             play.Do("Message_Scripts.destr", "pda_panel_Scripts.Press_Close_Pda", "drag Warrior(Clone)#1 -3 -3.5", "wait 90");
-            Assert.Contains("ploc_t_group: Controlled by: <color=otange>Wolves</color>", play.Do("click Local1", "GameUI_Scripts.Press_Make_base"));
+            Assert.Contains("ploc_t_group: Controlled by: <color=orange>Wolves</color>", play.Do("click Local1", "GameUI_Scripts.Press_Make_base"));
             Assert.Equal(Local(1).gameObject, Group(10).BaseLocal);
             play.NoErrors();
         }
@@ -155,10 +155,12 @@ namespace Tests
             string s = play.Do("click Local3");
             Assert.Contains("ploc_t_name_local: Unknown location\nploc_t_group: Controlled by mutants\nploc_t_protect: Danger zone", s.Replace("\r", ""));
             s = play.Do("click Local9");
-            Assert.Contains("ploc_t_name_local: Basement\nploc_t_group: Controlled by: <color=otange>Freedom anarchists</color>\nploc_t_protect: Safe", s.Replace("\r", ""));
+            Assert.Contains("ploc_t_name_local: Basement\nploc_t_group: Controlled by: <color=orange>Freedom anarchists</color>\nploc_t_protect: Safe", s.Replace("\r", ""));
             s = play.Do("click Warrior(Clone)#1").Replace("\r", "");
             Assert.Contains($"psq_t_namesquade: {Squads(1)[0].PlNameSq.ToUpper()}\npsq_t_damage: 70\npsq_t_armore: 9%\npsq_t_radiation: 0\npsq_t_hunger: 0", s);// 24 + 30 + 8 + 8 a second
             Assert.Contains("psq_t_hunger: --", play.Do("click Warrior(Clone)#5"));// a rival's squad hides its state
+            play.Find<GameUI_Scripts>().Informer = Ms.create_new_squade(new CreaterSqClass { NameSq = "Empty" }, 1, new Vector3(0f, 0f, 0f), Local(0).transform.position, false);
+            Assert.Contains("psq_t_namesquade: EMPTY\npsq_t_damage: 0\npsq_t_armore: 0%", play.Do("GameUI_Scripts.Press_Open_Panel").Replace("\r", ""));// a squad with no fighters left
             Monster_Scripts mutant = Engine.FindAll<Monster_Scripts>().First();
             Assert.Contains($"t_mut_name: <SIZE=9><COLOR=SILVER>{mutant.Name.ToUpper()}</COLOR></SIZE> / DAMAGE<COLOR=SILVER> {mutant.Damage * 10 / (int)(mutant.AttackSpeed * 10)}</COLOR>  ARMOUR<COLOR=SILVER> {mutant.Armore}%", play.Do("click Monster(Clone)#1"));
             play.NoErrors();

@@ -226,12 +226,13 @@ namespace Tests
         {
             using var play = Start();
             play.Do(new[] { 2, 3, 5, 6, 7, 8, 9 }.Select(i => $"MainScript.Local_Captured {i} 0 999 false").ToArray());
-            int money = Group(0).money, gifts = PlayerPrefs.GetInt("freegift");
+            int money = Group(0).money, gifts = PlayerPrefs.GetInt("freegift"), exp = PlayerPrefs.GetInt("pfexp");
             string screen = Go(play, 1) + Until(play, () => ms.ThisSectorCaptured == 1, 30) + play.Do("wait 0.1");
             foreach (string t in new[] { "t_label: SECTOR CAPTURED!", "LOCATIONS CAPTURED:      <COLOR=ORANGE>10 / 10</COLOR>", "SavedMessage(Clone): SAVED" })
                 Assert.Contains(t, screen);
             Assert.Equal((money + 10000, 500, 1, gifts + 1), (Group(0).money, Group(0).Exp, ms.upPoint, PlayerPrefs.GetInt("freegift")));
             Assert.Equal((1, 0f), (Saved().ArraySector[0].sector_captured, Time.timeScale));
+            Assert.InRange(PlayerPrefs.GetInt("pfexp") - exp, 25, 34);// the player's free experience
             play.Do("Sector_Capture_panel_Scripts.Prss_close", "wait 1");
             Assert.Empty(Engine.FindAll<WarGroups_GameOwerPanel_Scripts>());// other sectors still to take: the war goes on
             play.Do("MainScript.Local_Captured 1 4 0 false", "MainScript.Local_Captured 1 0 4 false", "wait 1");

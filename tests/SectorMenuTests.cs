@@ -132,6 +132,8 @@ namespace Tests
             Assert.Equal(new[] { true, false, false, false, false, false }, pda.ArrayMercs.Select(m => m.GetComponent<Button>().interactable));
             play.Do("Pda_SquadePanel_Scripts.Press_to_MercSquade 0");
             Assert.False(pda.btn_create_merc_squade.GetComponent<Button>().interactable); // no target chosen yet
+            play.Do("set DroplistLocals " + Loader.lngc.LocalsArray.Length, "Pda_SquadePanel_Scripts.SelectLocalIndpl"); // "not selected" is no target
+            Assert.Contains("? btn_create_merc_squade is not on screen", play.Do("Pda_SquadePanel_Scripts.Press_Create_MercSquade"));
             Assert.Contains("caption: Dormitory", play.Do("set DroplistLocals 5", "Pda_SquadePanel_Scripts.SelectLocalIndpl"));
             Assert.Contains("Mercenaries are on their way", play.Do("Pda_SquadePanel_Scripts.Press_Create_MercSquade"));
             Squade_Scripts merc = Squads(1).Single(s => s.Adids == 1);
@@ -176,7 +178,7 @@ namespace Tests
             using var play = new Play();
             Start(play);
             Pda(play, 1);
-            play.Do("Pda_SquadePanel_Scripts.Press_Show_MercSquadePanel", "Pda_SquadePanel_Scripts.Press_to_MercSquade 0", "set DroplistLocals 5", "Pda_SquadePanel_Scripts.Press_Create_MercSquade");
+            play.Do("Pda_SquadePanel_Scripts.Press_Show_MercSquadePanel", "Pda_SquadePanel_Scripts.Press_to_MercSquade 0", "set DroplistLocals 5", "Pda_SquadePanel_Scripts.SelectLocalIndpl", "Pda_SquadePanel_Scripts.Press_Create_MercSquade");
             Pda(play, 3);
             Text[] history = Engine.FindAll<Text>().Where(t => t.name == "Prefab_message(Clone)").OrderByDescending(t => t.GetComponent<RectTransform>().anchoredPosition.y).ToArray();
             Assert.Equal(2, history.Length);

@@ -216,7 +216,7 @@ public class Pda_SquadePanel_Scripts : MonoBehaviour
     }
     public void SelectLocalIndpl()
     {
-        btn_create_merc_squade.GetComponent<Button>().interactable = true;
+        btn_create_merc_squade.GetComponent<Button>().interactable = DroplistLocals.value < Loader.lngc.LocalsArray.Length;
     }
     public void Press_Create_MercSquade()
     {
@@ -283,8 +283,8 @@ public class Pda_SquadePanel_Scripts : MonoBehaviour
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + Path, FileMode.Open);
-            Cpls = (List<mm_player_Class>)bf.Deserialize(file);
-            file.Close();
+            try { Cpls = (List<mm_player_Class>)bf.Deserialize(file); }
+            finally { file.Close(); }
             foreach (mm_player_Class item in Cpls)
             {
                 mm_player_Class.curcls = item;

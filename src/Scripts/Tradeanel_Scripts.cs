@@ -450,7 +450,7 @@ public class Tradeanel_Scripts: MonoBehaviour{
     }
  }//Конец брони
 
- TrInvRc.sizeDelta = new Vector2(TrInvRc.sizeDelta.x,TrInvRc.sizeDelta.y+Mathf.Abs(Fy));//Добавляем к контенту с инвенторем сдвиг забитой ячейки
+ TrInvRc.sizeDelta = new Vector2(TrInvRc.sizeDelta.x,Mathf.Abs(Fy));//Высота контента с инвенторем - сдвиг забитой ячейки
   }
   #endregion
 
@@ -571,7 +571,7 @@ public class Tradeanel_Scripts: MonoBehaviour{
     }
  }//Конец цикла
 
-  MyInvRc.sizeDelta = new Vector2(MyInvRc.sizeDelta.x,MyInvRc.sizeDelta.y+Mathf.Abs(Fy));//Добавляем к контенту с инвенторем сдвиг забитой ячейки
+  MyInvRc.sizeDelta = new Vector2(MyInvRc.sizeDelta.x,Mathf.Abs(Fy));//Высота контента с инвенторем - сдвиг забитой ячейки
   }
   #endregion
   

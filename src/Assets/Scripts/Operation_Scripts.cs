@@ -19,7 +19,7 @@ public class Operation_Scripts : MonoBehaviour
 		for (int i = 0; i < Countlocals; i++)
 		{
 			GameObject local_n = Loader.lngc.LocalsArray[Random.Range(0, Loader.lngc.LocalsArray.Length)];
-			local_n.GetComponent<Local_Scripts>().array_Secret = new InventItem_Class[4];
+			local_n.GetComponent<Local_Scripts>().array_Secret = new InventItem_Class[5];
 			local_n.GetComponent<Local_Scripts>().array_Secret[0] = new InventItem_Class();
 			local_n.GetComponent<Local_Scripts>().array_Secret[0].CountItems = 1;
 			local_n.GetComponent<Local_Scripts>().array_Secret[0].TagItem = "Equip";
@@ -32,10 +32,10 @@ public class Operation_Scripts : MonoBehaviour
 			local_n.GetComponent<Local_Scripts>().array_Secret[2].CountItems = 1;
 			local_n.GetComponent<Local_Scripts>().array_Secret[2].TagItem = "Equip";
 			local_n.GetComponent<Local_Scripts>().array_Secret[2].Id = Random.Range(0, 16);
-			local_n.GetComponent<Local_Scripts>().array_Secret[2] = new InventItem_Class();
-			local_n.GetComponent<Local_Scripts>().array_Secret[2].CountItems = 1;
-			local_n.GetComponent<Local_Scripts>().array_Secret[2].TagItem = "Armore";
-			local_n.GetComponent<Local_Scripts>().array_Secret[2].Id = Random.Range(2, 25);
+			local_n.GetComponent<Local_Scripts>().array_Secret[4] = new InventItem_Class();
+			local_n.GetComponent<Local_Scripts>().array_Secret[4].CountItems = 1;
+			local_n.GetComponent<Local_Scripts>().array_Secret[4].TagItem = "Armore";
+			local_n.GetComponent<Local_Scripts>().array_Secret[4].Id = Random.Range(2, 25);
 			local_n.GetComponent<Local_Scripts>().array_Secret[3] = new InventItem_Class();
 			local_n.GetComponent<Local_Scripts>().array_Secret[3].CountItems = 1;
 			local_n.GetComponent<Local_Scripts>().array_Secret[3].TagItem = "Art";
@@ -50,7 +50,7 @@ public class Operation_Scripts : MonoBehaviour
 		t_titleoperation.text = Loader.lngc.EventsText[278] + " " + haveitem + " / " + needitem;
 		t_titleoperation.text = t_titleoperation.text.ToUpper();
 
-		if (haveitem >= needitem)
+		if (itemid == iditem && haveitem == needitem)
 			Win();
 	}
 

@@ -240,7 +240,7 @@ public class GameUI_Scripts : MonoBehaviour
                     }
                     else
                     {
-                        ploc_t_group.text = string.Empty + Loader.lngc.EventsText[0] + " <color=otange>" + MS.GetComponent<MainScript>().AllGC[Informer.GetComponent<Local_Scripts>().IdGpCapture].GetComponent<Groups_Scripts>().RpNameGroups + "</color>";
+                        ploc_t_group.text = string.Empty + Loader.lngc.EventsText[0] + " <color=orange>" + MS.GetComponent<MainScript>().AllGC[Informer.GetComponent<Local_Scripts>().IdGpCapture].GetComponent<Groups_Scripts>().RpNameGroups + "</color>";
                     }
 
                     PanelLocal.SetActive(true);
@@ -278,7 +278,7 @@ public class GameUI_Scripts : MonoBehaviour
                         }
                     }
 
-                    allArmore /= countWarrior;
+                    if (countWarrior > 0) allArmore /= countWarrior;
                     allRadiation = Informer.GetComponent<Squade_Scripts>().Radiation;
                     allHunger = Informer.GetComponent<Squade_Scripts>().Hunger;
 

@@ -53,8 +53,8 @@ public class PanelLoot_scripts : MonoBehaviour
 		{
 			BinaryFormatter bf = new BinaryFormatter();
 			FileStream file = File.Open(Application.persistentDataPath + destination, FileMode.Open);
-			Cpls = (List<mm_player_Class>)bf.Deserialize(file);
-			file.Close();
+			try { Cpls = (List<mm_player_Class>)bf.Deserialize(file); }
+			finally { file.Close(); }
 			foreach(mm_player_Class pl in Cpls) {
 				mm_player_Class.curcls = pl;
 			}
@@ -119,7 +119,8 @@ public class PanelLoot_scripts : MonoBehaviour
 		public void TakeAll() {
 			for(int i=0; i<ArrayItemsIncorpse.Length; i++) {
 				if(ArrayItemsIncorpse[i].TagItem != string.Empty) {
-					GetItemToSqade(ArrayItemsIncorpse[i].TagItem, ArrayItemsIncorpse[i].Id, ArrayItemsIncorpse[i].CountItems); }
+					GetItemToSqade(ArrayItemsIncorpse[i].TagItem, ArrayItemsIncorpse[i].Id, ArrayItemsIncorpse[i].CountItems);
+					if(!SquadeInformer) return; } //Без сквада панель уже закрыта
 				}
 			PressClose();
 		}
