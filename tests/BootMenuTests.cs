@@ -7,7 +7,7 @@ namespace Tests
     public class BootMenuTests
     {
         [Fact]
-        public void B1_first_run_asks_the_language_then_remembers_it()
+        public void First_run_asks_the_language_then_remembers_it()
         {
             using (var play = new Play())
             {
@@ -22,7 +22,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M1_menu_opens_in_russian_with_money_gift_and_locked_war_content()
+        public void Menu_opens_in_russian_with_money_gift_and_locked_war_content()
         {
             using (var play = new Play())
             {

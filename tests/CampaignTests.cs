@@ -29,7 +29,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G1_the_sector_starts_named_with_its_groups_and_a_continue_without_save_starts_bare()
+        public void The_sector_starts_named_with_its_groups_and_a_continue_without_save_starts_bare()
         {
             using var play = new Play();
             Assert.Contains("[scene 5]", play.Campaign(1));
@@ -49,7 +49,7 @@ namespace Tests
         }
 
         [Fact]
-        public void W1_a_new_campaign_is_saved_with_default_relations_and_legend_squads_for_the_player_and_the_bot()
+        public void A_new_campaign_is_saved_with_default_relations_and_legend_squads_for_the_player_and_the_bot()
         {
             using var play = new Play();
             play.Menu();
@@ -73,7 +73,7 @@ namespace Tests
         }
 
         [Fact]
-        public void W2_a_saved_campaign_continues_after_a_restart_as_it_was()
+        public void A_saved_campaign_continues_after_a_restart_as_it_was()
         {
             using var play = new Play();
             play.Campaign(1);
@@ -94,7 +94,7 @@ namespace Tests
         }
 
         [Fact]
-        public void W3_the_custom_group_plays_with_its_own_names_gear_and_relations_and_comes_without_a_base()
+        public void The_custom_group_plays_with_its_own_names_gear_and_relations_and_comes_without_a_base()
         {
             using var play = new Play();
             PlayerPrefs.SetString("mgp_name", "Wolves");
@@ -118,7 +118,7 @@ namespace Tests
         }
 
         [Fact]
-        public void W4_groups_with_a_base_in_the_sector_are_announced_and_join_the_contacts()
+        public void Groups_with_a_base_in_the_sector_are_announced_and_join_the_contacts()
         {
             using var play = new Play();
             play.Campaign(1);
@@ -131,7 +131,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G30_the_clock_runs_the_day_comes_at_eight_and_the_map_brightens()
+        public void The_clock_runs_the_day_comes_at_eight_and_the_map_brightens()
         {
             using var play = new Play();
             play.Campaign(1);
@@ -148,7 +148,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G2_a_location_a_squad_and_a_mutant_are_inspected_and_an_unexplored_location_stays_unknown()
+        public void A_location_a_squad_and_a_mutant_are_inspected_and_an_unexplored_location_stays_unknown()
         {
             using var play = new Play();
             play.Campaign(1);
@@ -167,7 +167,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G6_an_own_location_becomes_the_base_others_offer_no_such_button()
+        public void An_own_location_becomes_the_base_others_offer_no_such_button()
         {
             using var play = new Play();
             play.Campaign(1);
@@ -186,7 +186,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G33_a_level_up_and_a_money_change_pop_up_for_the_player_only()
+        public void A_level_up_and_a_money_change_pop_up_for_the_player_only()
         {
             using var play = new Play();
             play.Campaign(1);

@@ -54,7 +54,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F1_a_match_is_configured_and_starts_with_bases_traders_legend_squads_and_bots()
+        public void A_match_is_configured_and_starts_with_bases_traders_legend_squads_and_bots()
         {
             using var play = new Play();
             Assert.Contains("caption: SURVIVAL", Open(play));
@@ -118,7 +118,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F2_survival_waves_come_and_pay_until_the_squads_fall()
+        public void Survival_waves_come_and_pay_until_the_squads_fall()
         {
             using var play = new Play();
             Open(play);
@@ -190,7 +190,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F3_operation_the_items_are_found_in_the_stashes()
+        public void Operation_the_items_are_found_in_the_stashes()
         {
             using var play = new Play();
             Open(play);
@@ -219,7 +219,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F4_team_fight_counts_the_locations_of_each_team_until_one_team_holds_them()
+        public void Team_fight_counts_the_locations_of_each_team_until_one_team_holds_them()
         {
             using var play = new Play();
             Open(play);
@@ -244,7 +244,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F5_domination_shows_each_group_share_and_more_than_half_ends_it()
+        public void Domination_shows_each_group_share_and_more_than_half_ends_it()
         {
             using var play = new Play();
             Open(play);
@@ -266,7 +266,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F6_the_end_panel_counts_the_reward_into_rubles_and_stats_then_replays_or_leaves()
+        public void The_end_panel_counts_the_reward_into_rubles_and_stats_then_replays_or_leaves()
         {
             using var play = new Play();
             Open(play);

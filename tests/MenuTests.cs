@@ -21,7 +21,7 @@ namespace Tests
 
 
         [Fact]
-        public void M2_panels_open_and_close_the_policy_prints_and_exit_quits()
+        public void Panels_open_and_close_the_policy_prints_and_exit_quits()
         {
             using var play = new Play();
             Assert.Contains("btn_profile_sub2: WAREHOUSE", play.Menu(1));
@@ -35,7 +35,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M3_the_last_save_is_shown_and_continued()
+        public void The_last_save_is_shown_and_continued()
         {
             using var play = new Play();
             Save(1, 6, 4);
@@ -50,7 +50,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M4_a_new_campaign_starts_in_the_group_sector_with_sector_and_time_locked()
+        public void A_new_campaign_starts_in_the_group_sector_with_sector_and_time_locked()
         {
             using var play = new Play();
             play.Menu(0);
@@ -65,7 +65,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M5_a_save_chosen_in_the_list_is_loaded()
+        public void A_save_chosen_in_the_list_is_loaded()
         {
             using var play = new Play();
             Save(5, 6);
@@ -79,7 +79,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M6_the_global_map_shows_influence_and_loads_a_visited_sector()
+        public void The_global_map_shows_influence_and_loads_a_visited_sector()
         {
             using var play = new Play();
             Save(1, 4, 6, 9);
@@ -94,7 +94,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M7_a_fast_game_map_is_unlocked_and_started_with_the_stats_shown()
+        public void A_fast_game_map_is_unlocked_and_started_with_the_stats_shown()
         {
             using var play = new Play();
             PlayerPrefs.SetInt("pfmn", 12000);
@@ -112,7 +112,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M8_a_mercenary_slot_is_bought_and_kept()
+        public void A_mercenary_slot_is_bought_and_kept()
         {
             using var play = new Play();
             PlayerPrefs.SetInt("pfmn", 25000);
@@ -126,7 +126,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M9_warehouse_items_are_sold_by_count_at_half_price_and_saved()
+        public void Warehouse_items_are_sold_by_count_at_half_price_and_saved()
         {
             using var play = new Play();
             Warehouse(("Armore", 4, 1), ("Weapon", 8, 3));
@@ -141,7 +141,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M10_the_custom_group_needs_war_content_then_is_edited_saved_and_deleted()
+        public void The_custom_group_needs_war_content_then_is_edited_saved_and_deleted()
         {
             using var play = new Play();
             play.Menu(1);
@@ -166,7 +166,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M11_a_gift_key_is_bought_and_the_case_goes_to_the_warehouse()
+        public void A_gift_key_is_bought_and_the_case_goes_to_the_warehouse()
         {
             using var play = new Play();
             PlayerPrefs.SetInt("pfmn", 20000);
@@ -182,7 +182,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M12_settings_change_language_icon_packs_and_chat_mute()
+        public void Settings_change_language_icon_packs_and_chat_mute()
         {
             using var play = new Play();
             play.Menu(2);
@@ -198,7 +198,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M13_the_shop_opens_the_store_and_grants_nothing()
+        public void The_shop_opens_the_store_and_grants_nothing()
         {
             using var play = new Play();
             play.Menu(2);

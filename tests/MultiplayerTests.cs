@@ -41,7 +41,7 @@ namespace Tests
         static string[] Uids(string crtsq) => crtsq.Split('&')[6].Split('!');
 
         [Fact]
-        public void P1_signing_in_shows_level_score_leaderboard_and_achievements_signed_out_nothing_is_found()
+        public void Signing_in_shows_level_score_leaderboard_and_achievements_signed_out_nothing_is_found()
         {
             using var play = new Play();
             PlayerPrefs.SetInt("pfexp", 2500);
@@ -64,7 +64,7 @@ namespace Tests
         [Theory]
         [InlineData(12500, "MASTER / LEVEL 12", 12)]
         [InlineData(30500, "LEGEND / LEVEL 30", 30)]
-        public void P1_past_3000_experience_the_level_keeps_counting_and_the_rank_rises(int exp, string stat, int level)
+        public void Past_3000_experience_the_level_keeps_counting_and_the_rank_rises(int exp, string stat, int level)
         {
             using var play = new Play();
             PlayerPrefs.SetInt("pfexp", exp);
@@ -73,7 +73,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P2_an_invitation_is_listed_then_declined_or_accepted()
+        public void An_invitation_is_listed_then_declined_or_accepted()
         {
             using var play = new Play();
             Tab(play);
@@ -93,7 +93,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P3_a_random_search_runs_until_cancelled_a_friend_game_waits_for_the_friend()
+        public void A_random_search_runs_until_cancelled_a_friend_game_waits_for_the_friend()
         {
             using var play = new Play();
             Tab(play);
@@ -111,7 +111,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P4_both_ready_loads_the_hosts_map_as_a_multiplayer_match()
+        public void Both_ready_loads_the_hosts_map_as_a_multiplayer_match()
         {
             using var play = new Play();
             PlayerPrefs.SetInt("icmp", 3);
@@ -138,7 +138,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P5_groups_and_bases_are_picked_in_turn_then_bases_traders_money_and_clock_are_set()
+        public void Groups_and_bases_are_picked_in_turn_then_bases_traders_money_and_clock_are_set()
         {
             using var play = new Play();
             Tab(play);
@@ -168,7 +168,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P6_the_other_players_squads_moves_captures_bases_attacks_deaths_equipment_and_names_are_mirrored()
+        public void The_other_players_squads_moves_captures_bases_attacks_deaths_equipment_and_names_are_mirrored()
         {
             using var play = new Play();
             Tab(play);
@@ -213,7 +213,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P7_chat_lines_go_both_ways_and_the_hud_weighs_both_sides()
+        public void Chat_lines_go_both_ways_and_the_hud_weighs_both_sides()
         {
             using var play = new Play();
             Tab(play);
@@ -237,7 +237,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P8_a_win_pays_rub_xp_and_score_an_early_leaver_pays_little_leaving_pays_nothing()
+        public void A_win_pays_rub_xp_and_score_an_early_leaver_pays_little_leaving_pays_nothing()
         {
             using var play = new Play();
             Tab(play);
@@ -301,7 +301,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P9_avatar_icons_are_bought_once_with_rub_and_the_update_link_prints()
+        public void Avatar_icons_are_bought_once_with_rub_and_the_update_link_prints()
         {
             using var play = new Play();
             Tab(play);

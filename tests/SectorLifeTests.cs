@@ -60,7 +60,7 @@ namespace Tests
         static string NextHour(Play play) { ms.mm = 59; return play.Do("wait 1.1"); }
 
         [Fact]
-        public void G3_a_dragged_squad_walks_to_the_flag_along_its_path_line()
+        public void A_dragged_squad_walks_to_the_flag_along_its_path_line()
         {
             using var play = Start();
             Warrior_Scripts w = Fighters(0)[0], enemy = Fighters(4)[0];
@@ -85,7 +85,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G4_a_squad_sent_at_an_enemy_squad_shoots_it_dead_for_experience_and_influence()
+        public void A_squad_sent_at_an_enemy_squad_shoots_it_dead_for_experience_and_influence()
         {
             using var play = Start();
             Squade_Scripts bandits = Spawn(3, 1, 0, 0), freedom = Spawn(2, 1, 0);
@@ -101,7 +101,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G5_a_free_location_is_captured_with_owner_colour_and_message()
+        public void A_free_location_is_captured_with_owner_colour_and_message()
         {
             using var play = Start();
             Go(play, 4);
@@ -121,7 +121,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G28_an_artifact_brings_radiation_hunger_and_health_over_time()
+        public void An_artifact_brings_radiation_hunger_and_health_over_time()
         {
             using var play = Start();
             Squade_Scripts sq = Squads(0)[0];
@@ -139,7 +139,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G29_the_emission_comes_kills_fighters_in_the_open_and_goes()
+        public void The_emission_comes_kills_fighters_in_the_open_and_goes()
         {
             using var play = Start();
             Go(play, 1);
@@ -164,7 +164,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G31_mutants_roam_the_free_locations_and_come_back_when_killed()
+        public void Mutants_roam_the_free_locations_and_come_back_when_killed()
         {
             string[] Kill3 = Enumerable.Repeat("Monster_Scripts#1.CheckHealth 1000 0", 3).ToArray();// the player's shots
             using var play = Start();
@@ -182,7 +182,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G32_a_rival_group_buys_a_squad_takes_the_nearest_free_location_and_moves_on()
+        public void A_rival_group_buys_a_squad_takes_the_nearest_free_location_and_moves_on()
         {
             using var play = Start();
             Until(play, () => Squads(4).Count > 1, 60);
@@ -202,7 +202,7 @@ namespace Tests
         }
 
         [Fact]
-        public void W5_a_road_takes_the_nearby_squad_to_the_next_sector_and_saves()
+        public void A_road_takes_the_nearby_squad_to_the_next_sector_and_saves()
         {
             using var play = Start();
             ms.HourToBlow = 100;
@@ -222,7 +222,7 @@ namespace Tests
         }
 
         [Fact]
-        public void W6_the_whole_sector_captured_rewards_and_saves_once()
+        public void The_whole_sector_captured_rewards_and_saves_once()
         {
             using var play = Start();
             play.Do(new[] { 2, 3, 5, 6, 7, 8, 9 }.Select(i => $"MainScript.Local_Captured {i} 0 999 false").ToArray());
@@ -241,7 +241,7 @@ namespace Tests
         }
 
         [Fact]
-        public void W7_the_last_sector_ends_the_campaign_with_the_group_end_text()
+        public void The_last_sector_ends_the_campaign_with_the_group_end_text()
         {
             using var play = Start();
             for (int s = 1; s < 18; s++) GroupSave_Class.CurCls.ArraySector[s].sector_captured = 1;

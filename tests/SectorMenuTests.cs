@@ -26,7 +26,7 @@ namespace Tests
         static int Price(params int[] ranks) => ranks.Sum(r => Group(1).ArrayWarrior[r].PriceWarrior);
 
         [Fact]
-        public void G8_an_upgrade_bought_with_money_not_points_is_used_by_the_trader()
+        public void An_upgrade_bought_with_money_not_points_is_used_by_the_trader()
         {
             using var play = new Play();
             Start(play);
@@ -44,7 +44,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G9_a_squad_trained_in_the_pda_comes_out_at_the_base()
+        public void A_squad_trained_in_the_pda_comes_out_at_the_base()
         {
             using var play = new Play();
             Start(play);
@@ -61,7 +61,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G10_game_speed_stays_locked_without_war_content()
+        public void Game_speed_stays_locked_without_war_content()
         {
             using var play = new Play();
             Start(play);
@@ -83,7 +83,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G11_the_pause_menu_applies_settings_saves_loads_and_exits()
+        public void The_pause_menu_applies_settings_saves_loads_and_exits()
         {
             using var play = new Play();
             Start(play);
@@ -107,7 +107,7 @@ namespace Tests
             play.Do(new[] { "click Warrior(Clone)#1", "GameUI_Scripts.Press_Open_Iteraction", "click btn_npc1", "QuesterPanel_Scripts.I_say_Hello" }.Concat(then).ToArray());
 
         [Fact]
-        public void G23_the_pda_lists_the_sector_task_and_a_taken_job()
+        public void The_pda_lists_the_sector_task_and_a_taken_job()
         {
             using var play = new Play();
             Start(play);
@@ -122,7 +122,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G24_the_profile_mercenaries_go_to_a_chosen_location_once()
+        public void The_profile_mercenaries_go_to_a_chosen_location_once()
         {
             using var play = new Play();
             Start(play);
@@ -147,7 +147,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G25_an_ally_in_the_contacts_helps_after_the_cooldown()
+        public void An_ally_in_the_contacts_helps_after_the_cooldown()
         {
             using var play = new Play();
             Start(play);
@@ -173,7 +173,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G26_the_journal_keeps_the_history_and_the_encyclopedia()
+        public void The_journal_keeps_the_history_and_the_encyclopedia()
         {
             using var play = new Play();
             Start(play);
@@ -207,7 +207,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G27_the_message_box_closes_and_its_ad_and_store_grant_nothing()
+        public void The_message_box_closes_and_its_ad_and_store_grant_nothing()
         {
             using var play = new Play();
             Start(play);

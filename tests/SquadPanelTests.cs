@@ -71,7 +71,7 @@ public class SquadPanelTests
     static DeathWarrior_Scripts Corpse(Vector3 at) => Engine.FindAll<DeathWarrior_Scripts>().OrderBy(d => Vector3.Distance(d.transform.position, at)).First();
 
     [Fact]
-    public void G7_heal_uses_a_medkit_every_3_s_if_someone_is_hurt()
+    public void Heal_uses_a_medkit_every_3_s_if_someone_is_hurt()
     {
         using var p = Campaign();
         foreach (GameObject w in Squad.Warriors) w.GetComponent<Warrior_Scripts>().Health = 300;
@@ -84,7 +84,7 @@ public class SquadPanelTests
     }
 
     [Fact]
-    public void G12_inventory_equips_uses_unequips_and_artifacts_act()
+    public void Inventory_equips_uses_unequips_and_artifacts_act()
     {
         using var p = Campaign();
         Warehouse(("Weapon", 9, 1), ("Armore", 5, 1), ("Art", 0, 1));
@@ -126,7 +126,7 @@ public class SquadPanelTests
     }
 
     [Fact]
-    public void G13_renaming_shows_the_War_Content_lock()
+    public void Renaming_shows_the_War_Content_lock()
     {
         using var p = Campaign();
         string name = Squad.PlNameSq;
@@ -141,7 +141,7 @@ public class SquadPanelTests
     }
 
     [Fact]
-    public void G14_recruiting_fills_an_empty_slot_after_the_cooldown()
+    public void Recruiting_fills_an_empty_slot_after_the_cooldown()
     {
         using var p = Campaign();
         Squade_Scripts recruits = NewSquad(p);
@@ -159,7 +159,7 @@ public class SquadPanelTests
     }
 
     [Fact]
-    public void G15_warehouse_items_go_to_the_squad_until_it_is_full()
+    public void Warehouse_items_go_to_the_squad_until_it_is_full()
     {
         using var p = Campaign();
         Warehouse(new[] { ("Equip", 0, 2), ("Weapon", 1, 1) }.Concat(Enumerable.Range(0, 10).Select(i => ("Art", i, 1))).ToArray());
@@ -174,7 +174,7 @@ public class SquadPanelTests
     }
 
     [Fact]
-    public void G16_interaction_lists_what_is_near_the_squad()
+    public void Interaction_lists_what_is_near_the_squad()
     {
         using var p = Campaign();
         string screen = Interact(p);
@@ -188,7 +188,7 @@ public class SquadPanelTests
     }
 
     [Fact]
-    public void G17_a_body_near_the_squad_is_looted_one_item_or_all()
+    public void A_body_near_the_squad_is_looted_one_item_or_all()
     {
         using var p = Campaign();
         Vector3 at = First(Squad).transform.position;
@@ -206,7 +206,7 @@ public class SquadPanelTests
     }
 
     [Fact]
-    public void G18_trade_buys_sells_and_refuses_unpaid_or_locked_goods()
+    public void Trade_buys_sells_and_refuses_unpaid_or_locked_goods()
     {
         using var p = Campaign();
         int m = Duty.money;
@@ -226,7 +226,7 @@ public class SquadPanelTests
     }
 
     [Fact]
-    public void G19_two_own_squads_side_by_side_exchange_items()
+    public void Two_own_squads_side_by_side_exchange_items()
     {
         using var p = Campaign();
         Squade_Scripts other = NewSquad(p);
@@ -248,7 +248,7 @@ public class SquadPanelTests
     }
 
     [Fact]
-    public void G20_a_location_stash_is_found_by_searching()
+    public void A_location_stash_is_found_by_searching()
     {
         using var p = Campaign();
         Interact(p, "SEARCH THE AREA");
@@ -267,7 +267,7 @@ public class SquadPanelTests
     }
 
     [Fact]
-    public void G21_a_detector_at_an_anomaly_finds_artifacts_and_rads()
+    public void A_detector_at_an_anomaly_finds_artifacts_and_rads()
     {
         using var p = Campaign();
         Interact(p, "TRADER");
@@ -289,7 +289,7 @@ public class SquadPanelTests
     }
 
     [Fact]
-    public void G22_a_task_is_handed_in_once_the_squad_has_its_items()
+    public void A_task_is_handed_in_once_the_squad_has_its_items()
     {
         using var p = Campaign();
         Assert.Contains("btn_getTask2: <Color=silver>I'll take it:</color>", Talk(p, "I_say_Hello", "I_Say_NeedWork"));
