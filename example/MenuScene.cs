@@ -178,7 +178,7 @@ namespace WarGroupsHost
             play.dpdn_time.interactable = false;
         }
 
-        /// <summary>The multiplayer tab: its panels and fields (its jobs are the multiplayer ones).</summary>
+        /// <summary>The multiplayer tab: its panels and fields.</summary>
         static void Multiplayer(GameObject panel, Panel_Select_Icons icons)
         {
             mm_multiplayer_scripts mp = Ui.Add<mm_multiplayer_scripts>(panel);
