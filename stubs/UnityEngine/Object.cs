@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
 
-        internal bool IsAlive { get { return !destroyed; } }
-
         public static bool operator ==(Object a, Object b)
         {
             bool aNull = ReferenceEquals(a, null) || a.destroyed;
@@ -49,8 +47,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return Cloner.Clone(original, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            T copy = Cloner.Clone(original, go => { go.transform.position = position; go.transform.rotation = rotation; });
-            return copy;
+            return Cloner.Clone(original, go => { go.transform.position = position; go.transform.rotation = rotation; });
         }
     }
 
