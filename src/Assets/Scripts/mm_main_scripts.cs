@@ -250,7 +250,7 @@ public class mm_main_scripts : MonoBehaviour
         Btn_load_SF.SetActive(false);
         foreach (var Wt_Obj in ArLoadSF)
         {
-            if (Wt_Obj) Destroy(Wt_Obj.gameObject);
+            if (Wt_Obj) Destroy(Wt_Obj);
         }
 
         var GlobalY = Pref_othfileGame.GetComponent<RectTransform>().anchoredPosition.y;

@@ -370,7 +370,7 @@ public class mm_playpanel_scripts : MonoBehaviour
         PlayerPrefs.SetString("SaveFilePath", path);
 
         GameObject go = Instantiate(MainPanel.GetComponent<mm_main_scripts>().Prefab_loadScene);
-        DontDestroyOnLoad(go.gameObject);
+        DontDestroyOnLoad(go);
         go.GetComponent<SceneReloader_Scripts>().IdSceneLoad = local_to_play + 1;
     }
     public void WarGroups_CreateNewGame()
@@ -400,7 +400,7 @@ public class mm_playpanel_scripts : MonoBehaviour
         PlayerPrefs.SetInt("wgngtime", time);
 
         GameObject go = Instantiate(MainPanel.GetComponent<mm_main_scripts>().Prefab_loadScene);
-        DontDestroyOnLoad(go.gameObject);
+        DontDestroyOnLoad(go);
         go.GetComponent<SceneReloader_Scripts>().IdSceneLoad = dpdn_localstart.value+1;
     }
 
@@ -408,7 +408,7 @@ public class mm_playpanel_scripts : MonoBehaviour
     {
         PlayerPrefs.SetInt("IdGame", 2);
         GameObject go = Instantiate(MainPanel.GetComponent<mm_main_scripts>().Prefab_loadScene);
-        DontDestroyOnLoad(go.gameObject);
+        DontDestroyOnLoad(go);
         go.GetComponent<SceneReloader_Scripts>().IdSceneLoad = id_fastlocal_play+1;
     }
 

@@ -384,7 +384,7 @@ public class mm_profilePanel_scripts : MonoBehaviour
         {
             if (ArrayOldItems[i])
             {
-                Destroy(ArrayOldItems[i].gameObject);
+                Destroy(ArrayOldItems[i]);
             }
         }
         for (int i = 0; i < ItemclassesArray.Length; i++)
@@ -412,7 +412,7 @@ public class mm_profilePanel_scripts : MonoBehaviour
 
     private void InstanceArt(int IdArt = 0)
     {
-        GameObject curgm = Instantiate(pistol_pref) as GameObject;
+        GameObject curgm = Instantiate(pistol_pref);
         curgm.transform.SetParent(pistol_pref.transform.parent);
         curgm.transform.localScale = new Vector2(1, 1);
         curgm.transform.position = pistol_pref.transform.position;
@@ -438,7 +438,7 @@ public class mm_profilePanel_scripts : MonoBehaviour
     private void Instancearmore(int IdItemIncalssArray = 0)
     {
         //создаем объект
-        GameObject curgm = Instantiate(armore_pref) as GameObject;
+        GameObject curgm = Instantiate(armore_pref);
         curgm.transform.SetParent(armore_pref.transform.parent);
         curgm.transform.localScale = new Vector2(1, 1);
         curgm.transform.position = armore_pref.transform.position;
@@ -501,7 +501,7 @@ public class mm_profilePanel_scripts : MonoBehaviour
 
         Inventcapacity += 1;
 
-        GameObject tpobj = Instantiate(curgm) as GameObject;
+        GameObject tpobj = Instantiate(curgm);
         tpobj.transform.SetParent(curgm.transform.parent);
         tpobj.transform.localScale = new Vector2(1, 1);
         tpobj.transform.position = curgm.transform.position;

@@ -224,13 +224,13 @@ public int[] RelativeArray;
     public void Press_to_warriorIcon(int IdWarrior=0)
     {
         WarriorIdWaitIcon= IdWarrior;
-        GameObject Prefab = (GameObject)Instantiate(PanelSelect_Icons);
+        GameObject Prefab = Instantiate(PanelSelect_Icons);
         Prefab.GetComponent<Panel_Select_Icons>().show_warriors(gameObject);
     }
 
     public void Press_to_Groups()
     {
-        GameObject Prefab = (GameObject)Instantiate(PanelSelect_Icons);
+        GameObject Prefab = Instantiate(PanelSelect_Icons);
         Prefab.GetComponent<Panel_Select_Icons>().show_groups(gameObject);
     }
 

@@ -110,7 +110,7 @@ public class mm_multiplayer_scripts : MonoBehaviour {
   //if Game found
   public void GameFind () {
     StopFinfing();
-    Now_Game_Panel = (GameObject)Instantiate(prefab_Now_Game_Panel);
+    Now_Game_Panel = Instantiate(prefab_Now_Game_Panel);
     Now_Game_Panel.GetComponent<GameIsReady_Scripts>().activate_panel(local_to_play);
     Asource.PlayOneShot(GameisReady);
   }
@@ -221,7 +221,7 @@ public class mm_multiplayer_scripts : MonoBehaviour {
       //Now check invite list
       foreach (Invitation invite in invites) {
          //Create invite prefab
-        GameObject CreatedPrefab = (GameObject)Instantiate(Prefab_Invite);
+        GameObject CreatedPrefab = Instantiate(Prefab_Invite);
         CreatedPrefab.transform.SetParent(Prefab_Invite.transform.parent);
         CreatedPrefab.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, YposLocalprefinvite);
         CreatedPrefab.transform.localScale = new Vector2(1f, 1f);
@@ -276,7 +276,7 @@ public class mm_multiplayer_scripts : MonoBehaviour {
   //Config humster for play games
   public void ActivationPlay () {
     PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder()
-    .WithInvitationDelegate(this.OnInvitationReceived)
+    .WithInvitationDelegate(OnInvitationReceived)
     .EnableSavedGames()
     .Build();
     PlayGamesPlatform.InitializeInstance(config);
