@@ -10,8 +10,7 @@ public class mm_fast_sector_scr : MonoBehaviour {
     public GameObject BlockObject;
     public void Start()
     {
-        int lotor = PlayerPrefs.GetInt("fglo" + idlocal);
-        if (lotor!=0)
+        if (PlayerPrefs.GetInt("fglo" + idlocal)!=0)
         {
             BlockObject.SetActive(false);
             Open = true;

@@ -151,18 +151,17 @@ public class mm_main_scripts : MonoBehaviour
 
     public void show_shop_contet()
     {
-        var contentSh = Instantiate(prefab_shop_content);
+        Instantiate(prefab_shop_content);
     }
 
     public void ShowPanelMessage(string Title, string Message)
     {
-        GameObject Pmessage = Instantiate(Prefab_panel_message);
-        Pmessage.GetComponent<Message_Scripts>().r_Start_mm(Title, Message);
+        Instantiate(Prefab_panel_message).GetComponent<Message_Scripts>().r_Start_mm(Title, Message);
     }
 
     public void Press_to_GiftsCase()
     {
-        GameObject panelGift = Instantiate(Prefab_GiftPanel);
+        Instantiate(Prefab_GiftPanel);
         play_effect_click();
     }
 

@@ -161,7 +161,6 @@ public class mm_playpanel_scripts : MonoBehaviour
     {
         int fgag = PlayerPrefs.GetInt("fgag");
         int fgbs= PlayerPrefs.GetInt("fgbs");
-        int fpmn = PlayerPrefs.GetInt("pfmn");
         t_fast_info.text = (MainPanel.GetComponent<mm_main_scripts>().EventText[129]).ToUpper();
         t_fast_stat.text = ("<size=10>"+ MainPanel.GetComponent<mm_main_scripts>().EventText[15] +"</size>\n"+ MainPanel.GetComponent<mm_main_scripts>().EventText[16] + " "+ fgag + "\n" + MainPanel.GetComponent<mm_main_scripts>().EventText[17] + " "+ fgbs).ToUpper();
     }
@@ -220,13 +219,7 @@ public class mm_playpanel_scripts : MonoBehaviour
             {
                 GroupSave_Class.CurCls = player; 
             }
-            int level_now = GroupSave_Class.CurCls.ArrayGroups[id_last_group_play].level;
             local_to_play = GroupSave_Class.CurCls.lastsectorplay;
-            string HH = string.Empty+ GroupSave_Class.CurCls.hh;
-            string Min = string.Empty+ GroupSave_Class.CurCls.mm;
-            if (GroupSave_Class.CurCls.hh < 10) { HH = "0" + GroupSave_Class.CurCls.hh; }
-            if (GroupSave_Class.CurCls.mm < 10) { Min = "0" + GroupSave_Class.CurCls.mm; }
-            string curtime = string.Empty + HH + ":" + Min;
             for (int i = 0; i < GroupSave_Class.CurCls.ArraySector.Length; i++)
             {
                 ArrayLocalsGlobalMap[i].SetActive(false);

@@ -39,7 +39,6 @@ public class mm_profilePanel_scripts : MonoBehaviour
 
 
     private int IdNowSqMercOpen = 999,
-                IdNowWarrior = 999,
                 IdSelectItem,
                 PriceSelectItem;
     public int SelectedItemInInvent = 999;
@@ -164,7 +163,6 @@ public class mm_profilePanel_scripts : MonoBehaviour
     {
         if (File.Exists(Application.persistentDataPath + "/Wg_sys_msc.sgf"))
         {
-            mm_player_Class.curcls = mm_player_Class.curcls;
             for (int i = 0; i < mm_player_Class.curcls.ItemsArray.Length; i++)
             {
                 mm_player_Class.curcls.ItemsArray[i] = ItemclassesArray[i];

@@ -248,8 +248,7 @@ public int[] RelativeArray;
             IdIconGp = PlayerPrefs.GetInt("mgp_idicon");
             Ic_Groups.sprite = PanelSelect_Icons.GetComponent<Panel_Select_Icons>().ArrayIconGroups[IdIconGp];
             MMPanel.GetComponent<mm_main_scripts>().AllGroupsarray[10].SmlIcn = Ic_Groups.sprite;
-            string nmeg = PlayerPrefs.GetString("mgp_name");
-            MMPanel.GetComponent<mm_main_scripts>().AllGroupsarray[10].NameGroup = nmeg;
+            MMPanel.GetComponent<mm_main_scripts>().AllGroupsarray[10].NameGroup = PlayerPrefs.GetString("mgp_name");
         }
     }
 

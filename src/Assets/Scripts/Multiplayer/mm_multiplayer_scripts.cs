@@ -13,7 +13,6 @@ public class mm_multiplayer_scripts : MonoBehaviour {
   long[] TopScore;
   string[] userIds;
   System.Action<bool> Autentific_callback;
-  List<GooglePlayGames.BasicApi.Multiplayer.Participant> PlayersList;
 
   //other gameObjects
   public GameObject block_wc_icon;
@@ -174,8 +173,7 @@ public class mm_multiplayer_scripts : MonoBehaviour {
         if (secfind > 59) secfind = 0;
         string sec_s = string.Empty + secfind;
         if (secfind < 10) sec_s = "0" + secfind;
-        string time_s = "00:" + sec_s;
-        t_time_find_label.text = string.Empty + time_s;
+        t_time_find_label.text = "00:" + sec_s;
       }
     }
   }
@@ -334,8 +332,7 @@ public class mm_multiplayer_scripts : MonoBehaviour {
     long RateLong = 0;
     PlayGamesPlatform.Instance.LoadScores ("YOUR_LEADERBOARD_ID", LeaderboardStart.PlayerCentered, 1, LeaderboardCollection.Public, LeaderboardTimeSpan.AllTime, (data_score) => {
       RateLong = data_score.PlayerScore.value;
-      string RateMy = mm_main_scripts.MainMenuClass.EventText[138]+"\n<color=silver><size=15>"+RateLong+"</size></color>"; //MY SCORE:
-      t_my_rate_text.text = RateMy.ToUpper();
+      t_my_rate_text.text = (mm_main_scripts.MainMenuClass.EventText[138]+"\n<color=silver><size=15>"+RateLong+"</size></color>").ToUpper(); //MY SCORE:
     });
   }
 
@@ -355,8 +352,7 @@ public class mm_multiplayer_scripts : MonoBehaviour {
 
         Social.LoadUsers(userIds, (users) => {
         for (int i=0;i<data_score.Scores.Length;i++) {
-          int nowstr = i+1;
-          t_label_leadersList.text = t_label_leadersList.text + "<size=8><color=orange>"+nowstr+".</color> " + users[i].userName + "\n</size><color=grey>" + mm_main_scripts.MainMenuClass.EventText[139] + " " + TopScore[i] + "</color>" + "\n\n";
+          t_label_leadersList.text = t_label_leadersList.text + "<size=8><color=orange>"+(i+1)+".</color> " + users[i].userName + "\n</size><color=grey>" + mm_main_scripts.MainMenuClass.EventText[139] + " " + TopScore[i] + "</color>" + "\n\n";
           t_label_leadersList.text = t_label_leadersList.text.ToUpper();
         }
         Panel_preload_leader.SetActive(false);
@@ -442,5 +438,4 @@ public class mm_multiplayer_scripts : MonoBehaviour {
   //Levels
   public Slider sl_exp;
 
-  static System.Action<Invitation[]> pa  = null;
 }
