@@ -224,14 +224,12 @@ public int[] RelativeArray;
     public void Press_to_warriorIcon(int IdWarrior=0)
     {
         WarriorIdWaitIcon= IdWarrior;
-        GameObject Prefab = Instantiate(PanelSelect_Icons);
-        Prefab.GetComponent<Panel_Select_Icons>().show_warriors(gameObject);
+        Instantiate(PanelSelect_Icons).GetComponent<Panel_Select_Icons>().show_warriors(gameObject);
     }
 
     public void Press_to_Groups()
     {
-        GameObject Prefab = Instantiate(PanelSelect_Icons);
-        Prefab.GetComponent<Panel_Select_Icons>().show_groups(gameObject);
+        Instantiate(PanelSelect_Icons).GetComponent<Panel_Select_Icons>().show_groups(gameObject);
     }
 
     public void SetNewIconGroup(int IcId, Sprite Icon)
