@@ -41,10 +41,10 @@ public class mm_caseGift_Scripts : MonoBehaviour {
 
     bool CheckKeys()
     {
-        int kysa = PlayerPrefs.GetInt("freegift");
-        t_have_key.text = mm_main_scripts.MainMenuClass.EventText[94].ToUpper() + " " + kysa;
+        int keys = PlayerPrefs.GetInt("freegift");
+        t_have_key.text = mm_main_scripts.MainMenuClass.EventText[94].ToUpper() + " " + keys;
         if (mm_main_scripts.MainMenuClass) mm_main_scripts.MainMenuClass.MenuObj.GetComponent<mm_start_scripts>().CheckGift();
-        if (kysa > 0) {
+        if (keys > 0) {
             Ic_open_btn.color = Color.green;
             return true;
         } else {
@@ -59,11 +59,11 @@ public class mm_caseGift_Scripts : MonoBehaviour {
         Destroy(gameObject);
     }
 
-    bool AddedKeysDelete(int KeyCount = 0)
+    bool AddKeys(int KeyCount = 0)
     {
-        int kysa = PlayerPrefs.GetInt("freegift");
-        kysa += KeyCount;
-        PlayerPrefs.SetInt("freegift", kysa);
+        int keys = PlayerPrefs.GetInt("freegift");
+        keys += KeyCount;
+        PlayerPrefs.SetInt("freegift", keys);
         CheckKeys();
         return true;
     }
@@ -87,7 +87,7 @@ public class mm_caseGift_Scripts : MonoBehaviour {
     {
         if (mm_main_scripts.MainMenuClass.reload_main_money(-20000))
         {
-            AddedKeysDelete(1);
+            AddKeys(1);
         }
     }
 
@@ -101,7 +101,7 @@ public class mm_caseGift_Scripts : MonoBehaviour {
             block3.SetActive(false);
             btn_buy_case.SetActive(false);
             btn_open.SetActive(false);
-            AddedKeysDelete(-1);
+            AddKeys(-1);
             t_have_key.text = mm_main_scripts.MainMenuClass.EventText[97].ToUpper();
         }
     }

@@ -15,9 +15,9 @@ public class mm_icon_scr : MonoBehaviour, IPointerClickHandler {
 
   public void OnPointerClick(PointerEventData eventData) {
     if (IconClass == 0) {
-      int GetIdOfSoldier = MainPanel.GetComponent<Panel_Select_Icons>().GameObjectPanelWait.GetComponent<mm_profile_my_groups_scripts>().WarriorIdWaitIcon;
-      MainPanel.GetComponent<Panel_Select_Icons>().GameObjectPanelWait.GetComponent<mm_profile_my_groups_scripts>().WarriorIcons[GetIdOfSoldier].sprite = MainPanel.GetComponent<Panel_Select_Icons>().ArrayIconsWarrior[Idicon];
-      MainPanel.GetComponent<Panel_Select_Icons>().GameObjectPanelWait.GetComponent<mm_profile_my_groups_scripts>().WarriorIconIds[GetIdOfSoldier] = Idicon;
+      int WarriorId = MainPanel.GetComponent<Panel_Select_Icons>().GameObjectPanelWait.GetComponent<mm_profile_my_groups_scripts>().WarriorIdWaitIcon;
+      MainPanel.GetComponent<Panel_Select_Icons>().GameObjectPanelWait.GetComponent<mm_profile_my_groups_scripts>().WarriorIcons[WarriorId].sprite = MainPanel.GetComponent<Panel_Select_Icons>().ArrayIconsWarrior[Idicon];
+      MainPanel.GetComponent<Panel_Select_Icons>().GameObjectPanelWait.GetComponent<mm_profile_my_groups_scripts>().WarriorIconIds[WarriorId] = Idicon;
     }
 
     if (IconClass == 1) {

@@ -247,9 +247,9 @@ public class mm_main_scripts : MonoBehaviour
     {
         sPanel_My_groups.GetComponent<mm_profile_my_groups_scripts>().load_icn_nm_group();
         Btn_load_SF.SetActive(false);
-        foreach (var Wt_Obj in ArLoadSF)
+        foreach (var oldRow in ArLoadSF)
         {
-            if (Wt_Obj) Destroy(Wt_Obj);
+            if (oldRow) Destroy(oldRow);
         }
 
         var GlobalY = Pref_othfileGame.GetComponent<RectTransform>().anchoredPosition.y;

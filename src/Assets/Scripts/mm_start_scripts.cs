@@ -46,10 +46,10 @@ public class mm_start_scripts : MonoBehaviour
             PlayerPrefs.SetInt("freegift",1);
         }
         {
-            int gg = PlayerPrefs.GetInt("freegift");
-            if (gg > 0)
+            int gifts = PlayerPrefs.GetInt("freegift");
+            if (gifts > 0)
             {
-                t_countfreegift.text = string.Empty + gg;
+                t_countfreegift.text = string.Empty + gifts;
             }
             else
             {

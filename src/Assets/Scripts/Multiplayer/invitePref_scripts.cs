@@ -15,10 +15,10 @@ public class invitePref_scripts : MonoBehaviour
     }
     public void Prss_to_this()
     {
-        GameObject my = Instantiate(Pref_Inv_Panel);
-        my.GetComponent<mmInvite_panel_scripts>().IdInvite = IdInvite;
-        my.GetComponent<mmInvite_panel_scripts>().NameSender = namesener;
-        my.GetComponent<mmInvite_panel_scripts>().myprefinvite = gameObject;
-        my.GetComponent<mmInvite_panel_scripts>().rStart();
+        GameObject panel = Instantiate(Pref_Inv_Panel);
+        panel.GetComponent<mmInvite_panel_scripts>().IdInvite = IdInvite;
+        panel.GetComponent<mmInvite_panel_scripts>().NameSender = namesener;
+        panel.GetComponent<mmInvite_panel_scripts>().myprefinvite = gameObject;
+        panel.GetComponent<mmInvite_panel_scripts>().rStart();
     }
 }
