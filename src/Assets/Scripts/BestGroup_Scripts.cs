@@ -45,7 +45,7 @@ public class BestGroup_Scripts : MonoBehaviour
         GameObject obj = Instantiate(PrefabEndGame);
         if(winnerid == Loader.lngc.IdGroup)
         {
-            obj.GetComponent<FastGame_EndPfb_Spripts>().t_title_endgame.text = string.Empty + Loader.lngc.EventsText[103].ToUpper(); ;
+            obj.GetComponent<FastGame_EndPfb_Spripts>().t_title_endgame.text = string.Empty + Loader.lngc.EventsText[103].ToUpper();
             money = 1000 * levelGp;
         }
         else

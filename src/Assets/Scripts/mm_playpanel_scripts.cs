@@ -264,7 +264,7 @@ public class mm_playpanel_scripts : MonoBehaviour
         wgp_groupsselect.SetActive(true);
         wgp_info.SetActive(false);
 
-        t_wgng_labelgroup.text = (MainPanel.GetComponent<mm_main_scripts>().EventText[10]).ToUpper(); ;
+        t_wgng_labelgroup.text = (MainPanel.GetComponent<mm_main_scripts>().EventText[10]).ToUpper();
         t_wgng_gpdescript.text = string.Empty;
         dpdn_localstart.value = 99;
         wg_press_tonewgroupinfo();
