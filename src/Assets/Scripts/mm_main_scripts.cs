@@ -194,17 +194,17 @@ public class mm_main_scripts : MonoBehaviour
         RankNames[2] = EventText[50];
         RankNames[3] = EventText[51];
 
-        string[] Sectors = nameNames.text.Split('\n');
-        string[] Names_sector = Sectors[0].Split('&');
+        string[] Names_lines = nameNames.text.Split('\n');
+        string[] Names_sector = Names_lines[0].Split('&');
         for (int i = 0; i < Names_sector.Length; i++)
         {
             AllSectorarray[i].NameSector = Names_sector[i];
         }
 
-        string[] n = Sectors[1].Split('&');
-        for (int i = 0; i < n.Length; i++)
+        string[] Names_group = Names_lines[1].Split('&');
+        for (int i = 0; i < Names_group.Length; i++)
         {
-            AllGroupsarray[i].NameGroup = n[i];
+            AllGroupsarray[i].NameGroup = Names_group[i];
             NamesGroupsinNewGame[i].text = AllGroupsarray[i].NameGroup;
         }
 
