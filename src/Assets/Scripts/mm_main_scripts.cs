@@ -151,18 +151,17 @@ public class mm_main_scripts : MonoBehaviour
 
     public void show_shop_contet()
     {
-        var contentSh = Instantiate(prefab_shop_content);
+        Instantiate(prefab_shop_content);
     }
 
     public void ShowPanelMessage(string Title, string Message)
     {
-        GameObject Pmessage = Instantiate(Prefab_panel_message);
-        Pmessage.GetComponent<Message_Scripts>().r_Start_mm(Title, Message);
+        Instantiate(Prefab_panel_message).GetComponent<Message_Scripts>().r_Start_mm(Title, Message);
     }
 
     public void Press_to_GiftsCase()
     {
-        GameObject panelGift = Instantiate(Prefab_GiftPanel);
+        Instantiate(Prefab_GiftPanel);
         play_effect_click();
     }
 
@@ -195,17 +194,17 @@ public class mm_main_scripts : MonoBehaviour
         RankNames[2] = EventText[50];
         RankNames[3] = EventText[51];
 
-        string[] Sectors = nameNames.text.Split('\n');
-        string[] Names_sector = Sectors[0].Split('&');
+        string[] Names_lines = nameNames.text.Split('\n');
+        string[] Names_sector = Names_lines[0].Split('&');
         for (int i = 0; i < Names_sector.Length; i++)
         {
             AllSectorarray[i].NameSector = Names_sector[i];
         }
 
-        string[] n = Sectors[1].Split('&');
-        for (int i = 0; i < n.Length; i++)
+        string[] Names_group = Names_lines[1].Split('&');
+        for (int i = 0; i < Names_group.Length; i++)
         {
-            AllGroupsarray[i].NameGroup = n[i];
+            AllGroupsarray[i].NameGroup = Names_group[i];
             NamesGroupsinNewGame[i].text = AllGroupsarray[i].NameGroup;
         }
 
@@ -248,9 +247,9 @@ public class mm_main_scripts : MonoBehaviour
     {
         sPanel_My_groups.GetComponent<mm_profile_my_groups_scripts>().load_icn_nm_group();
         Btn_load_SF.SetActive(false);
-        foreach (var Wt_Obj in ArLoadSF)
+        foreach (var oldRow in ArLoadSF)
         {
-            if (Wt_Obj) Destroy(Wt_Obj.gameObject);
+            if (oldRow) Destroy(oldRow);
         }
 
         var GlobalY = Pref_othfileGame.GetComponent<RectTransform>().anchoredPosition.y;

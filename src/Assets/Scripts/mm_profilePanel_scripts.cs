@@ -39,7 +39,6 @@ public class mm_profilePanel_scripts : MonoBehaviour
 
 
     private int IdNowSqMercOpen = 999,
-                IdNowWarrior = 999,
                 IdSelectItem,
                 PriceSelectItem;
     public int SelectedItemInInvent = 999;
@@ -164,7 +163,6 @@ public class mm_profilePanel_scripts : MonoBehaviour
     {
         if (File.Exists(Application.persistentDataPath + "/Wg_sys_msc.sgf"))
         {
-            mm_player_Class.curcls = mm_player_Class.curcls;
             for (int i = 0; i < mm_player_Class.curcls.ItemsArray.Length; i++)
             {
                 mm_player_Class.curcls.ItemsArray[i] = ItemclassesArray[i];
@@ -384,7 +382,7 @@ public class mm_profilePanel_scripts : MonoBehaviour
         {
             if (ArrayOldItems[i])
             {
-                Destroy(ArrayOldItems[i].gameObject);
+                Destroy(ArrayOldItems[i]);
             }
         }
         for (int i = 0; i < ItemclassesArray.Length; i++)
@@ -412,7 +410,7 @@ public class mm_profilePanel_scripts : MonoBehaviour
 
     private void InstanceArt(int IdArt = 0)
     {
-        GameObject curgm = Instantiate(pistol_pref) as GameObject;
+        GameObject curgm = Instantiate(pistol_pref);
         curgm.transform.SetParent(pistol_pref.transform.parent);
         curgm.transform.localScale = new Vector2(1, 1);
         curgm.transform.position = pistol_pref.transform.position;
@@ -438,7 +436,7 @@ public class mm_profilePanel_scripts : MonoBehaviour
     private void Instancearmore(int IdItemIncalssArray = 0)
     {
         //создаем объект
-        GameObject curgm = Instantiate(armore_pref) as GameObject;
+        GameObject curgm = Instantiate(armore_pref);
         curgm.transform.SetParent(armore_pref.transform.parent);
         curgm.transform.localScale = new Vector2(1, 1);
         curgm.transform.position = armore_pref.transform.position;
@@ -501,7 +499,7 @@ public class mm_profilePanel_scripts : MonoBehaviour
 
         Inventcapacity += 1;
 
-        GameObject tpobj = Instantiate(curgm) as GameObject;
+        GameObject tpobj = Instantiate(curgm);
         tpobj.transform.SetParent(curgm.transform.parent);
         tpobj.transform.localScale = new Vector2(1, 1);
         tpobj.transform.position = curgm.transform.position;

@@ -224,14 +224,12 @@ public int[] RelativeArray;
     public void Press_to_warriorIcon(int IdWarrior=0)
     {
         WarriorIdWaitIcon= IdWarrior;
-        GameObject Prefab = (GameObject)Instantiate(PanelSelect_Icons);
-        Prefab.GetComponent<Panel_Select_Icons>().show_warriors(gameObject);
+        Instantiate(PanelSelect_Icons).GetComponent<Panel_Select_Icons>().show_warriors(gameObject);
     }
 
     public void Press_to_Groups()
     {
-        GameObject Prefab = (GameObject)Instantiate(PanelSelect_Icons);
-        Prefab.GetComponent<Panel_Select_Icons>().show_groups(gameObject);
+        Instantiate(PanelSelect_Icons).GetComponent<Panel_Select_Icons>().show_groups(gameObject);
     }
 
     public void SetNewIconGroup(int IcId, Sprite Icon)
@@ -248,8 +246,7 @@ public int[] RelativeArray;
             IdIconGp = PlayerPrefs.GetInt("mgp_idicon");
             Ic_Groups.sprite = PanelSelect_Icons.GetComponent<Panel_Select_Icons>().ArrayIconGroups[IdIconGp];
             MMPanel.GetComponent<mm_main_scripts>().AllGroupsarray[10].SmlIcn = Ic_Groups.sprite;
-            string nmeg = PlayerPrefs.GetString("mgp_name");
-            MMPanel.GetComponent<mm_main_scripts>().AllGroupsarray[10].NameGroup = nmeg;
+            MMPanel.GetComponent<mm_main_scripts>().AllGroupsarray[10].NameGroup = PlayerPrefs.GetString("mgp_name");
         }
     }
 
