@@ -35,7 +35,7 @@ public class Local_Scripts : MonoBehaviour, IPointerClickHandler
 		{
 			if ((ProtectId == 2) && (Coll.transform.parent.gameObject.GetComponent<Warrior_Scripts>().blowSafe == 0))
 				Coll.transform.parent.gameObject.GetComponent<Warrior_Scripts>().blowSafe = 1;
-			if (Loader.msc.GetComponent<MainScript>().checkCapture(IdGpCapture, Coll.transform.parent.gameObject.GetComponent<Warrior_Scripts>().IdGroups, gameObject, Coll.gameObject.transform.parent.transform.parent.gameObject))
+			if (Loader.msc.checkCapture(IdGpCapture, Coll.transform.parent.gameObject.GetComponent<Warrior_Scripts>().IdGroups, gameObject, Coll.transform.parent.parent.gameObject))
 				gameObject.GetComponent<SphereCollider>().enabled = false;
 		}
 	}

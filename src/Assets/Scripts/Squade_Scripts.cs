@@ -14,7 +14,7 @@ public class Squade_Scripts : MonoBehaviour
 	public int[] ArtArray = new int[3];
 
 	public void activate_squade(){
-		GC = Loader.msc.GetComponent<MainScript>().AllGC[GroupId];
+		GC = Loader.msc.AllGC[GroupId];
 		float movespeed = get_sq_move_speed();
 		for(int i = 0 ; i < Warriors.Length; i++)
 	    {
@@ -82,19 +82,19 @@ public class Squade_Scripts : MonoBehaviour
 	{
 		if(Loader.lngc.IdGame == 3) Loader.MlGo.check_main_to_defeated();
 
-		int erko =0;
+		int alive_count =0;
 		for(int i=0 ; i < Warriors.Length; i++)
 	    {
 	     	if(Warriors[i]){
 				if(Warriors[i]== Warriordied){
 		     		Warriors[i] = null;
-		     	}else erko++;
+		     	}else alive_count++;
 	     	}
 	     }
 
-		Destroy(Warriordied.gameObject);
+		Destroy(Warriordied);
 		
-		if(erko > 0){
+		if(alive_count > 0){
 			
 			if(Loader.lngc.GameUI.GetComponent<GameUI_Scripts> ().Informer == gameObject)
 			{
