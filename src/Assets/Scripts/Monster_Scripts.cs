@@ -52,8 +52,8 @@ public class Monster_Scripts : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 			{
 				if(AttackTarget.GetComponent<Warrior_Scripts>().IdGroups == Loader.lngc.IdGroup)
 				{
-					int tim = Random.Range(0,1+Loader.lngc.TimScale);
-					if(tim == 1){
+					int roll = Random.Range(0,1+Loader.lngc.TimScale);
+					if(roll == 1){
 					    MainMethods_Scripts.MutantAttack(IdMonster);
 					}
 				}

@@ -49,10 +49,8 @@ public class Warrior_Scripts : MonoBehaviour, IPointerClickHandler, IPointerUpHa
     bool die;
     RectTransform my_rect;
     SphereCollider my_collider;
-    int last_mes_strop_id;
-    int last_mes_start_id;
 
-    bool iwmp = true;
+    bool fight_master = true;
 
     public void activate_warrior() {
         AttackTarget = null;
@@ -78,24 +76,24 @@ public class Warrior_Scripts : MonoBehaviour, IPointerClickHandler, IPointerUpHa
 
         //Правки для мультиплеера
         if (Loader.lngc.IdGame == 3) {
-            if (!Loader.MlGo.Ifirst) iwmp = false;
+            if (!Loader.MlGo.Ifirst) fight_master = false;
             Loader.MlGo.check_main_to_defeated();
         }
     }
     public void HitRad(int Rad = 0) {
-        int fff = Rad - RadResist * Rad / 100;
-        Health -= fff;
+        int dmg = Rad - RadResist * Rad / 100;
+        Health -= dmg;
         SquadeCore.GetComponent<Squade_Scripts>().checkToRad();
         CheckHealth();
     }
     public void Refresh_Weapon() {
-        Weapon_Class jld = Loader.itmc.all_weapon[Index_Weapon];
-        Damage_Weapon = jld.Damage + ef_WeaponDamage_Aded;
-        Speed_Weapon = jld.Speed + Random.Range(0.01f, 0.02f);
-        my_collider.radius = jld.Range;
-        RangeWeapon = jld.Range;
-        Bullet = jld.Bullet;
-        ShootAudio = jld.Shoot;
+        Weapon_Class wc = Loader.itmc.all_weapon[Index_Weapon];
+        Damage_Weapon = wc.Damage + ef_WeaponDamage_Aded;
+        Speed_Weapon = wc.Speed + Random.Range(0.01f, 0.02f);
+        my_collider.radius = wc.Range;
+        RangeWeapon = wc.Range;
+        Bullet = wc.Bullet;
+        ShootAudio = wc.Shoot;
         if (MySquade) {
             int up_att_dmg = Damage_Weapon * Loader.msc.up_attacking / 100;
             Damage_Weapon += up_att_dmg;
@@ -104,10 +102,10 @@ public class Warrior_Scripts : MonoBehaviour, IPointerClickHandler, IPointerUpHa
 
     }
     public void Refresh_Armore() {
-        Armore_Class jld = Loader.itmc.all_armore[Index_Armore];
-        Armore = jld.Armore + ef_Arm_added_removed;
-        RadResist = jld.RadResist + ef_Res_added_removed;
-        MutantArmore = jld.ArmoreMutant + ef_MutantArmore;
+        Armore_Class ac = Loader.itmc.all_armore[Index_Armore];
+        Armore = ac.Armore + ef_Arm_added_removed;
+        RadResist = ac.RadResist + ef_Res_added_removed;
+        MutantArmore = ac.ArmoreMutant + ef_MutantArmore;
         if (MySquade) {
             Armore += Loader.msc.up_defence_tactic;
         }
@@ -116,7 +114,7 @@ public class Warrior_Scripts : MonoBehaviour, IPointerClickHandler, IPointerUpHa
         nextFire = Time.time + Speed_Weapon;
         if (AttackTarget) {
             GameObject Shoting = Instantiate(Bullet, transform.position, Quaternion.identity);
-            Shoting.GetComponent<BulletScripts>().Target = AttackTarget.transform.position + new Vector3(Random.Range(-0.1f, 0.1f), 0, Random.Range(-0.1f, 0.1f));
+            Shoting.GetComponent<BulletScripts>().Target = AttackTarget.position + new Vector3(Random.Range(-0.1f, 0.1f), 0, Random.Range(-0.1f, 0.1f));
             switch (AttackTarget.tag) {
                 case "wrc":
                     AttackTarget.GetComponent<Warrior_Scripts>().GetDamage_stalker(Damage_Weapon, IdGroups);
@@ -133,7 +131,7 @@ public class Warrior_Scripts : MonoBehaviour, IPointerClickHandler, IPointerUpHa
             AttackdistCheck();
         }
         else {
-            if (iwmp) SquadeCore.GetComponent<Squade_Scripts>().check_sq_all_stop(); //Проверка отряда, если цель убили другие игроки
+            if (fight_master) SquadeCore.GetComponent<Squade_Scripts>().check_sq_all_stop(); //Проверка отряда, если цель убили другие игроки
         }
     }
     void AttackdistCheck()
@@ -145,7 +143,7 @@ public class Warrior_Scripts : MonoBehaviour, IPointerClickHandler, IPointerUpHa
                 attack_stop();
             }
         } else {
-            if (iwmp) SquadeCore.GetComponent<Squade_Scripts>().sq_all_stop();
+            if (fight_master) SquadeCore.GetComponent<Squade_Scripts>().sq_all_stop();
         }
     }
     public void GetDamage_mutant(int DamageInpt = 0) {
@@ -160,7 +158,7 @@ public class Warrior_Scripts : MonoBehaviour, IPointerClickHandler, IPointerUpHa
     }
     public void CheckHealth(int IdGpAttacker = 999) {
 
-        if (iwmp && Health < 1 & !die) {
+        if (fight_master && Health < 1 & !die) {
             die = true;
             if (IdGpAttacker != 999) {
                 Loader.msc.AddExp(UnityEngine.Random.Range(15, 25), IdGpAttacker);
@@ -283,7 +281,7 @@ public class Warrior_Scripts : MonoBehaviour, IPointerClickHandler, IPointerUpHa
 
 
     public void OnTriggerEnter(Collider Coll) {
-        if (iwmp) {
+        if (fight_master) {
             switch (Coll.tag) {
                 case "warrior":
                     if (!Attack) {
@@ -306,7 +304,7 @@ public class Warrior_Scripts : MonoBehaviour, IPointerClickHandler, IPointerUpHa
     }
 
     public void Death(bool dont_send=false) {
-        if (Mark) { Destroy(Mark.gameObject); }
+        if (Mark) { Destroy(Mark); }
         if (MySquade) {
             Loader.msc.Add_New_Message_in_Histroy(NameWarrior + " " + Loader.lngc.EventsText[211]);
             MainMethods_Scripts.Play_Squade_Death(Loader.msc.MGC.GetComponent<Groups_Scripts>().IdVoices);
