@@ -56,18 +56,16 @@ public class Bot_gc_Scripts : MonoBehaviour
 	{
 		if(!creating)
 		{
-			int ll_bgc = MyGc.LevelGroup;
-			int mo_bgc = MyGc.money;
-			int ID111 = 0;
-			int ID121 = 0;
-			if(Random.value > 0.5f) {ID111 = 1; ID121 = 999; }
+			int extra_rank = 0;
+			int last_rank = 0;
+			if(Random.value > 0.5f) {extra_rank = 1; last_rank = 999; }
 
-			WarriorsNewSq = new int[] {1, 0, ID111, ID121};
+			WarriorsNewSq = new int[] {1, 0, extra_rank, last_rank};
 			if(MyGc.LevelGroup > 11) {
 				WarriorsNewSq = new int[] {3, 3, Random.Range(2, 4), Random.Range(1, 3)};
 			}
 			else if(MyGc.LevelGroup > 9) {
-				WarriorsNewSq = new int[] {3, Random.Range(2, 4), Random.Range(1, 3), ID111};
+				WarriorsNewSq = new int[] {3, Random.Range(2, 4), Random.Range(1, 3), extra_rank};
 			}
 			else if(MyGc.LevelGroup > 7) {
 				WarriorsNewSq = new int[] {Random.Range(2, 4), Random.Range(1, 3), Random.Range(0, 2), Random.Range(0, 2)};
@@ -86,8 +84,7 @@ public class Bot_gc_Scripts : MonoBehaviour
 					time_all_squade += MyGc.ArrayWarrior[WarriorsNewSq[i]].time_to_training;
 				}
 			}
-			int valuel = (MyGc.money - price_all_squade);
-			if((valuel) > (-4000 - (750 * MyGc.LevelGroup)))
+			if((MyGc.money - price_all_squade) > (-4000 - (750 * MyGc.LevelGroup)))
 			{
 				creating = true;
 				Invoke("create_new_squade", time_all_squade);
@@ -103,12 +100,12 @@ public class Bot_gc_Scripts : MonoBehaviour
 			time_all_squade = 0;
 			MyGc.money = Mathf.Clamp(MyGc.money - price_all_squade, 0, 1000000);
 			price_all_squade = 0;
-			Vector3 uldwel = MyGc.BaseLocal.GetComponent<RectTransform>().anchoredPosition;
-			Vector3 VSP = MyGc.BaseLocal.transform.position;
+			Vector3 BaseAnchoredPos = MyGc.BaseLocal.GetComponent<RectTransform>().anchoredPosition;
+			Vector3 BasePos = MyGc.BaseLocal.transform.position;
 			CreaterSqClass CSC = new CreaterSqClass();
 			CSC.Warrior_Array_idsrank = WarriorsNewSq;
 			CSC.NameSq = MainMethods_Scripts.get_squade_name();
-			AddedSqonlist(Loader.msc.create_new_squade(CSC, IdMyGroup, uldwel, VSP, false));
+			AddedSqonlist(Loader.msc.create_new_squade(CSC, IdMyGroup, BaseAnchoredPos, BasePos, false));
 			check_group_to_new_warriors();
 		}
 	}
@@ -138,14 +135,14 @@ public class Bot_gc_Scripts : MonoBehaviour
 					sq_on_base_now++;
 				}
 			}
-			int FLL = retGetFreeLowdistLocal();
+			int target_local = retGetFreeLowdistLocal();
 			if(sq_on_base_now >= SquadeOnDefence )
 			{
 				for(int i = 0; i < ArraySqOnBase.Length; i++)
 				{
 					if(ArraySqOnBase[i])
 					{
-						ArraySqOnBase[i].GetComponent<Squade_Scripts>().SquadeMoveStart(Loader.lngc.LocalsArray[FLL].transform.position + new Vector3(Random.Range(-0.2f, 0.2f), 0.0f, Random.Range(-0.2f, 0.2f)));
+						ArraySqOnBase[i].GetComponent<Squade_Scripts>().SquadeMoveStart(Loader.lngc.LocalsArray[target_local].transform.position + new Vector3(Random.Range(-0.2f, 0.2f), 0.0f, Random.Range(-0.2f, 0.2f)));
 						ArraySqOnBase[i] = null;
 					}
 				}
@@ -193,11 +190,11 @@ public class Bot_gc_Scripts : MonoBehaviour
 		{
 			if(array_low_distanc_local[i] != 999)
 			{
-				float dist1111 = Loader.msc.ReturnDistance(this.GetComponent<Groups_Scripts>().BaseLocal.transform, Loader.lngc.LocalsArray[array_low_distanc_local[i]].transform);
-				if(dist1111 < distance & MyGc.BaseLocal.GetComponent<Local_Scripts>().LocalId != array_low_distanc_local[i])
+				float dist = Loader.msc.ReturnDistance(GetComponent<Groups_Scripts>().BaseLocal.transform, Loader.lngc.LocalsArray[array_low_distanc_local[i]].transform);
+				if(dist < distance & MyGc.BaseLocal.GetComponent<Local_Scripts>().LocalId != array_low_distanc_local[i])
 				{
 					ellocalID = array_low_distanc_local[i];
-					distance = dist1111;
+					distance = dist;
 				}
 			}
 		}
