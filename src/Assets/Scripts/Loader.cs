@@ -93,10 +93,10 @@ public class Loader : MonoBehaviour {//
 		m_squade_cnt=MapCnvs.Find("m_Squades");//m_Squades
 		ArrayAnomalies=GameObject.FindGameObjectsWithTag("anomal");//Ищем все аномалии сектора
 
-		Transform LocalCount=MapCnvs.Find("m_Locals");//Ищем в сцене типа группы
+		Transform LocalsParent=MapCnvs.Find("m_Locals");//Ищем в сцене типа группы
 		int count=0;
-		LocalsArray= new GameObject[LocalCount.childCount];//Создаем массив локаций данного сектора
-		foreach (Transform Local in LocalCount){//Обрабатываем его
+		LocalsArray= new GameObject[LocalsParent.childCount];//Создаем массив локаций данного сектора
+		foreach (Transform Local in LocalsParent){//Обрабатываем его
 			LocalsArray[count]=Local.gameObject;//Добавляем элемент в общий массив
 			count++;
 		}
@@ -263,7 +263,6 @@ public class Loader : MonoBehaviour {//
 
 		if(File.Exists(Application.persistentDataPath + filePath)) //Если есть файл сохранения в директории
         {
-			GroupSave_Class.CurCls=GroupSave_Class.CurCls;//Берем класс для последующей записи и сохранения в файл
 
 			GroupSave_Class.CurCls.lastsectorplay=lngc.IdSector;
 			GroupSave_Class.CurCls.hh=msc.hh;
@@ -462,10 +461,6 @@ public class Loader : MonoBehaviour {//
                 msc.AllGC[r].GetComponent<Groups_Scripts>().LevelGroup = GroupSave_Class.CurCls.ArrayGroups[r].level;//Запишем уровень группировки
                 msc.AllGC[r].GetComponent<Groups_Scripts>().Exp = GroupSave_Class.CurCls.ArrayGroups[r].expirence;//Запишем опыт группировки
 				msc.AllGC[r].GetComponent<Groups_Scripts>().RelToTrader = GroupSave_Class.CurCls.ArrayGroups[r].RelToTrader;//Запишем отношение к торгашу
-				msc.AllGC[r].GetComponent<Groups_Scripts>().Open = GroupSave_Class.CurCls.ArrayGroups[r].Open;
-				msc.AllGC[r].GetComponent<Groups_Scripts>().Open = GroupSave_Class.CurCls.ArrayGroups[r].Open;
-				msc.AllGC[r].GetComponent<Groups_Scripts>().Open = GroupSave_Class.CurCls.ArrayGroups[r].Open;
-				msc.AllGC[r].GetComponent<Groups_Scripts>().Open = GroupSave_Class.CurCls.ArrayGroups[r].Open;
 			}		
 
 			if(LoadLocal){//Если мы хотим подгрузить локации 
@@ -491,7 +486,7 @@ public class Loader : MonoBehaviour {//
 					Instance_Squade_from_load(GroupSave_Class.CurCls.ArraySector[IdSector].ArraySquade[p]);//Создаем отряд в избранном секторе, с той группировкой и с тем составом, что был записан в файле
 				}//
 			} else {
-				create_aliffe_vision();
+				create_enemy_presence();
 			}			
 
 			Access = true;//Доступ разрешен
@@ -511,7 +506,7 @@ public class Loader : MonoBehaviour {//
 		}
 	}
 
-	void create_aliffe_vision(){//создаем поведение мирков к расе
+	void create_enemy_presence(){//создаем поведение мирков к расе
 		int aStartmoney = 20000 + 5000 * MGC.GetComponent<Groups_Scripts>().LevelGroup;//Подкидываем игроку бабки
 		int iidcapt = 999;
 		for (int p = 0; p < LocalsArray.Length; p++)
@@ -722,8 +717,7 @@ public class Loader : MonoBehaviour {//
 
         EventsText = nameEvent.text.Split('\n');//Получаем массив всех текстов для игры
         string[] str0 = nameLocals.text.Split('\n');//найдем стринг с именами локаций
-        string Temp0 = str0[IdSector];
-        string[] str2 = Temp0.Split('&');//Создадим массив с именами локаций
+        string[] str2 = str0[IdSector].Split('&');//Создадим массив с именами локаций
         for (int t = 0; t < LocalsArray.Length; t++)
         {//Обработаем
             LocalsArray[t].GetComponent<Local_Scripts>().NameLocal = str2[LocalsArray[t].GetComponent<Local_Scripts>().LocalId];//Даем локации имя
@@ -731,57 +725,48 @@ public class Loader : MonoBehaviour {//
 
 
         string[] str3 = nameItems.text.Split('\n');//найдем стринг с именами вещей
-        string Temp1 = str3[0];
-        string[] str4 = Temp1.Split('&');//Создадим массив с именами вещей
+        string[] str4 = str3[0].Split('&');//Создадим массив с именами вещей
         for (int t = 0; t < str4.Length-1; t++)
         {//Обработаем
             itmc.all_equip[t].Name = str4[t];
         }
 
-        string Temp2 = str3[1];
-        string[] str5 = Temp2.Split('&');//Создадим массив с именами вещей
+        string[] str5 = str3[1].Split('&');//Создадим массив с именами вещей
         for (int t = 0; t < str5.Length - 1; t++)
         {//Обработаем
             itmc.all_weapon[t].Name = str5[t];
         }
 
-        string Temp3 = str3[2];
-        string[] str6 = Temp3.Split('&');//Создадим массив с именами вещей
+        string[] str6 = str3[2].Split('&');//Создадим массив с именами вещей
         for (int t = 0; t < str6.Length - 1; t++)
         {//Обработаем
             itmc.all_armore[t].Name = str6[t];
         }
 
-        string Temp4 = str3[3];
-        string[] str7 = Temp4.Split('&');// Создадим массив с именами вещей
+        string[] str7 = str3[3].Split('&');// Создадим массив с именами вещей
         for (int t = 0; t < str7.Length; t++)
         {//Обработаем
             itmc.all_artifact[t].Name = str7[t];
         }
 
         string[] str8 = nameNpc.text.Split('\n');//Найдем стринг с именами нпца
-        string Temp5 = str8[0];
-        string[] str9 = Temp5.Split('&');//Создадим массив с именами нпц
+        string[] str9 = str8[0].Split('&');//Создадим массив с именами нпц
         for (int t = 0; t < itmc.array_all_npc.Length; t++)
         {//Обработаем
             itmc.array_all_npc[t].Name = str9[t];
         }
 
-        string Temp6 = str8[1];
-        FnameNPC = Temp6.Split('&');//Создадим массив с первыми именами
+        FnameNPC = str8[1].Split('&');//Создадим массив с первыми именами
 
-        string Temp7 = str8[2];
-        SnameNPC = Temp7.Split('&');//Создадим массив с вторыми именами
+        SnameNPC = str8[2].Split('&');//Создадим массив с вторыми именами
 
-        string Temp8 = str8[3];
-        string[] str10 = Temp8.Split('&');//Создадим массив с легендарными именами группировок
+        string[] str10 = str8[3].Split('&');//Создадим массив с легендарными именами группировок
 
         string[] str12 = nameNames.text.Split('\n');//найдем стринг с именами группировок
         string Trs = str12[0];
         string Trs1 = str12[1];
         string Trs2 = str12[2];
-        string Trs3 = str12[3];
-        string[] str13 = Trs3.Split('&');//Создадим массив мутантов для игры
+        string[] str13 = str12[3].Split('&');//Создадим массив мутантов для игры
         for (int t = 0; t < str13.Length; t++)
         {//Обработаем
             itmc.array_all_mutant[t].NameMonster = str13[t];//Даем имя мутанту
@@ -853,9 +838,9 @@ public class Loader : MonoBehaviour {//
             string[] ss = rels.Split('!');
             for (int p=0;p<10;p++)
             {//Созаем отношения, поскольку изначально группа их не имеет
-                int asd = int.Parse(ss[p]);
-                msc.AllGC[p].GetComponent<Groups_Scripts>().Relative[IdGroup] = asd;
-                msc.AllGC[IdGroup].GetComponent<Groups_Scripts>().Relative[p] = asd;
+                int rel = int.Parse(ss[p]);
+                msc.AllGC[p].GetComponent<Groups_Scripts>().Relative[IdGroup] = rel;
+                msc.AllGC[IdGroup].GetComponent<Groups_Scripts>().Relative[p] = rel;
             }
         }else
         {
@@ -865,9 +850,7 @@ public class Loader : MonoBehaviour {//
     }//
 
     public string GetNameWarrior(int F=0,int S=0){//Формируем имя из F и S составляющих имени
-		string res=FnameNPC[F]+SnameNPC[S];
-
-		return res;
+		return FnameNPC[F]+SnameNPC[S];
 	}//
 
     public void Show_Shop_Content(bool show_content=false)
