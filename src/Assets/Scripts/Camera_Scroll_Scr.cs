@@ -98,7 +98,7 @@ public class Camera_Scroll_Scr : MonoBehaviour {
         PositionFollow.z = Mathf.Clamp(PositionFollow.z, Ymin, Ymax);
     }
 
-    public void LootAtObject(Transform obc) //перефокусировка камеры на объект
+    public void LookAtObject(Transform obc) //перефокусировка камеры на объект
     { 
         Vector3 newpoz = obc.position;
         newpoz.x = Mathf.Clamp(newpoz.x, Xmin, Xmax);

@@ -17,7 +17,7 @@ public class Contakt_Npc_Scripts : MonoBehaviour , IPointerClickHandler {
         {
             Loader.lngc.GameUI.GetComponent<GameUI_Scripts>().Informer = MyObjectingame.GetComponent<Warrior_Scripts>().SquadeCore;
             Loader.lngc.GameUI.GetComponent<GameUI_Scripts>().Press_Open_Panel();
-            Camera.main.GetComponent<Camera_Scroll_Scr>().LootAtObject(MyObjectingame.transform);
+            Camera.main.GetComponent<Camera_Scroll_Scr>().LookAtObject(MyObjectingame.transform);
             PanelPda.GetComponent<pda_panel_Scripts>().Press_Close_Pda();
         }
         else

@@ -196,7 +196,7 @@ public class Loader : MonoBehaviour {//
         Start_Game_Enables();//Подгружаем все объекты, и отрисовываем, как им приказал игрок
 
 		if(MGC.GetComponent<Groups_Scripts>().BaseLocal){//Если у той группировки, которой мы играем, есть база
-			Camera.main.GetComponent<Camera_Scroll_Scr>().LootAtObject(MGC.GetComponent<Groups_Scripts>().BaseLocal.transform);//Устанавливаем камеру на ее базу
+			Camera.main.GetComponent<Camera_Scroll_Scr>().LookAtObject(MGC.GetComponent<Groups_Scripts>().BaseLocal.transform);//Устанавливаем камеру на ее базу
 		}
 	}
 	

@@ -8,7 +8,7 @@ public class Way_Scripts : MonoBehaviour, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
 
-        Camera.main.GetComponent<Camera_Scroll_Scr>().LootAtObject(transform);
+        Camera.main.GetComponent<Camera_Scroll_Scr>().LookAtObject(transform);
         GameObject OpenWay = Instantiate(Loader.lngc.Prefab_WayPanel);
         OpenWay.GetComponent<WayPanel_Scripts>().IndexNextLocal = IdNextLocal;
         OpenWay.GetComponent<WayPanel_Scripts>().MapWay = gameObject;

@@ -155,7 +155,7 @@ public class MultiplayerGame_Configurator_script : MonoBehaviour {
         MyBase.GetComponent<Local_Scripts>().IdGpCapture = GC_ME;
         MyBase.GetComponent<Local_Scripts>().GetColor();
         Loader.msc.AllGC[GC_ME].GetComponent<Groups_Scripts>().BaseLocal = MyBase;
-        Camera.main.GetComponent<Camera_Scroll_Scr>().LootAtObject(MyBase.transform);
+        Camera.main.GetComponent<Camera_Scroll_Scr>().LookAtObject(MyBase.transform);
         InstaceTrader(MyBase);
         MyBase = Loader.lngc.LocalsArray[BS_EN];
         MyBase.GetComponent<Local_Scripts>().Base = 1;

@@ -254,7 +254,7 @@ public class Pda_SquadePanel_Scripts : MonoBehaviour
             NewSquade.GetComponent<Squade_Scripts>().Warriors[i].GetComponent<Warrior_Scripts>().IconNPC = Loader.msc.MercIcon;
             NewSquade.GetComponent<Squade_Scripts>().Warriors[i].GetComponent<Warrior_Scripts>().NameWarrior = Loader.lngc.EventsText[128];
         }
-        Camera.main.GetComponent<Camera_Scroll_Scr>().LootAtObject(NewSquade.GetComponent<Squade_Scripts>().Warriors[0].transform);
+        Camera.main.GetComponent<Camera_Scroll_Scr>().LookAtObject(NewSquade.GetComponent<Squade_Scripts>().Warriors[0].transform);
         Loader.msc.SendFastMessage("<color=orange>" + Loader.msc.GetNowTime() + " " + Loader.lngc.EventsText[9] + "</color>\n" + Loader.lngc.EventsText[201]);
         Loader.msc.Add_New_Message_in_Histroy(Loader.lngc.EventsText[202]);
         ArrayMercsClass[NowMercSqEnable].SquExist = 0;
