@@ -96,8 +96,8 @@ public class CapturePoint_Scripts : MonoBehaviour {
                
         if (Loader.msc.AllGC[squadid].GetComponent<Bot_gc_Scripts>()) // после захвата присваиваем НОВОМУ игроку точку, чтоб двигался дальше
         {
-            int dis = Loader.msc.AllGC[squadid].GetComponent<Bot_gc_Scripts>().retGetFreeLowdistLocal();
-            SquafeZahvat.GetComponent<Squade_Scripts>().SquadeMoveStart(Loader.lngc.LocalsArray[dis].transform.position + new Vector3(Random.Range(-0.2f, 0.2f), 0, Random.Range(-0.2f, 0.2f)));
+            int next_local = Loader.msc.AllGC[squadid].GetComponent<Bot_gc_Scripts>().retGetFreeLowdistLocal();
+            SquafeZahvat.GetComponent<Squade_Scripts>().SquadeMoveStart(Loader.lngc.LocalsArray[next_local].transform.position + new Vector3(Random.Range(-0.2f, 0.2f), 0, Random.Range(-0.2f, 0.2f)));
         }
     }
 

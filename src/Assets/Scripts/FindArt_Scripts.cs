@@ -12,14 +12,14 @@ public class FindArt_Scripts : MonoBehaviour
 	{
 		if (!AnomaliesNow)
 		{
-			GameObject[] allArtifacts = GameObject.FindGameObjectsWithTag("anomal");
-			for (int i = 0; i < allArtifacts.Length; i++)
+			GameObject[] allAnomalies = GameObject.FindGameObjectsWithTag("anomal");
+			for (int i = 0; i < allAnomalies.Length; i++)
 			{
-				float distance = Vector3.Distance(allArtifacts[i].transform.position, gameObject.transform.position);
+				float distance = Vector3.Distance(allAnomalies[i].transform.position, gameObject.transform.position);
 				if (distance <= 0.5f)
 				{
-					AnomaliesNow = allArtifacts[i].gameObject;
-					i = allArtifacts.Length;
+					AnomaliesNow = allAnomalies[i];
+					i = allAnomalies.Length;
 				}
 			}
 		}

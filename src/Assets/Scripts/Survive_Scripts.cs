@@ -269,7 +269,7 @@ public class Survive_Scripts : MonoBehaviour
 			TargetWarrior = Loader.msc.MGC.GetComponent<Groups_Scripts>().BaseLocal.transform;
 
 		GameObject NewMunster = Instantiate(Loader.msc.MonsterPrefab);
-		NewMunster.transform.SetParent(Loader.msc.m_mutant_cnt.transform);
+		NewMunster.transform.SetParent(Loader.msc.m_mutant_cnt);
 		NewMunster.transform.rotation = new Quaternion(0, 0, 0, 0);
 		NewMunster.transform.localScale = new Vector3(1, 1, 1);
 		NewMunster.GetComponent<RectTransform>().anchoredPosition3D = new Vector2(Random.Range(-450, 450), 460);
