@@ -101,23 +101,23 @@ public class FG_Config_Panel : MonoBehaviour
         ReloadRelative();
         for(int a=0;a<PlayersArray.Length;a++)
         {
-            int Tid = PlayersArray[a].GetComponent<FG_Config_Player>().GroupId;
+            int TidGp = PlayersArray[a].GetComponent<FG_Config_Player>().GroupId;
             int LCid = PlayersArray[a].GetComponent<FG_Config_Player>().LocalId;
-            if(Tid != 999 && LCid != 999)
+            if(TidGp != 999 && LCid != 999)
             {
-                GameObject GpManage = Loader.msc.AllGC[Tid];
+                GameObject GpManage = Loader.msc.AllGC[TidGp];
                 GameObject LocalManage = Loader.lngc.LocalsArray[LCid];
                 
                 GpManage.GetComponent<Groups_Scripts>().GroupAwailible = true;
                 GpManage.GetComponent<Groups_Scripts>().BaseLocal = LocalManage;
                 LocalManage.GetComponent<Local_Scripts>().Status = 1;
                 LocalManage.GetComponent<Local_Scripts>().Base = 1;
-                LocalManage.GetComponent<Local_Scripts>().IdGpCapture = Tid;
+                LocalManage.GetComponent<Local_Scripts>().IdGpCapture = TidGp;
                 LocalManage.GetComponent<Local_Scripts>().ProtectId = 2;
 
                 //Create Trader//
                 GameObject GTR = Instantiate(Loader.msc.Pref_MapTrader);
-                GTR.transform.SetParent(Loader.lngc.m_npc_cnt.transform);
+                GTR.transform.SetParent(Loader.lngc.m_npc_cnt);
                 GTR.transform.localScale = new Vector3(1, 1, 1);
                 GTR.transform.rotation = Quaternion.identity;
                 GTR.GetComponent<Trader_Scripts>().Id_Npc = 0;
@@ -139,57 +139,57 @@ public class FG_Config_Panel : MonoBehaviour
 
     void LoadGamePanels()
     {
-        GameObject BaksRec;
+        GameObject HudPanel;
         switch(dd_game_variable.value)
         {
             case 2:
                 Loader.msc.show_panel_message(string.Empty, Loader.lngc.EventsText[138]);
-                BaksRec = Instantiate(Pref_PanelHud_teamfight);
-                Loader.lngc.TeamPanel = BaksRec;
-                BaksRec.GetComponent<TeamfightPanel_Scripts>().PlayerTeam = PlayersArray[0].GetComponent<FG_Config_Player>().TeamId;
-                BaksRec.GetComponent<TeamfightPanel_Scripts>().TeamsGroups[0] = TeamsGroups[0];
-                BaksRec.GetComponent<TeamfightPanel_Scripts>().TeamsGroups[1] = TeamsGroups[1];
-                BaksRec.GetComponent<TeamfightPanel_Scripts>().TeamsGroups[2] = TeamsGroups[2];
-                BaksRec.GetComponent<TeamfightPanel_Scripts>().TeamsGroups[3] = TeamsGroups[3];
-                BaksRec.GetComponent<TeamfightPanel_Scripts>().TeamsGroups[4] = TeamsGroups[4];
-                BaksRec.SetActive(true);
-                BaksRec.GetComponent<TeamfightPanel_Scripts>().reStart();
+                HudPanel = Instantiate(Pref_PanelHud_teamfight);
+                Loader.lngc.TeamPanel = HudPanel;
+                HudPanel.GetComponent<TeamfightPanel_Scripts>().PlayerTeam = PlayersArray[0].GetComponent<FG_Config_Player>().TeamId;
+                HudPanel.GetComponent<TeamfightPanel_Scripts>().TeamsGroups[0] = TeamsGroups[0];
+                HudPanel.GetComponent<TeamfightPanel_Scripts>().TeamsGroups[1] = TeamsGroups[1];
+                HudPanel.GetComponent<TeamfightPanel_Scripts>().TeamsGroups[2] = TeamsGroups[2];
+                HudPanel.GetComponent<TeamfightPanel_Scripts>().TeamsGroups[3] = TeamsGroups[3];
+                HudPanel.GetComponent<TeamfightPanel_Scripts>().TeamsGroups[4] = TeamsGroups[4];
+                HudPanel.SetActive(true);
+                HudPanel.GetComponent<TeamfightPanel_Scripts>().reStart();
                 break;
             case 1:
                 Loader.msc.show_panel_message(string.Empty, Loader.lngc.EventsText[139]);
-                BaksRec = Instantiate(Pref_PanelHud_operation);
-                Loader.lngc.OperationPanel = BaksRec;
-                BaksRec.GetComponent<Operation_Scripts>().Reward4Win = 2000;
-                BaksRec.GetComponent<Operation_Scripts>().Rstart();
-                BaksRec.SetActive(true);
+                HudPanel = Instantiate(Pref_PanelHud_operation);
+                Loader.lngc.OperationPanel = HudPanel;
+                HudPanel.GetComponent<Operation_Scripts>().Reward4Win = 2000;
+                HudPanel.GetComponent<Operation_Scripts>().Rstart();
+                HudPanel.SetActive(true);
                 break;
             case 0:
                 Loader.msc.show_panel_message(string.Empty, Loader.lngc.EventsText[140]);
-                BaksRec = Instantiate(Pref_PanelHud_survive);
-                Loader.lngc.SurvivePanel = BaksRec;
-                BaksRec.GetComponent<Survive_Scripts>().CountPlayers = AllPlayersCount;
-                BaksRec.SetActive(true);
+                HudPanel = Instantiate(Pref_PanelHud_survive);
+                Loader.lngc.SurvivePanel = HudPanel;
+                HudPanel.GetComponent<Survive_Scripts>().CountPlayers = AllPlayersCount;
+                HudPanel.SetActive(true);
                 CharBot = 1;
                 break;
             case 3:
                 Loader.msc.show_panel_message(string.Empty, Loader.lngc.EventsText[141]);
-                BaksRec = Instantiate(Pref_PanelHud_deadmatch);
-                Loader.lngc.BestPanel = BaksRec;
-                BaksRec.GetComponent<BestGroup_Scripts>().Reward = 1000;
+                HudPanel = Instantiate(Pref_PanelHud_deadmatch);
+                Loader.lngc.BestPanel = HudPanel;
+                HudPanel.GetComponent<BestGroup_Scripts>().Reward = 1000;
                 for(int a=0;a<PlayersArray.Length;a++)
                 {
                     if(PlayersArray[a].GetComponent<FG_Config_Player>().GroupId != 999)
                     {
-                        BaksRec.GetComponent<BestGroup_Scripts>().arrayGroups[a].GetComponent<BestGroupItem_Scripts>().IdGp = PlayersArray[a].GetComponent<FG_Config_Player>().GroupId;
+                        HudPanel.GetComponent<BestGroup_Scripts>().arrayGroups[a].GetComponent<BestGroupItem_Scripts>().IdGp = PlayersArray[a].GetComponent<FG_Config_Player>().GroupId;
                     }
                     else
                     {
-                        BaksRec.GetComponent<BestGroup_Scripts>().arrayGroups[a].SetActive(false);
+                        HudPanel.GetComponent<BestGroup_Scripts>().arrayGroups[a].SetActive(false);
                     }
 
                 }
-                BaksRec.SetActive(true);
-                BaksRec.GetComponent<BestGroup_Scripts>().Restart();
+                HudPanel.SetActive(true);
+                HudPanel.GetComponent<BestGroup_Scripts>().Restart();
                 break;
         }
     }
@@ -238,7 +238,7 @@ public class FG_Config_Panel : MonoBehaviour
     {
         GameObject LoadScr;
         LoadScr = Instantiate(Loader.lngc.Prefab_LoadScene);
-        DontDestroyOnLoad(LoadScr.gameObject);
+        DontDestroyOnLoad(LoadScr);
         LoadScr.GetComponent<SceneReloader_Scripts>().IdSceneLoad = 19;
         Time.timeScale = Loader.lngc.TimScale;
     }

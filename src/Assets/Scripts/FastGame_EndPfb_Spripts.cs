@@ -47,7 +47,7 @@ public class FastGame_EndPfb_Spripts : MonoBehaviour
     {
         GameObject LoadScr;
         LoadScr = Instantiate(Loader.lngc.Prefab_LoadScene);
-        DontDestroyOnLoad(LoadScr.gameObject);
+        DontDestroyOnLoad(LoadScr);
         LoadScr.GetComponent<SceneReloader_Scripts>().IdSceneLoad = NowMapId + 1;
         Time.timeScale = Loader.lngc.TimScale;
     }
@@ -56,7 +56,7 @@ public class FastGame_EndPfb_Spripts : MonoBehaviour
     {
         GameObject LoadScr;
         LoadScr = Instantiate(Loader.lngc.Prefab_LoadScene);
-        DontDestroyOnLoad(LoadScr.gameObject);
+        DontDestroyOnLoad(LoadScr);
         LoadScr.GetComponent<SceneReloader_Scripts>().IdSceneLoad = 19;
         Time.timeScale = Loader.lngc.TimScale;
     }
