@@ -116,7 +116,7 @@ public class GameIsReady_Scripts : MonoBehaviour
         PlayerPrefs.SetInt("IdGroup", MyId);
         PlayerPrefs.SetInt("IdGame", 3);
         GameObject go = Instantiate(mm_main_scripts.MainMenuClass.Prefab_loadScene);
-        DontDestroyOnLoad(go.gameObject);
+        DontDestroyOnLoad(go);
         go.GetComponent<SceneReloader_Scripts>().IdSceneLoad = sector_play + 1;
     }
     public void press_leav()

@@ -43,7 +43,6 @@ public class MultiplayerGame_Configurator_script : MonoBehaviour {
         FirstPlayer = Loader.MlGo.Ifirst;
         t_name_players[0].text = (string.Empty + Loader.MlGo.Players[0].NamePlayer).ToUpper();
         t_name_players[1].text = (string.Empty + Loader.MlGo.Players[1].NamePlayer).ToUpper();
-        int rtgv = PlayerPrefs.GetInt("pllvl");
         UpdateInfoPlayer(0);
         UpdateInfoPlayer(1);
         Player_portret_img[0].sprite = Loader.MlGo.Players[0].Icon_Player;
@@ -170,14 +169,14 @@ public class MultiplayerGame_Configurator_script : MonoBehaviour {
         Loader.msc.AllGC[GC_EN].GetComponent<Groups_Scripts>().money = 15000;
         Loader.msc.AllGC[GC_EN].GetComponent<Groups_Scripts>().Open = 1;
         InstaceTrader(MyBase);
-        GameObject ff = Instantiate(Prefab_PlayerGame_UI);
-        Loader.MlGo.UI_Player_Game = ff;
-        ff.GetComponent<Multiplayer_GamePlayer_UI_Script>().GC_1 = Loader.msc.AllGC[Loader.MlGo.Players[0].IdGroup];
-        ff.GetComponent<Multiplayer_GamePlayer_UI_Script>().GC_2 = Loader.msc.AllGC[Loader.MlGo.Players[1].IdGroup];
-        ff.GetComponent<Multiplayer_GamePlayer_UI_Script>().Ic_1.sprite = Loader.MlGo.Players[0].Icon_Player;
-        ff.GetComponent<Multiplayer_GamePlayer_UI_Script>().Ic_2.sprite = Loader.MlGo.Players[1].Icon_Player;
-        ff.GetComponent<Multiplayer_GamePlayer_UI_Script>().t_name_players[0].text = Loader.MlGo.Players[0].NamePlayer;
-        ff.GetComponent<Multiplayer_GamePlayer_UI_Script>().t_name_players[1].text = Loader.MlGo.Players[1].NamePlayer;
+        GameObject PlayerUI = Instantiate(Prefab_PlayerGame_UI);
+        Loader.MlGo.UI_Player_Game = PlayerUI;
+        PlayerUI.GetComponent<Multiplayer_GamePlayer_UI_Script>().GC_1 = Loader.msc.AllGC[Loader.MlGo.Players[0].IdGroup];
+        PlayerUI.GetComponent<Multiplayer_GamePlayer_UI_Script>().GC_2 = Loader.msc.AllGC[Loader.MlGo.Players[1].IdGroup];
+        PlayerUI.GetComponent<Multiplayer_GamePlayer_UI_Script>().Ic_1.sprite = Loader.MlGo.Players[0].Icon_Player;
+        PlayerUI.GetComponent<Multiplayer_GamePlayer_UI_Script>().Ic_2.sprite = Loader.MlGo.Players[1].Icon_Player;
+        PlayerUI.GetComponent<Multiplayer_GamePlayer_UI_Script>().t_name_players[0].text = Loader.MlGo.Players[0].NamePlayer;
+        PlayerUI.GetComponent<Multiplayer_GamePlayer_UI_Script>().t_name_players[1].text = Loader.MlGo.Players[1].NamePlayer;
         Loader.MlGo.UI_Player_Game.GetComponent<Multiplayer_GamePlayer_UI_Script>().Reload_stat();
         Loader.msc.ReloadPrice_Warrior();
         Loader.msc.Create_Legend_Squade(GC_ME);
@@ -199,7 +198,7 @@ public class MultiplayerGame_Configurator_script : MonoBehaviour {
 
     public void InstaceTrader(GameObject BasePlayer) {
         GameObject nS = Instantiate(Loader.msc.Pref_MapTrader);
-        nS.transform.SetParent(Loader.lngc.m_npc_cnt.transform);
+        nS.transform.SetParent(Loader.lngc.m_npc_cnt);
         nS.transform.localScale = new Vector3(1f, 1f, 1f);
         nS.transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
         nS.GetComponent<RectTransform>().anchoredPosition3D = BasePlayer.GetComponent<RectTransform>().anchoredPosition3D;

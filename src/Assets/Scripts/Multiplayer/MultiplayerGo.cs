@@ -16,8 +16,6 @@ public class MultiplayerGo : MonoBehaviour {
         public Sprite Icon_Player;
     }
 
-    static Action<bool> pf;
-
     public int MyId, EnId;
     public bool Ifirst;
     public bool GameOver;
@@ -63,18 +61,18 @@ public class MultiplayerGo : MonoBehaviour {
 
     void crate_end_panel(int end_status_id_event, int rates, int moneys, int exps, int id_win_player) {
         Time.timeScale = 0f;
-        GameObject ff = Instantiate(Loader.msc.GameWinMpGame);
-        ff.GetComponent<Multiplayer_wlpnl_Scripts>().t_name_players[0].text = Players[0].NamePlayer.ToUpper();
-        ff.GetComponent<Multiplayer_wlpnl_Scripts>().t_name_players[1].text = Players[1].NamePlayer.ToUpper();
-        ff.GetComponent<Multiplayer_wlpnl_Scripts>().t_player_levels[0].text = (Loader.lngc.EventsText[134] + " " + Players[0].pllvl).ToUpper();
-        ff.GetComponent<Multiplayer_wlpnl_Scripts>().t_player_levels[1].text = (Loader.lngc.EventsText[134] + " " + Players[1].pllvl).ToUpper();
-        ff.GetComponent<Multiplayer_wlpnl_Scripts>().I_Player_Icon[0].sprite = Players[0].Icon_Player;
-        ff.GetComponent<Multiplayer_wlpnl_Scripts>().I_Player_Icon[1].sprite = Players[1].Icon_Player;
-        ff.GetComponent<Multiplayer_wlpnl_Scripts>().t_gameovet_title.text = (Loader.lngc.EventsText[329].ToUpper());
-        ff.GetComponent<Multiplayer_wlpnl_Scripts>().t_winlose_status.text = (Loader.lngc.EventsText[end_status_id_event].ToUpper());
-        ff.GetComponent<Multiplayer_wlpnl_Scripts>().t_btn_close.text = (Loader.lngc.EventsText[87].ToUpper());
-        ff.GetComponent<Multiplayer_wlpnl_Scripts>().PlayerWinObj[id_win_player].SetActive(true);
-        ff.GetComponent<Multiplayer_wlpnl_Scripts>().t_stat_added.text = (Loader.lngc.EventsText[334] + " +" + rates + "\n" + Loader.lngc.EventsText[335] + " +" + exps + "\n" + Loader.lngc.EventsText[336] + " +" + moneys).ToUpper();
+        GameObject panel = Instantiate(Loader.msc.GameWinMpGame);
+        panel.GetComponent<Multiplayer_wlpnl_Scripts>().t_name_players[0].text = Players[0].NamePlayer.ToUpper();
+        panel.GetComponent<Multiplayer_wlpnl_Scripts>().t_name_players[1].text = Players[1].NamePlayer.ToUpper();
+        panel.GetComponent<Multiplayer_wlpnl_Scripts>().t_player_levels[0].text = (Loader.lngc.EventsText[134] + " " + Players[0].pllvl).ToUpper();
+        panel.GetComponent<Multiplayer_wlpnl_Scripts>().t_player_levels[1].text = (Loader.lngc.EventsText[134] + " " + Players[1].pllvl).ToUpper();
+        panel.GetComponent<Multiplayer_wlpnl_Scripts>().I_Player_Icon[0].sprite = Players[0].Icon_Player;
+        panel.GetComponent<Multiplayer_wlpnl_Scripts>().I_Player_Icon[1].sprite = Players[1].Icon_Player;
+        panel.GetComponent<Multiplayer_wlpnl_Scripts>().t_gameovet_title.text = (Loader.lngc.EventsText[329].ToUpper());
+        panel.GetComponent<Multiplayer_wlpnl_Scripts>().t_winlose_status.text = (Loader.lngc.EventsText[end_status_id_event].ToUpper());
+        panel.GetComponent<Multiplayer_wlpnl_Scripts>().t_btn_close.text = (Loader.lngc.EventsText[87].ToUpper());
+        panel.GetComponent<Multiplayer_wlpnl_Scripts>().PlayerWinObj[id_win_player].SetActive(true);
+        panel.GetComponent<Multiplayer_wlpnl_Scripts>().t_stat_added.text = (Loader.lngc.EventsText[334] + " +" + rates + "\n" + Loader.lngc.EventsText[335] + " +" + exps + "\n" + Loader.lngc.EventsText[336] + " +" + moneys).ToUpper();
     }
 
     //Связь с варриорами

@@ -34,24 +34,24 @@ public class Multiplayer_Listener : RealTimeMultiplayerListener
                 //Create Squad
                 InNumber = int.Parse(data_dec[1]);
                 WID = data_dec[6];
-                string IMG = data_dec[7];
-                CreaterSqClass OMInSQ = new CreaterSqClass();
-                OMInSQ.NameSq = MainMethods_Scripts.get_squade_name();
-                OMInSQ.Warrior_Array_idsrank[0] = int.Parse(data_dec[2]);
-                OMInSQ.Warrior_Array_idsrank[1] = int.Parse(data_dec[3]);
-                OMInSQ.Warrior_Array_idsrank[2] = int.Parse(data_dec[4]);
-                OMInSQ.Warrior_Array_idsrank[3] = int.Parse(data_dec[5]);
+                string NewSqUID = data_dec[7];
+                CreaterSqClass CSC = new CreaterSqClass();
+                CSC.NameSq = MainMethods_Scripts.get_squade_name();
+                CSC.Warrior_Array_idsrank[0] = int.Parse(data_dec[2]);
+                CSC.Warrior_Array_idsrank[1] = int.Parse(data_dec[3]);
+                CSC.Warrior_Array_idsrank[2] = int.Parse(data_dec[4]);
+                CSC.Warrior_Array_idsrank[3] = int.Parse(data_dec[5]);
 
-                Loader.msc.Create_Online_Squade(OMInSQ, InNumber, WID, IMG);
+                Loader.msc.Create_Online_Squade(CSC, InNumber, WID, NewSqUID);
                 break;
             case "adw":
                 //Added Warrior to squade
-                string IMB = data_dec[1];
-                int A = int.Parse(data_dec[2]);
-                int B = int.Parse(data_dec[3]);
-                string C = data_dec[4];
-                int D = int.Parse(data_dec[5]);
-                Loader.msc.online_added_warrior_to_squade(IMB, A, B, C, D);
+                string SqUID = data_dec[1];
+                int GroupId = int.Parse(data_dec[2]);
+                int WarriorSlot = int.Parse(data_dec[3]);
+                string WarriorUID = data_dec[4];
+                int RankId = int.Parse(data_dec[5]);
+                Loader.msc.online_added_warrior_to_squade(SqUID, GroupId, WarriorSlot, WarriorUID, RankId);
                 break;
             case "stp":
                 //Stop moving
@@ -72,15 +72,15 @@ public class Multiplayer_Listener : RealTimeMultiplayerListener
                 break;
             case "mic":
                 //Enemy icon
-                int Sp_ID_ = int.Parse(data_dec[1]);
-                int Icon_ID_ = int.Parse(data_dec[2]);
-                Loader.MlGo.i_get_enemy_icon(Sp_ID_, Icon_ID_);
+                int icon_id = int.Parse(data_dec[1]);
+                int pl_lvl = int.Parse(data_dec[2]);
+                Loader.MlGo.i_get_enemy_icon(icon_id, pl_lvl);
                 break;
             case "mgd":
                 //Game is Redy
-                int s_imenidi = int.Parse(data_dec[1]);
+                int sector_id = int.Parse(data_dec[1]);
                 int b_id = int.Parse(data_dec[2]);
-                mm_multiplayer_scripts.multiplay_mainpanel.Now_Game_Panel.GetComponent<GameIsReady_Scripts>().enemy_is_readys(s_imenidi, b_id);
+                mm_multiplayer_scripts.multiplay_mainpanel.Now_Game_Panel.GetComponent<GameIsReady_Scripts>().enemy_is_readys(sector_id, b_id);
                 break;
             case "mel":
                 //Enemy aborted the game
@@ -98,9 +98,9 @@ public class Multiplayer_Listener : RealTimeMultiplayerListener
                 break;
             case "newbs":
                 //Создать базу врага
-                int b_type = int.Parse(data_dec[1]);
-             int   S_id = int.Parse(data_dec[2]);
-                Loader.msc.set_new_base(S_id, b_type, true);
+                int base_local = int.Parse(data_dec[1]);
+             int   base_gp = int.Parse(data_dec[2]);
+                Loader.msc.set_new_base(base_gp, base_local, true);
                 break;
             case "watk":
                 //Warrior Attack spawn
@@ -134,8 +134,8 @@ public class Multiplayer_Listener : RealTimeMultiplayerListener
                 break;
             case "h1":
                 WID = data_dec[1];
-                int h_id = int.Parse(data_dec[2]);
-                Loader.MlGo.set_new_hp_to_warrior(WID, h_id);
+                int hp = int.Parse(data_dec[2]);
+                Loader.MlGo.set_new_hp_to_warrior(WID, hp);
                 break;
             default: break;
         }

@@ -22,7 +22,7 @@ public class Multiplayer_wlpnl_Scripts : MonoBehaviour
     public void Press_ExitToMenu()
     {
         GameObject go = Instantiate(Loader.lngc.Prefab_LoadScene);
-        DontDestroyOnLoad(go.gameObject);
+        DontDestroyOnLoad(go);
         go.GetComponent<SceneReloader_Scripts>().IdSceneLoad = 19;
     }
 }
