@@ -5,15 +5,15 @@ using UnityEngine.SceneManagement;
 
 public class SceneReloader_Scripts : MonoBehaviour
 {
-    bool ldscpt;                    //Загрузка уже запущена
+    bool load_started;              //Загрузка уже запущена
     public GameObject Afterloader;  //Префаб после загрузки
     public int IdSceneLoad = 999;   //Индекс сцены на загрузку
 
     public void LoadScene()
     {
-        if (!ldscpt)
+        if (!load_started)
         {
-            ldscpt = true;
+            load_started = true;
             SceneManager.LoadScene(IdSceneLoad);
         }
     }
