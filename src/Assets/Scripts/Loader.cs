@@ -508,49 +508,49 @@ public class Loader : MonoBehaviour {//
 
 	void create_enemy_presence(){//создаем поведение мирков к расе
 		int aStartmoney = 20000 + 5000 * MGC.GetComponent<Groups_Scripts>().LevelGroup;//Подкидываем игроку бабки
-		int iidcapt = 999;
+		int IdEnemyGroup = 999;
 		for (int p = 0; p < LocalsArray.Length; p++)
 		{//Обрабатываем локации, ищем тех, кто присоседился с игроком
 			if (LocalsArray[p].GetComponent<Local_Scripts>().IdGpCapture != 999)//Если не ничья локация
 			{
 				if (msc.GetRelSq(LocalsArray[p].GetComponent<Local_Scripts>().IdGpCapture) == 2)
 				{//Если у нас с ним aliffe отношения
-					iidcapt = LocalsArray[p].GetComponent<Local_Scripts>().IdGpCapture;
-					msc.AllGC[iidcapt].GetComponent<Groups_Scripts>().money = aStartmoney;//Подкидываем игроку бабки
+					IdEnemyGroup = LocalsArray[p].GetComponent<Local_Scripts>().IdGpCapture;
+					msc.AllGC[IdEnemyGroup].GetComponent<Groups_Scripts>().money = aStartmoney;//Подкидываем игроку бабки
 					break;
 				}
 			}
 		}
 		
-		if (iidcapt == 999)
+		if (IdEnemyGroup == 999)
 		{//Если нет союзных локаций
-			while (iidcapt == 999)
+			while (IdEnemyGroup == 999)
 			{//Попытаемся выбрать рандомную группировку
 				int rr = Random.Range(0, msc.AllGC.Length);//Создаем рандомное число
 				if (msc.GetRelSq(rr) == 2)
 				{//Если у нас с ним aliffe отношения
-					iidcapt = rr;
-					msc.AllGC[iidcapt].GetComponent<Groups_Scripts>().money = aStartmoney;//Подкидываем игроку бабки
+					IdEnemyGroup = rr;
+					msc.AllGC[IdEnemyGroup].GetComponent<Groups_Scripts>().money = aStartmoney;//Подкидываем игроку бабки
 					break;
 				}
 			}
 		}
 
-		if (iidcapt != 999)
+		if (IdEnemyGroup != 999)
 		{//Если группировка нашлась, то займем ей часть локаций
 
 			for (int p = 0; p < LocalsArray.Length; p++)
 			{//Обрабатываем локации, ищем тех, кто присоседился с игроком
 				if (LocalsArray[p].GetComponent<Local_Scripts>().IdGpCapture == 999)
 				{//Если ничья локация
-					if (msc.AllGC[iidcapt].GetComponent<Groups_Scripts>().BaseLocal == null)
+					if (msc.AllGC[IdEnemyGroup].GetComponent<Groups_Scripts>().BaseLocal == null)
 					{//Если у группировки нет базы
-						msc.set_new_base(iidcapt, LocalsArray[p].GetComponent<Local_Scripts>().LocalId, false);//Укажем базу для группировки именно этого типа
+						msc.set_new_base(IdEnemyGroup, LocalsArray[p].GetComponent<Local_Scripts>().LocalId, false);//Укажем базу для группировки именно этого типа
 					}
 
 					if (Random.value > 0.4f)
 					{
-						LocalsArray[p].GetComponent<Local_Scripts>().IdGpCapture = iidcapt;//Пусть захватит локацию полюбому
+						LocalsArray[p].GetComponent<Local_Scripts>().IdGpCapture = IdEnemyGroup;//Пусть захватит локацию полюбому
 						LocalsArray[p].GetComponent<Local_Scripts>().Status = 1;
 					}
 				}
