@@ -152,7 +152,7 @@ public class Bot_gc_Scripts : MonoBehaviour
 
 	public int retGetFreeLowdistLocal()
 	{
-		int KL = 0;
+		int found = 0;
 		array_low_distanc_local = null;
 		array_low_distanc_local = new int[Loader.lngc.LocalsArray.Length];
 		for(int i = 0; i < array_low_distanc_local.Length; i++)
@@ -164,14 +164,14 @@ public class Bot_gc_Scripts : MonoBehaviour
 			Local_Scripts LS = Loader.lngc.LocalsArray[i].GetComponent<Local_Scripts>();
 			if(LS.IdGpCapture == 999)
 			{
-				array_low_distanc_local[KL] = LS.LocalId;
-				KL++;
+				array_low_distanc_local[found] = LS.LocalId;
+				found++;
 			}
 			else {
 				if(Loader.msc.checkFight(LS.IdGpCapture, IdMyGroup))
 				{
-					array_low_distanc_local[KL] = LS.LocalId;
-					KL++;
+					array_low_distanc_local[found] = LS.LocalId;
+					found++;
 				}
 			}
 		}
