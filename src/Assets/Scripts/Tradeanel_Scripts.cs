@@ -43,7 +43,7 @@ public class Tradeanel_Scripts: MonoBehaviour{
   private float HSFX;//Половина ширины экрана для коррекции окна с инфой
   public int PercentPriceBuy = 50;//Скидка на продаваемое (по умолчанию базовая -50%)
   public bool ContentHave;//Если у торговца был найден скоуп допуска к не обычным вещам
-  private int RealtTraderTogp;//Реальный размер наценки при покупке вещей не у своей группы
+  private int TraderDiscount;//Реальный размер наценки при покупке вещей не у своей группы
   private string NameItemButSell = string.Empty;//Имя покупаемого предмета в панели выбора кол-ва
   #endregion
 
@@ -59,24 +59,24 @@ public class Tradeanel_Scripts: MonoBehaviour{
     HSFX = Screen.width/2f;//Для информера
 	
 	string grText = Loader.lngc.EventsText[302];
-	string PercTogp = Loader.lngc.EventsText[180];
+	string DiscountText = Loader.lngc.EventsText[180];
 	
 	if(TraderInformer.GetComponent<Trader_Scripts>().dGp_npc!=999){//Отнимаем дисконт, у npc который относится не к сквадам игроков
 	  grText = Loader.lngc.EventsText[303]+" "+Loader.msc.AllGC[TraderInformer.GetComponent<Trader_Scripts>().dGp_npc].GetComponent<Groups_Scripts>().Name_Groups;
 
-      int TogpForTogp = Loader.msc.AllGC[TraderInformer.GetComponent<Trader_Scripts>().dGp_npc].GetComponent<Groups_Scripts>().Relative[Loader.lngc.IdGroup];
-	  if(TogpForTogp > 0){RealtTraderTogp = 5;}//Присваиваем относительное отнимание дисконта при покупки
-      if(TogpForTogp > 100){RealtTraderTogp = 10;}
-	  if(TogpForTogp > 200){RealtTraderTogp = 15;}
-	  if(TogpForTogp > 350){RealtTraderTogp = 20;}
-	  if(TogpForTogp > 500){RealtTraderTogp = 25;}
+      int relation = Loader.msc.AllGC[TraderInformer.GetComponent<Trader_Scripts>().dGp_npc].GetComponent<Groups_Scripts>().Relative[Loader.lngc.IdGroup];
+	  if(relation > 0){TraderDiscount = 5;}//Присваиваем относительное отнимание дисконта при покупки
+      if(relation > 100){TraderDiscount = 10;}
+	  if(relation > 200){TraderDiscount = 15;}
+	  if(relation > 350){TraderDiscount = 20;}
+	  if(relation > 500){TraderDiscount = 25;}
 	}
-	if(TraderInformer.GetComponent<Trader_Scripts>().dGp_npc==Loader.lngc.IdGroup){RealtTraderTogp = 0;}
+	if(TraderInformer.GetComponent<Trader_Scripts>().dGp_npc==Loader.lngc.IdGroup){TraderDiscount = 0;}
 
-    if(RealtTraderTogp <= 0){
-	   PercTogp = Loader.lngc.EventsText[180];//Отсуствует дисконт
+    if(TraderDiscount <= 0){
+	   DiscountText = Loader.lngc.EventsText[180];//Отсуствует дисконт
     }else{
-	   PercTogp = Loader.lngc.EventsText[179]+" "+RealtTraderTogp+"% ";
+	   DiscountText = Loader.lngc.EventsText[179]+" "+TraderDiscount+"% ";
 	}
 
 	t_name_trader.text = (Loader.itmc.array_all_npc[TraderInformer.GetComponent<Trader_Scripts>().Id_Npc].Name + "\n<size=7>" +  grText + "</size>").ToUpper();
@@ -88,7 +88,7 @@ public class Tradeanel_Scripts: MonoBehaviour{
 	IcTrader.sprite = Loader.itmc.array_all_npc[TraderInformer.GetComponent<Trader_Scripts>().Id_Npc].Icon;
 	IcMysq.sprite = IcMSq;
 	t_tgl_show_hidden.text = Loader.lngc.EventsText[71].ToUpper();
-	t_label_percentprice.text = PercTogp.ToUpper();
+	t_label_percentprice.text = DiscountText.ToUpper();
 
 	updMoney();
     LoadMyInvent();
@@ -157,24 +157,24 @@ public class Tradeanel_Scripts: MonoBehaviour{
 
   #region Добавление купленных предметов
   private void AddedItemToMe(int Id, string Tag){//Добавление купленных предметов
-    bool ffre = true;//Если проверка не пройдёт, то будет добавлена новая ячейка
+    bool NeedNewSlot = true;//Если проверка не пройдёт, то будет добавлена новая ячейка
 	int TakeCountItem = (int)SlidercountItems.value;//Сколько выбрано в слайдере для покупки
-	int sost = 0;
-	int os = -1;
-    for(sost=0;sost<SquadeInformer.GetComponent<Squade_Scripts>().Inventory.Length;sost++){//Ищем такой же предмет или не занятую ячейку
-	   if(SquadeInformer.GetComponent<Squade_Scripts>().Inventory[sost].TagItem==Tag&SquadeInformer.GetComponent<Squade_Scripts>().Inventory[sost].Id==Id){
-	      SquadeInformer.GetComponent<Squade_Scripts>().Inventory[sost].CountItems = SquadeInformer.GetComponent<Squade_Scripts>().Inventory[sost].CountItems+TakeCountItem;
-		  ffre = false;
+	int slot = 0;
+	int FreeSlot = -1;
+    for(slot=0;slot<SquadeInformer.GetComponent<Squade_Scripts>().Inventory.Length;slot++){//Ищем такой же предмет или не занятую ячейку
+	   if(SquadeInformer.GetComponent<Squade_Scripts>().Inventory[slot].TagItem==Tag&SquadeInformer.GetComponent<Squade_Scripts>().Inventory[slot].Id==Id){
+	      SquadeInformer.GetComponent<Squade_Scripts>().Inventory[slot].CountItems = SquadeInformer.GetComponent<Squade_Scripts>().Inventory[slot].CountItems+TakeCountItem;
+		  NeedNewSlot = false;
 		  break;
-	   }else if(os<0 & SquadeInformer.GetComponent<Squade_Scripts>().Inventory[sost].TagItem==string.Empty){
-	      os = sost;//На случай если дойдёт до пустой ячейки то заносим её в переменную
+	   }else if(FreeSlot<0 & SquadeInformer.GetComponent<Squade_Scripts>().Inventory[slot].TagItem==string.Empty){
+	      FreeSlot = slot;//На случай если дойдёт до пустой ячейки то заносим её в переменную
 		}
 	}
-	if(ffre){
-	   if(os<0){return;}//Нет свободной ячейки
-	   SquadeInformer.GetComponent<Squade_Scripts>().Inventory[os].TagItem = Tag;
-	   SquadeInformer.GetComponent<Squade_Scripts>().Inventory[os].Id = Id;
-	   SquadeInformer.GetComponent<Squade_Scripts>().Inventory[os].CountItems = TakeCountItem;
+	if(NeedNewSlot){
+	   if(FreeSlot<0){return;}//Нет свободной ячейки
+	   SquadeInformer.GetComponent<Squade_Scripts>().Inventory[FreeSlot].TagItem = Tag;
+	   SquadeInformer.GetComponent<Squade_Scripts>().Inventory[FreeSlot].Id = Id;
+	   SquadeInformer.GetComponent<Squade_Scripts>().Inventory[FreeSlot].CountItems = TakeCountItem;
 	}
 	int Summ = NowPrice*TakeCountItem;//Сумма за все предметы в слайдере
 	Loader.msc.AddMoney(-Summ,Loader.lngc.IdGroup);//Отнимает деньги за покупку
@@ -186,11 +186,11 @@ public class Tradeanel_Scripts: MonoBehaviour{
   #region Удаление проданных предметов
   private void DeleteItemFromMe(int Id, string Tag){//Удаление продаваемых предметов
 	int TakeCountItem = (int)SlidercountItems.value;//Сколько выбрано в слайдере для продажи
-	for(int sost=0;sost<SquadeInformer.GetComponent<Squade_Scripts>().Inventory.Length;sost++){//Ищем ячейку с продаваемым предметом
-	   if(SquadeInformer.GetComponent<Squade_Scripts>().Inventory[sost].TagItem==Tag&SquadeInformer.GetComponent<Squade_Scripts>().Inventory[sost].Id==Id){
-	      SquadeInformer.GetComponent<Squade_Scripts>().Inventory[sost].CountItems = SquadeInformer.GetComponent<Squade_Scripts>().Inventory[sost].CountItems-TakeCountItem;
-		  if(SquadeInformer.GetComponent<Squade_Scripts>().Inventory[sost].CountItems<1){
-		    SquadeInformer.GetComponent<Squade_Scripts>().Inventory[sost].TagItem = string.Empty;
+	for(int slot=0;slot<SquadeInformer.GetComponent<Squade_Scripts>().Inventory.Length;slot++){//Ищем ячейку с продаваемым предметом
+	   if(SquadeInformer.GetComponent<Squade_Scripts>().Inventory[slot].TagItem==Tag&SquadeInformer.GetComponent<Squade_Scripts>().Inventory[slot].Id==Id){
+	      SquadeInformer.GetComponent<Squade_Scripts>().Inventory[slot].CountItems = SquadeInformer.GetComponent<Squade_Scripts>().Inventory[slot].CountItems-TakeCountItem;
+		  if(SquadeInformer.GetComponent<Squade_Scripts>().Inventory[slot].CountItems<1){
+		    SquadeInformer.GetComponent<Squade_Scripts>().Inventory[slot].TagItem = string.Empty;
 		  }
 		  int Summ = NowPrice*TakeCountItem;//Сумма за все предметы в слайдере
 	      Loader.msc.MGC.GetComponent<Groups_Scripts>().money = Loader.msc.MGC.GetComponent<Groups_Scripts>().money+Summ;//Добавляет деньги за продажу
@@ -256,7 +256,7 @@ public class Tradeanel_Scripts: MonoBehaviour{
 	  btn_sell.SetActive(true);
 	  btn_buy.SetActive(false);
 	}else{//Предмет торговца - покупка
-	  int Discount = NowPrice*RealtTraderTogp/100;
+	  int Discount = NowPrice*TraderDiscount/100;
 	  if(TagIt != "Art"){
 	    NowPrice = NowPrice-Discount;
 	  }
@@ -356,28 +356,27 @@ public class Tradeanel_Scripts: MonoBehaviour{
 		  break;
 		}//Конец switch
 
-	  	int AKIFw = 7-FxSize;
-		if(AKIFw<Sos){
+		if(7-FxSize<Sos){
 		   Fx = Pref_trad_item.GetComponent<RectTransform>().anchoredPosition.x;
 		   FxSize = 0;
 		   Fy = Fy-30f;
 		}
-		GameObject nedkfne = Instantiate(Pref_trad_item)as GameObject;
-		ArrayObjInstTrader[NomFixS] = nedkfne;
-		nedkfne.transform.SetParent(Pref_trad_item.transform.parent);
-		nedkfne.transform.localScale = new Vector3(1f,1f,1f);
-		nedkfne.GetComponent<RectTransform>().anchoredPosition = new Vector2(Fx,Fy);
-		nedkfne.SetActive(true);
-		nedkfne.GetComponent<Trade_Item_Scripts>().Icn.sprite = SpIco;
-		if(Evet!=0){nedkfne.GetComponent<Trade_Item_Scripts>().Icn.color = new Color(1f,1f,1f,0.5f);}
+		GameObject item = Instantiate(Pref_trad_item);
+		ArrayObjInstTrader[NomFixS] = item;
+		item.transform.SetParent(Pref_trad_item.transform.parent);
+		item.transform.localScale = new Vector3(1f,1f,1f);
+		item.GetComponent<RectTransform>().anchoredPosition = new Vector2(Fx,Fy);
+		item.SetActive(true);
+		item.GetComponent<Trade_Item_Scripts>().Icn.sprite = SpIco;
+		if(Evet!=0){item.GetComponent<Trade_Item_Scripts>().Icn.color = new Color(1f,1f,1f,0.5f);}
 		SpIco = null;
-		nedkfne.GetComponent<RectTransform>().sizeDelta = new Vector2(27.5f*Sos,25f);
-		nedkfne.GetComponent<Trade_Item_Scripts>().TagItem = Taggg;
-		nedkfne.GetComponent<Trade_Item_Scripts>().Id = IdIt;
-		nedkfne.GetComponent<Trade_Item_Scripts>().CountItems = TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[a].CountItems;
-		nedkfne.GetComponent<Trade_Item_Scripts>().t_count.text = "---";
-        nedkfne.GetComponent<Trade_Item_Scripts>().NumInInvent = a;
-        nedkfne.GetComponent<Trade_Item_Scripts>().ValidValue = Evet;
+		item.GetComponent<RectTransform>().sizeDelta = new Vector2(27.5f*Sos,25f);
+		item.GetComponent<Trade_Item_Scripts>().TagItem = Taggg;
+		item.GetComponent<Trade_Item_Scripts>().Id = IdIt;
+		item.GetComponent<Trade_Item_Scripts>().CountItems = TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[a].CountItems;
+		item.GetComponent<Trade_Item_Scripts>().t_count.text = "---";
+        item.GetComponent<Trade_Item_Scripts>().NumInInvent = a;
+        item.GetComponent<Trade_Item_Scripts>().ValidValue = Evet;
 		Fx = Fx+(30*Sos);
 		NomFixS = NomFixS+1;
 		FxSize = FxSize+Sos;
@@ -400,10 +399,10 @@ public class Tradeanel_Scripts: MonoBehaviour{
 
 	for(int ace=0;ace<TraderInformer.GetComponent<Trader_Scripts>().ArrayItems.Length;ace++){//Броня
 	  OK = 0;
-	  string vsgfds = TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[ace].TagItem;
-	  int vxccs = TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[ace].Id;
-	  if(vsgfds=="Armore"){
-	  JANeran = Loader.itmc.all_armore[vxccs];
+	  string Taggg = TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[ace].TagItem;
+	  int IdIt = TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[ace].Id;
+	  if(Taggg=="Armore"){
+	  JANeran = Loader.itmc.all_armore[IdIt];
 	  if(JANeran.DonateArmore==1 & (!ContentHave)){
 		OK = OK+1;//Это случй когда вещь получается только при донате
 	  }
@@ -416,28 +415,27 @@ public class Tradeanel_Scripts: MonoBehaviour{
 	  SpIco = Loader.itmc.all_armore[TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[ace].Id].Icon;
 	  Sos = Loader.itmc.all_armore[TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[ace].Id].Size;
     
-	  int AKIgf = 9-FxSize;
-	  if(AKIgf<Sos){
+	  if(9-FxSize<Sos){
 	    Fx = Pref_trad_item.GetComponent<RectTransform>().anchoredPosition.x;
 	    FxSize = 0;
 	    Fy = Fy-55f;
 	  }
-	  GameObject assf = Instantiate(Pref_trad_item)as GameObject;
-	  ArrayObjInstTrader[NomFixS] = assf;
-	  assf.transform.SetParent(Pref_trad_item.transform.parent);
-	  assf.transform.localScale = new Vector3(1f,1f,1f);
-	  assf.GetComponent<RectTransform>().anchoredPosition = new Vector2(Fx,Fy);
-	  assf.SetActive(true);
-	  assf.GetComponent<Trade_Item_Scripts>().Icn.sprite = SpIco;
-	  if(OK!=0){assf.GetComponent<Trade_Item_Scripts>().Icn.color = new Color(1f,1f,1f,0.5f);}
+	  GameObject item = Instantiate(Pref_trad_item);
+	  ArrayObjInstTrader[NomFixS] = item;
+	  item.transform.SetParent(Pref_trad_item.transform.parent);
+	  item.transform.localScale = new Vector3(1f,1f,1f);
+	  item.GetComponent<RectTransform>().anchoredPosition = new Vector2(Fx,Fy);
+	  item.SetActive(true);
+	  item.GetComponent<Trade_Item_Scripts>().Icn.sprite = SpIco;
+	  if(OK!=0){item.GetComponent<Trade_Item_Scripts>().Icn.color = new Color(1f,1f,1f,0.5f);}
 	  SpIco = null;
-	  assf.GetComponent<RectTransform>().sizeDelta = new Vector2(25f*Sos,55f);
-	  assf.GetComponent<Trade_Item_Scripts>().TagItem = vsgfds;
-	  assf.GetComponent<Trade_Item_Scripts>().Id = vxccs;
-	  assf.GetComponent<Trade_Item_Scripts>().CountItems = TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[ace].CountItems;
-	  assf.GetComponent<Trade_Item_Scripts>().t_count.text = "---";
-      assf.GetComponent<Trade_Item_Scripts>().NumInInvent = ace;
-      assf.GetComponent<Trade_Item_Scripts>().ValidValue = OK;
+	  item.GetComponent<RectTransform>().sizeDelta = new Vector2(25f*Sos,55f);
+	  item.GetComponent<Trade_Item_Scripts>().TagItem = Taggg;
+	  item.GetComponent<Trade_Item_Scripts>().Id = IdIt;
+	  item.GetComponent<Trade_Item_Scripts>().CountItems = TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[ace].CountItems;
+	  item.GetComponent<Trade_Item_Scripts>().t_count.text = "---";
+      item.GetComponent<Trade_Item_Scripts>().NumInInvent = ace;
+      item.GetComponent<Trade_Item_Scripts>().ValidValue = OK;
 	  Fx = Fx+(25f*Sos);
 	  NomFixS = NomFixS+1;
 	  FxSize = FxSize+Sos;
@@ -491,28 +489,27 @@ public class Tradeanel_Scripts: MonoBehaviour{
 		break;
 	  }//Конец switch
 
-	  int AKIf = 8-FxSize;
-	  if(AKIf<Sos){
+	  if(8-FxSize<Sos){
 	    Fx = Pref_my_item.GetComponent<RectTransform>().anchoredPosition.x;
 	    FxSize = 0;
 	    Fy = Fy-30f;
 	  }
 
-	  GameObject awssj = Instantiate(Pref_my_item)as GameObject;
-	  ArrayObjInst[NomFixS] = awssj;
-	  awssj.transform.SetParent(Pref_my_item.transform.parent);
-	  awssj.transform.localScale = new Vector3(1f,1f,1f);
-	  awssj.GetComponent<RectTransform>().anchoredPosition = new Vector2(Fx,Fy);
-	  awssj.SetActive(true);
-	  awssj.GetComponent<Trade_Item_Scripts>().Icn.sprite = SpIco;
+	  GameObject item = Instantiate(Pref_my_item);
+	  ArrayObjInst[NomFixS] = item;
+	  item.transform.SetParent(Pref_my_item.transform.parent);
+	  item.transform.localScale = new Vector3(1f,1f,1f);
+	  item.GetComponent<RectTransform>().anchoredPosition = new Vector2(Fx,Fy);
+	  item.SetActive(true);
+	  item.GetComponent<Trade_Item_Scripts>().Icn.sprite = SpIco;
 	  SpIco = null;
 	  Weight = Weight+1;
-	  awssj.GetComponent<RectTransform>().sizeDelta = new Vector2(27.5f*Sos,25f);
-	  awssj.GetComponent<Trade_Item_Scripts>().TagItem = Taggg;
-	  awssj.GetComponent<Trade_Item_Scripts>().Id = IdIt;
-	  awssj.GetComponent<Trade_Item_Scripts>().CountItems = SquadeInformer.GetComponent<Squade_Scripts>().Inventory[a].CountItems;
-	  awssj.GetComponent<Trade_Item_Scripts>().t_count.text = ""+awssj.GetComponent<Trade_Item_Scripts>().CountItems;
-      awssj.GetComponent<Trade_Item_Scripts>().NumInInvent = a;
+	  item.GetComponent<RectTransform>().sizeDelta = new Vector2(27.5f*Sos,25f);
+	  item.GetComponent<Trade_Item_Scripts>().TagItem = Taggg;
+	  item.GetComponent<Trade_Item_Scripts>().Id = IdIt;
+	  item.GetComponent<Trade_Item_Scripts>().CountItems = SquadeInformer.GetComponent<Squade_Scripts>().Inventory[a].CountItems;
+	  item.GetComponent<Trade_Item_Scripts>().t_count.text = ""+item.GetComponent<Trade_Item_Scripts>().CountItems;
+      item.GetComponent<Trade_Item_Scripts>().NumInInvent = a;
 	  Fx = Fx+(30*Sos);
 	  NomFixS = NomFixS+1;
 	  FxSize = FxSize+Sos;
@@ -539,27 +536,26 @@ public class Tradeanel_Scripts: MonoBehaviour{
 	  SpIco = Loader.itmc.all_armore[SquadeInformer.GetComponent<Squade_Scripts>().Inventory[a].Id].Icon;
 	  Sos = Loader.itmc.all_armore[SquadeInformer.GetComponent<Squade_Scripts>().Inventory[a].Id].Size;
     
-	  int AKIg = 8-FxSize;
-	  if(AKIg<Sos){
+	  if(8-FxSize<Sos){
 	    Fx = Pref_my_item.GetComponent<RectTransform>().anchoredPosition.x;
 	    FxSize = 0;
 	    Fy = Fy-55f;
 	  }
-	  GameObject ager = Instantiate(Pref_my_item)as GameObject;
-	  ArrayObjInst[NomFixS] = ager;
-	  ager.transform.SetParent(Pref_my_item.transform.parent);
-	  ager.transform.localScale = new Vector3(1f,1f,1f);
-	  ager.GetComponent<RectTransform>().anchoredPosition = new Vector2(Fx,Fy);
-	  ager.SetActive(true);
-	  ager.GetComponent<Trade_Item_Scripts>().Icn.sprite = SpIco;
+	  GameObject item = Instantiate(Pref_my_item);
+	  ArrayObjInst[NomFixS] = item;
+	  item.transform.SetParent(Pref_my_item.transform.parent);
+	  item.transform.localScale = new Vector3(1f,1f,1f);
+	  item.GetComponent<RectTransform>().anchoredPosition = new Vector2(Fx,Fy);
+	  item.SetActive(true);
+	  item.GetComponent<Trade_Item_Scripts>().Icn.sprite = SpIco;
 	  SpIco = null;
 	  Weight = Weight+1;
-	  ager.GetComponent<RectTransform>().sizeDelta = new Vector2(25f*Sos,55f);
-	  ager.GetComponent<Trade_Item_Scripts>().TagItem = Taggg;
-	  ager.GetComponent<Trade_Item_Scripts>().Id = IdIt;
-	  ager.GetComponent<Trade_Item_Scripts>().CountItems = SquadeInformer.GetComponent<Squade_Scripts>().Inventory[a].CountItems;
-	  ager.GetComponent<Trade_Item_Scripts>().t_count.text = ""+ager.GetComponent<Trade_Item_Scripts>().CountItems;
-      ager.GetComponent<Trade_Item_Scripts>().NumInInvent = a;
+	  item.GetComponent<RectTransform>().sizeDelta = new Vector2(25f*Sos,55f);
+	  item.GetComponent<Trade_Item_Scripts>().TagItem = Taggg;
+	  item.GetComponent<Trade_Item_Scripts>().Id = IdIt;
+	  item.GetComponent<Trade_Item_Scripts>().CountItems = SquadeInformer.GetComponent<Squade_Scripts>().Inventory[a].CountItems;
+	  item.GetComponent<Trade_Item_Scripts>().t_count.text = ""+item.GetComponent<Trade_Item_Scripts>().CountItems;
+      item.GetComponent<Trade_Item_Scripts>().NumInInvent = a;
 	  Fx = Fx+(25f*Sos);
 	  NomFixS = NomFixS+1;
 	  FxSize = FxSize+Sos;
