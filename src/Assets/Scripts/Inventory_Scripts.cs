@@ -58,7 +58,7 @@ public class Inventory_Scripts : MonoBehaviour
                 this.SquadeInformer.GetComponent<Squade_Scripts>().ArtArray[IdBttn], 1))
         {
             this.SquadeInformer.GetComponent<Squade_Scripts>().ArtArray[IdBttn] = 999;
-            this.Array_btn_artefact[IdBttn].GetComponent<Image>().sprite = (Sprite)null;
+            this.Array_btn_artefact[IdBttn].GetComponent<Image>().sprite = null;
             Loader.msc.play_effect(Loader.msc.ac_click);
             this.ReloadArtContainerInfo();
             this.RefreshInvent();
@@ -80,70 +80,70 @@ public class Inventory_Scripts : MonoBehaviour
 
     public void ReloadArtContainerInfo()
     {
-        int num1 = 0;
-        int num2 = 0;
-        int num3 = 0;
-        int num4 = 0;
-        int num5 = 0;
-        int num6 = 0;
-        int num7 = 0;
+        int radiation = 0;
+        int armore = 0;
+        int health = 0;
+        int resist = 0;
+        int hunger = 0;
+        int mutantArmore = 0;
+        int weaponDamage = 0;
         this.ItmAddedInfo = string.Empty;
-        int num8 = 0;
+        int artCount = 0;
         for (int index = 0; index < this.SquadeInformer.GetComponent<Squade_Scripts>().ArtArray.Length; ++index)
         {
             if (this.SquadeInformer.GetComponent<Squade_Scripts>().ArtArray[index] != 999)
             {
                 this.Array_btn_artefact[index].GetComponent<Image>().enabled = true;
-                ++num8;
+                ++artCount;
                 Artifact_Class artifactClass = Loader.itmc.all_artifact[this.SquadeInformer.GetComponent<Squade_Scripts>().ArtArray[index]];
                 this.Array_btn_artefact[index].GetComponent<Image>().sprite =
                     Loader.itmc.all_artifact[this.SquadeInformer.GetComponent<Squade_Scripts>().ArtArray[index]].Icon;
-                num1 += artifactClass.Rad_added_removed;
-                num2 += artifactClass.Arm_added_removed;
-                num3 += artifactClass.Hel_added;
-                num4 += artifactClass.Res_added_removed;
-                num5 += artifactClass.Hun_added_removed;
-                num7 += artifactClass.WeaponDamage_Aded;
-                num6 += artifactClass.Mut_armore_added;
+                radiation += artifactClass.Rad_added_removed;
+                armore += artifactClass.Arm_added_removed;
+                health += artifactClass.Hel_added;
+                resist += artifactClass.Res_added_removed;
+                hunger += artifactClass.Hun_added_removed;
+                weaponDamage += artifactClass.WeaponDamage_Aded;
+                mutantArmore += artifactClass.Mut_armore_added;
             }
             else
                 this.Array_btn_artefact[index].GetComponent<Image>().enabled = false;
         }
 
         this.SquadeInformer.GetComponent<Squade_Scripts>()
-            .AddedArtEffectToWarriors(num2, num4, num7, num6, num1, num3, num5);
+            .AddedArtEffectToWarriors(armore, resist, weaponDamage, mutantArmore, radiation, health, hunger);
         this.Refresh_Weapon_armore_info();
-        if (num8 > 0)
+        if (artCount > 0)
         {
-            if (num2 > 0)
-                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[5] + " <color=green>+" + num2 + "</color>%\n";
-            if (num2 < 0)
-                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[5] + " <color=orange>" + num2 + "</color>%\n";
-            if (num3 > 0)
-                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[157] + " <color=green>+" + num3 + "</color>/m\n";
-            if (num5 < 0)
-                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[172] + " <color=green>" + num5 + "</color>/m\n";
-            if (num5 > 0)
-                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[172] + " <color=orange>+" + num5 + "</color>/m\n";
-            if (num6 > 0)
-                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[171] + " <color=green>+" + num6 + "</color>%\n";
-            if (num1 < 0)
-                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[69] + " <color=green>" + num1 + "</color>/m\n";
-            if (num1 > 0)
-                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[69] + " <color=orange>+" + num1 + "</color>/m\n";
-            if (num4 > 0)
-                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[34] + " <color=green>+" + num4 + "</color>%\n";
-            if (num4 < 0)
-                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[34] + " <color=orange>" + num4 + "</color>%\n";
-            if (num7 > 0)
-                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[174] + " <color=green>+" + num7 + "</color>";
+            if (armore > 0)
+                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[5] + " <color=green>+" + armore + "</color>%\n";
+            if (armore < 0)
+                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[5] + " <color=orange>" + armore + "</color>%\n";
+            if (health > 0)
+                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[157] + " <color=green>+" + health + "</color>/m\n";
+            if (hunger < 0)
+                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[172] + " <color=green>" + hunger + "</color>/m\n";
+            if (hunger > 0)
+                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[172] + " <color=orange>+" + hunger + "</color>/m\n";
+            if (mutantArmore > 0)
+                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[171] + " <color=green>+" + mutantArmore + "</color>%\n";
+            if (radiation < 0)
+                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[69] + " <color=green>" + radiation + "</color>/m\n";
+            if (radiation > 0)
+                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[69] + " <color=orange>+" + radiation + "</color>/m\n";
+            if (resist > 0)
+                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[34] + " <color=green>+" + resist + "</color>%\n";
+            if (resist < 0)
+                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[34] + " <color=orange>" + resist + "</color>%\n";
+            if (weaponDamage > 0)
+                this.ItmAddedInfo = this.ItmAddedInfo + Loader.lngc.EventsText[174] + " <color=green>+" + weaponDamage + "</color>";
             this.t_art_stat.text = (string.Empty + this.ItmAddedInfo + string.Empty).ToUpper();
         }
         else
         {
             this.t_art_stat.text = string.Empty;
-            if ((UnityEngine.Object)this.SquadeInformer.GetComponent<Artifact_EffectSquade_Scripts>() != (UnityEngine.Object)null)
-                UnityEngine.Object.Destroy((UnityEngine.Object)this.SquadeInformer.GetComponent<Artifact_EffectSquade_Scripts>());
+            if (this.SquadeInformer.GetComponent<Artifact_EffectSquade_Scripts>() != null)
+                UnityEngine.Object.Destroy(this.SquadeInformer.GetComponent<Artifact_EffectSquade_Scripts>());
         }
     }
 
@@ -163,7 +163,7 @@ public class Inventory_Scripts : MonoBehaviour
     public void Press_Save_Name()
     {
         Loader.msc.play_effect(Loader.msc.ac_click);
-        if ((UnityEngine.Object)this.SquadeInformer == (UnityEngine.Object)null)
+        if (this.SquadeInformer == null)
         {
             Loader.msc.show_panel_message(Loader.lngc.EventsText[9], Loader.lngc.EventsText[76], false, false);
             this.Press_Close_Invent(false);
@@ -211,7 +211,7 @@ public class Inventory_Scripts : MonoBehaviour
 
     public bool DblClcToWeapon(int IdWpn = 0)
     {
-        if ((UnityEngine.Object)this.SquadeInformer == (UnityEngine.Object)null)
+        if (this.SquadeInformer == null)
         {
             Loader.msc.show_panel_message(Loader.lngc.EventsText[9], Loader.lngc.EventsText[76], false, false);
             this.Press_Close_Invent(false);
@@ -269,7 +269,7 @@ public class Inventory_Scripts : MonoBehaviour
 
     public bool DblClcToArmore(int IdWArm = 0)
     {
-        if ((UnityEngine.Object)this.SquadeInformer == (UnityEngine.Object)null)
+        if (this.SquadeInformer == null)
         {
             Loader.msc.show_panel_message(Loader.lngc.EventsText[9], Loader.lngc.EventsText[76], false, false);
             this.Press_Close_Invent(false);
@@ -356,12 +356,12 @@ public class Inventory_Scripts : MonoBehaviour
         this.t_rekrut_labelpanel.text = Loader.lngc.EventsText[346].ToUpper();
         for (int index = 0; index < this.SquadeInformer.GetComponent<Squade_Scripts>().Warriors.Length; ++index)
         {
-            if ((UnityEngine.Object)this.SquadeInformer.GetComponent<Squade_Scripts>().Warriors[index] !=
-                (UnityEngine.Object)null)
+            if (this.SquadeInformer.GetComponent<Squade_Scripts>().Warriors[index] !=
+                null)
             {
                 this.Warriror_Btn[index].GetComponent<Image>().sprite = this.SquadeInformer.GetComponent<Squade_Scripts>()
                     .Warriors[index].GetComponent<Warrior_Scripts>().IconNPC;
-                if ((UnityEngine.Object)this.NowWarrior == (UnityEngine.Object)null)
+                if (this.NowWarrior == null)
                     this.open_need_warrior(index);
             }
         }
@@ -418,8 +418,8 @@ public class Inventory_Scripts : MonoBehaviour
     {
         if (IdWarrior == 999)
             IdWarrior = this.NowIdWarrior;
-        if ((UnityEngine.Object)this.SquadeInformer.GetComponent<Squade_Scripts>().Warriors[IdWarrior] !=
-            (UnityEngine.Object)null)
+        if (this.SquadeInformer.GetComponent<Squade_Scripts>().Warriors[IdWarrior] !=
+            null)
         {
             this.NowWarrior = this.SquadeInformer.GetComponent<Squade_Scripts>().Warriors[IdWarrior];
             this.NowIdWarrior = IdWarrior;
@@ -440,7 +440,7 @@ public class Inventory_Scripts : MonoBehaviour
 
     public void Press_To_Warrior(int id_war_toopen = 0)
     {
-        if ((UnityEngine.Object)this.SquadeInformer == (UnityEngine.Object)null)
+        if (this.SquadeInformer == null)
         {
             Loader.msc.show_panel_message(Loader.lngc.EventsText[9], Loader.lngc.EventsText[76], false, false);
             this.Press_Close_Invent(false);
@@ -477,88 +477,82 @@ public class Inventory_Scripts : MonoBehaviour
 
     public void RefreshInvent()
     {
-        int num1 = 0;
         for (int index = 0; index < this.ArrayObjInst.Length; ++index)
         {
-            if ((UnityEngine.Object)this.ArrayObjInst[index] != (UnityEngine.Object)null)
-                UnityEngine.Object.Destroy((UnityEngine.Object)this.ArrayObjInst[index]);
+            if (this.ArrayObjInst[index] != null)
+                UnityEngine.Object.Destroy(this.ArrayObjInst[index]);
         }
 
         this.ArrayObjInst = new GameObject[100];
         float x = this.Pf_cont.GetComponent<RectTransform>().anchoredPosition.x;
         float y = this.Pf_cont.GetComponent<RectTransform>().anchoredPosition.y;
-        int num2 = 0;
-        int num3 = 0;
-        Sprite sprite = (Sprite) null;
-        float height = 300f;
+        int rowSize = 0;
+        int instCount = 0;
+        Sprite sprite = null;
         for (int index1 = 0; index1 < this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory.Length; ++index1)
         {
             string tagItem = this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index1].TagItem;
             int id = this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index1].Id;
-            int num4 = 0;
+            int size = 0;
             if (tagItem == "Equip" || tagItem == "Weapon" || tagItem == "Art")
             {
                 switch (tagItem)
                 {
                     case "Equip":
                         sprite = Loader.itmc.all_equip[id].Icon;
-                        num4 = Loader.itmc.all_equip[id].Size;
+                        size = Loader.itmc.all_equip[id].Size;
                         break;
                     case "Weapon":
                         sprite = Loader.itmc.all_weapon[id].Icon;
-                        num4 = Loader.itmc.all_weapon[id].Size;
+                        size = Loader.itmc.all_weapon[id].Size;
                         break;
                     case "Art":
                         sprite = Loader.itmc.all_artifact[id].Icon;
-                        num4 = Loader.itmc.all_artifact[id].Size;
+                        size = Loader.itmc.all_artifact[id].Size;
                         break;
                 }
 
-                if (11 - num2 >= num4)
+                if (11 - rowSize >= size)
                 {
                 }
                 else
                 {
                     x = this.Pf_cont.GetComponent<RectTransform>().anchoredPosition.x;
-                    num2 = 0;
+                    rowSize = 0;
                     y -= 30f;
-                    height -= 35f;
                 }
 
                 GameObject gameObject = Instantiate<GameObject>(this.Pf_cont);
-                this.ArrayObjInst[num3] = gameObject;
+                this.ArrayObjInst[instCount] = gameObject;
                 gameObject.transform.SetParent(this.Pf_cont.transform.parent);
                 gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
                 gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(x, y);
                 gameObject.SetActive(true);
                 gameObject.GetComponent<Inventory_Item_Scripts>().Icn.sprite = sprite;
-                sprite = (Sprite) null;
-                gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(27.5f * (float) num4, 25f);
+                sprite = null;
+                gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(27.5f * size, 25f);
                 gameObject.GetComponent<Inventory_Item_Scripts>().TagItem = tagItem;
                 gameObject.GetComponent<Inventory_Item_Scripts>().Id = id;
                 gameObject.GetComponent<Inventory_Item_Scripts>().CountItems =
                     this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index1].CountItems;
                 gameObject.GetComponent<Inventory_Item_Scripts>().t_count.text = string.Empty + gameObject.GetComponent<Inventory_Item_Scripts>().CountItems;
                 gameObject.GetComponent<Inventory_Item_Scripts>().NumInInvent = index1;
-                ++num1;
-                x += 30f * (float) num4;
-                ++num3;
-                num2 += num4;
-                if (num2 >= 11)
+                x += 30f * size;
+                ++instCount;
+                rowSize += size;
+                if (rowSize >= 11)
                 {
-                    num2 = 0;
+                    rowSize = 0;
                     y -= 30f;
                     x = this.Pf_cont.GetComponent<RectTransform>().anchoredPosition.x;
-                    height -= 35f;
                 }
             }
         }
 
-        if (num2 > 0)
+        if (rowSize > 0)
         {
-            num2 = 0;
+            rowSize = 0;
             y -= 30f;
-            num1 = 0;
         }
 
         x = this.Pf_cont.GetComponent<RectTransform>().anchoredPosition.x;
@@ -568,44 +562,42 @@ public class Inventory_Scripts : MonoBehaviour
             int id = this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index].Id;
             if (tagItem == "Armore")
             {
-                int num4 = 0;
+                int size = 0;
                 sprite = Loader.itmc.all_armore[this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index].Id].Icon;
-                num4 = Loader.itmc.all_armore[this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index].Id].Size;
-                if (12 - num2 >= num4)
+                size = Loader.itmc.all_armore[this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index].Id].Size;
+                if (12 - rowSize >= size)
                 {
                 }
                 else
                 {
                     x = this.Pf_cont.GetComponent<RectTransform>().anchoredPosition.x;
-                    num2 = 0;
+                    rowSize = 0;
                     y -= 60f;
-                    height -= 60f;
                 }
 
                 GameObject gameObject = Instantiate<GameObject>(this.Pf_cont);
-                this.ArrayObjInst[num3] = gameObject;
+                this.ArrayObjInst[instCount] = gameObject;
                 gameObject.transform.SetParent(this.Pf_cont.transform.parent);
                 gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
                 gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(x, y);
                 gameObject.SetActive(true);
                 gameObject.GetComponent<Inventory_Item_Scripts>().Icn.sprite = sprite;
-                sprite = (Sprite) null;
-                gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(25f * (float) num4, 55f);
+                sprite = null;
+                gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(25f * size, 55f);
                 gameObject.GetComponent<Inventory_Item_Scripts>().TagItem = tagItem;
                 gameObject.GetComponent<Inventory_Item_Scripts>().Id = id;
                 gameObject.GetComponent<Inventory_Item_Scripts>().CountItems =
                     this.SquadeInformer.GetComponent<Squade_Scripts>().Inventory[index].CountItems;
                 gameObject.GetComponent<Inventory_Item_Scripts>().t_count.text = string.Empty + gameObject.GetComponent<Inventory_Item_Scripts>().CountItems;
                 gameObject.GetComponent<Inventory_Item_Scripts>().NumInInvent = index;
-                x += 25f * (float) num4;
-                ++num3;
-                num2 += num4;
-                if (num2 >= 12)
+                x += 25f * size;
+                ++instCount;
+                rowSize += size;
+                if (rowSize >= 12)
                 {
-                    num2 = 0;
+                    rowSize = 0;
                     y -= 60f;
                     x = this.Pf_cont.GetComponent<RectTransform>().anchoredPosition.x;
-                    height -= 60f;
                 }
             }
         }
@@ -615,7 +607,7 @@ public class Inventory_Scripts : MonoBehaviour
 
     public void Press_Close_Invent(bool Showafter = true)
     {
-        if ((UnityEngine.Object)this.SquadeInformer != (UnityEngine.Object)null)
+        if (this.SquadeInformer != null)
         {
             this.SquadeInformer.GetComponent<Squade_Scripts>().sq_refresh_movespeed();
             if (Showafter)
@@ -627,6 +619,6 @@ public class Inventory_Scripts : MonoBehaviour
 
         Loader.msc.play_effect(this.ac_close);
         Time.timeScale = (float) Loader.lngc.TimScale;
-        UnityEngine.Object.Destroy((UnityEngine.Object)this.gameObject);
+        UnityEngine.Object.Destroy(this.gameObject);
     }
 }
