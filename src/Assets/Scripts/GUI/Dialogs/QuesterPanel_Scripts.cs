@@ -65,16 +65,14 @@ public class QuesterPanel_Scripts : MonoBehaviour
 	public void I_say_Hello()
 	{
 		t_hello.gameObject.SetActive(value: false);
-		Text text = t_mestext;
-		text.text = text.text + "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + t_hello.text;
+		t_mestext.text += "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + t_hello.text;
 		Qst_say_why_need();
 	}
 
 	private void Qst_say_why_need()
 	{
 		t_complete_task.gameObject.SetActive(value: false);
-		Text text = t_mestext;
-		text.text = text.text + "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[234];
+		t_mestext.text += "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[234];
 		t_needwork.gameObject.SetActive(value: true);
 		for (int i = 0; i < Loader.msc.ArrayMyTask.Length; i++)
 		{
@@ -88,8 +86,7 @@ public class QuesterPanel_Scripts : MonoBehaviour
 
 	public void I_Say_NeedWork()
 	{
-		Text text = t_mestext;
-		text.text = text.text + "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + t_needwork.text;
+		t_mestext.text += "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + t_needwork.text;
 		t_needwork.gameObject.SetActive(value: false);
 		t_complete_task.gameObject.SetActive(value: false);
 		Qst_say_for_work();
@@ -97,8 +94,7 @@ public class QuesterPanel_Scripts : MonoBehaviour
 
 	public void Qst_say_for_work()
 	{
-		Text text = t_mestext;
-		text.text = text.text + "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[194] + "\n\n<color=orange>1. </color>" + LoadHavenTask(0) + "\n\n<color=orange>2. </color>" + LoadHavenTask(1) + "\n\n<color=orange>3. </color>" + LoadHavenTask(2);
+		t_mestext.text += "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[194] + "\n\n<color=orange>1. </color>" + LoadHavenTask(0) + "\n\n<color=orange>2. </color>" + LoadHavenTask(1) + "\n\n<color=orange>3. </color>" + LoadHavenTask(2);
 	}
 
 	private string LoadHavenTask(int Ids = 0)
@@ -106,17 +102,16 @@ public class QuesterPanel_Scripts : MonoBehaviour
 		TaskArray[Ids] = MainMethods_Scripts.GetNewTask(InformerQuestNpc.GetComponent<QuestNpc_Scripts>().Id_Npc);
 		TaskArray[Ids].SectorId = Loader.lngc.IdSector;
 		TaskArray[Ids].NpcGroupId = InformerQuestNpc.GetComponent<QuestNpc_Scripts>().dGp_npc;
-		string text = Loader.lngc.EventsText[192] + " " + TaskArray[Ids].MoneyReward + " RUB. ";
-		string text2 = "<color=orange>" + Loader.msc.GetTaskName(TaskArray[Ids]) + "</color>";
-		array_btn_getTask[Ids].GetComponent<Text>().text = "<Color=silver>" + Loader.lngc.EventsText[187] + "</color> '" + text2 + "'";
+		string rewardText = Loader.lngc.EventsText[192] + " " + TaskArray[Ids].MoneyReward + " RUB. ";
+		string taskName = "<color=orange>" + Loader.msc.GetTaskName(TaskArray[Ids]) + "</color>";
+		array_btn_getTask[Ids].GetComponent<Text>().text = "<Color=silver>" + Loader.lngc.EventsText[187] + "</color> '" + taskName + "'";
 		array_btn_getTask[Ids].SetActive(value: true);
-		return text2 + " " + text;
+		return taskName + " " + rewardText;
 	}
 
 	public void I_say_i_accept_task(int IdTask = 0)
 	{
-		Text text = t_mestext;
-		text.text = text.text + "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + array_btn_getTask[IdTask].GetComponent<Text>().text;
+		t_mestext.text += "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + array_btn_getTask[IdTask].GetComponent<Text>().text;
 		array_btn_getTask[0].SetActive(value: false);
 		array_btn_getTask[1].SetActive(value: false);
 		array_btn_getTask[2].SetActive(value: false);
@@ -126,32 +121,29 @@ public class QuesterPanel_Scripts : MonoBehaviour
 
 	public void Qst_answer_me_from_task()
 	{
-		int num = -1;
+		int freeSlot = -1;
 		for (int i = 0; i < Loader.msc.ArrayMyTask.Length; i++)
 		{
 			if (Loader.msc.ArrayMyTask[i].clsTask == 999)
 			{
-				num = i;
+				freeSlot = i;
 				break;
 			}
 		}
-		if (num >= 0)
+		if (freeSlot >= 0)
 		{
-			Text text = t_mestext;
-			text.text = text.text + "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[250];
-			Loader.msc.ArrayMyTask[num] = TaskArray[IselectTaskid];
+			t_mestext.text += "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[250];
+			Loader.msc.ArrayMyTask[freeSlot] = TaskArray[IselectTaskid];
 		}
 		else
 		{
-			Text text2 = t_mestext;
-			text2.text = text2.text + "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[251];
+			t_mestext.text += "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[251];
 		}
 	}
 
 	public void i_say_complete_work()
 	{
-		Text text = t_mestext;
-		text.text = text.text + "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + t_complete_task.text;
+		t_mestext.text += "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + t_complete_task.text;
 		t_hello.gameObject.SetActive(value: false);
 		t_needwork.gameObject.SetActive(value: false);
 		t_complete_task.gameObject.SetActive(value: false);
@@ -160,14 +152,12 @@ public class QuesterPanel_Scripts : MonoBehaviour
 
 	private void Qst_answer_me_from_completed()
 	{
-		Text text = t_mestext;
-		text.text = text.text + "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[252];
-		float num = -5f;
-		int num2 = 0;
-		GameObject[] myTaskBtn = MyTaskBtn;
-		foreach (GameObject gameObject in myTaskBtn)
+		t_mestext.text += "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[252];
+		float posY = -5f;
+		int taskCount = 0;
+		foreach (GameObject btn in MyTaskBtn)
 		{
-			UnityEngine.Object.Destroy(gameObject);
+			UnityEngine.Object.Destroy(btn);
 		}
 		for (int j = 0; j < Loader.msc.ArrayMyTask.Length; j++)
 		{
@@ -177,8 +167,8 @@ public class QuesterPanel_Scripts : MonoBehaviour
 				NewTask.name = string.Empty + j;
 				NewTask.transform.SetParent(Prefab_CompleteTask.transform.parent);
 				NewTask.transform.localScale = new Vector3(1f, 1f, 1f);
-				NewTask.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, num);
-				num -= 30f;
+				NewTask.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, posY);
+				posY -= 30f;
 				NewTask.GetComponent<Text>().text = Loader.msc.GetTaskName(Loader.msc.ArrayMyTask[j]);
 				NewTask.GetComponent<Button>().onClick.AddListener(delegate
 				{
@@ -186,12 +176,12 @@ public class QuesterPanel_Scripts : MonoBehaviour
 				});
 				MyTaskBtn[j] = NewTask;
 				NewTask.SetActive(value: true);
-				num2++;
+				taskCount++;
 			}
 		}
-		if (num2 > 0)
+		if (taskCount > 0)
 		{
-			Prefab_CompleteTask.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2(Prefab_CompleteTask.transform.parent.GetComponent<RectTransform>().sizeDelta.x, Mathf.Abs(num));
+			Prefab_CompleteTask.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2(Prefab_CompleteTask.transform.parent.GetComponent<RectTransform>().sizeDelta.x, Mathf.Abs(posY));
 			Scroll_my_task.SetActive(value: true);
 		}
 		else
@@ -209,8 +199,7 @@ public class QuesterPanel_Scripts : MonoBehaviour
 			return;
 		}
 		Iselectmytaskid = IdtaskinMsc;
-		Text text = t_mestext;
-		text.text = text.text + "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + Loader.lngc.EventsText[188] + " " + MyTaskBtn[IdtaskinMsc].GetComponent<Text>().text;
+		t_mestext.text += "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + Loader.lngc.EventsText[188] + " " + MyTaskBtn[IdtaskinMsc].GetComponent<Text>().text;
 		t_i_false.gameObject.SetActive(value: true);
 		if (Loader.msc.CheckMissionTocomplete(Loader.msc.ArrayMyTask[IdtaskinMsc], SquadeInformer))
 		{
@@ -234,8 +223,7 @@ public class QuesterPanel_Scripts : MonoBehaviour
 		{
 			ReturnReward(Loader.msc.ArrayMyTask[Iselectmytaskid]);
 			Loader.msc.ArrayMyTask[Iselectmytaskid] = new Task_Svcls();
-			Text text = t_mestext;
-			text.text = text.text + "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + t_i_true.text;
+			t_mestext.text += "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + t_i_true.text;
 			t_i_false.gameObject.SetActive(value: false);
 			t_i_true.gameObject.SetActive(value: false);
 			Iselectmytaskid = 999;
@@ -248,9 +236,9 @@ public class QuesterPanel_Scripts : MonoBehaviour
 		Loader.msc.AddMoney(Task.MoneyReward, Loader.lngc.IdGroup);
 		if (Task.NpcGroupId != 999)
 		{
-			int num = UnityEngine.Random.Range(10, 50);
-			Loader.msc.AllGC[Loader.lngc.IdGroup].GetComponent<Groups_Scripts>().Relative[Task.NpcGroupId] += num;
-			Loader.msc.AllGC[Task.NpcGroupId].GetComponent<Groups_Scripts>().Relative[Loader.lngc.IdGroup] += num;
+			int relationBonus = UnityEngine.Random.Range(10, 50);
+			Loader.msc.AllGC[Loader.lngc.IdGroup].GetComponent<Groups_Scripts>().Relative[Task.NpcGroupId] += relationBonus;
+			Loader.msc.AllGC[Task.NpcGroupId].GetComponent<Groups_Scripts>().Relative[Loader.lngc.IdGroup] += relationBonus;
 		}
 		Loader.msc.AddInf(50);
 		Loader.msc.AddExp(50, Loader.lngc.IdGroup);
@@ -259,12 +247,9 @@ public class QuesterPanel_Scripts : MonoBehaviour
 
 	public void Qst_answer_for_true()
 	{
-		Text text = t_mestext;
-		text.text = text.text + "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[235];
-		Text text2 = t_mestext;
-		text2.text = text2.text + "\n\n<color=orange><size=6>" + Loader.lngc.EventsText[236] + "</size></color>\n";
-		Text text3 = t_mestext;
-		text3.text = text3.text + "<color=orange><size=6>" + Loader.lngc.EventsText[237] + "</size></color>\n";
+		t_mestext.text += "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[235];
+		t_mestext.text += "\n\n<color=orange><size=6>" + Loader.lngc.EventsText[236] + "</size></color>\n";
+		t_mestext.text += "<color=orange><size=6>" + Loader.lngc.EventsText[237] + "</size></color>\n";
 	}
 
 	public void Press_i_false()
@@ -275,16 +260,15 @@ public class QuesterPanel_Scripts : MonoBehaviour
 			DestroyPanel();
 			return;
 		}
-		Text text = t_mestext;
-		text.text = text.text + "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + t_i_false.text;
+		t_mestext.text += "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + t_i_false.text;
 		t_i_false.gameObject.SetActive(value: false);
 		t_i_true.gameObject.SetActive(value: false);
 		t_goodbay.text = Loader.lngc.EventsText[46];
 		int dGp_npc = InformerQuestNpc.GetComponent<QuestNpc_Scripts>().dGp_npc;
 		if (dGp_npc != 999 && dGp_npc != Loader.lngc.IdGroup)
 		{
-			int num = Loader.msc.AllGC[Loader.lngc.IdGroup].GetComponent<Groups_Scripts>().Relative[dGp_npc];
-			if (num > 30)
+			int relation = Loader.msc.AllGC[Loader.lngc.IdGroup].GetComponent<Groups_Scripts>().Relative[dGp_npc];
+			if (relation > 30)
 			{
 				Loader.msc.AllGC[Loader.lngc.IdGroup].GetComponent<Groups_Scripts>().Relative[dGp_npc] -= 25;
 				Loader.msc.AllGC[dGp_npc].GetComponent<Groups_Scripts>().Relative[Loader.lngc.IdGroup] -= 25;
@@ -296,16 +280,13 @@ public class QuesterPanel_Scripts : MonoBehaviour
 
 	public void Qst_answer_for_false()
 	{
-		Text text = t_mestext;
-		text.text = text.text + "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[238];
-		Text text2 = t_mestext;
-		text2.text = text2.text + "\n\n<color=orange><size=6>" + Loader.lngc.EventsText[239] + "</size></color>\n";
+		t_mestext.text += "\n\n<color=orange><size=9>" + NameNpc + "</size></color>\n" + Loader.lngc.EventsText[238];
+		t_mestext.text += "\n\n<color=orange><size=6>" + Loader.lngc.EventsText[239] + "</size></color>\n";
 	}
 
 	public void Press_GoodBye()
 	{
-		Text text = t_mestext;
-		text.text = text.text + "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + t_goodbay.text;
+		t_mestext.text += "\n\n<color=orange><size=9>" + Loader.lngc.EventsText[27] + "</size></color>\n" + t_goodbay.text;
 		t_goodbay.gameObject.SetActive(value: false);
 		array_btn_getTask[0].SetActive(value: false);
 		array_btn_getTask[1].SetActive(value: false);
