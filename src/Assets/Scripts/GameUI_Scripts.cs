@@ -80,7 +80,7 @@ public class GameUI_Scripts : MonoBehaviour
     public void Press_pauseset()
     {
         Loader.lngc.Pause();
-        GameObject ob = Instantiate(Loader.lngc.prefab_pause);
+        Instantiate(Loader.lngc.prefab_pause);
         Loader.msc.play_effect(Loader.msc.ac_click);
     }
 
@@ -130,12 +130,12 @@ public class GameUI_Scripts : MonoBehaviour
         Loader.msc.set_new_base(Loader.lngc.IdGroup, Informer.GetComponent<Local_Scripts>().LocalId, false);
         btn_make_base.SetActive(false);
         Loader.msc.play_effect(Loader.msc.ac_click);
-        if (Loader.lngc.IdGame != 3) { btn_upgrade_panel.gameObject.SetActive(true); }
+        if (Loader.lngc.IdGame != 3) { btn_upgrade_panel.SetActive(true); }
     }
 
     public void press_open_upgrade_panel()
     {
-        GameObject ob = Instantiate(Loader.msc.Prefab_upgrade_panel);
+        Instantiate(Loader.msc.Prefab_upgrade_panel);
         Press_Close_Panel();
         Loader.msc.play_effect(Loader.msc.ac_click);
     }
@@ -249,7 +249,6 @@ public class GameUI_Scripts : MonoBehaviour
 
             case "squade":
                 {
-                    GameObject _gg = Loader.msc.AllGC[Informer.GetComponent<Squade_Scripts>().GroupId];
 
                     int allDamage = 0;
                     int allRadiation = 0;
@@ -266,8 +265,7 @@ public class GameUI_Scripts : MonoBehaviour
                             Weapon_Class weapon = Loader.itmc.all_weapon[Informer.GetComponent<Squade_Scripts>().Warriors[i].GetComponent<Warrior_Scripts>().Index_Weapon];
                             countWarrior += 1;
                             Ic_Warriors[i].sprite = Informer.GetComponent<Squade_Scripts>().Warriors[i].GetComponent<Warrior_Scripts>().IconNPC;
-                            int myDamage = Mathf.FloorToInt(weapon.Damage / weapon.Speed);
-                            allDamage += myDamage;
+                            allDamage += Mathf.FloorToInt(weapon.Damage / weapon.Speed);
 
                             allArmore += Informer.GetComponent<Squade_Scripts>().Warriors[i].GetComponent<Warrior_Scripts>().Armore;
                         }

@@ -23,10 +23,9 @@ public class pda_panel_Scripts : MonoBehaviour {
 		t_btn_journal.text = Loader.lngc.EventsText[26].ToUpper();
 		t_sq_btn_create.text = Loader.lngc.EventsText[36].ToUpper();
 
-		int PanelNameIndex = PlayerPrefs.GetInt("lppda");
 
 
-		Open_Panel(PanelNameIndex);
+		Open_Panel(PlayerPrefs.GetInt("lppda"));
 
 
 	}
@@ -56,7 +55,7 @@ public class pda_panel_Scripts : MonoBehaviour {
 
 
 	public void Press_Close_Pda() {
-		Time.timeScale = (float)Loader.lngc.TimScale;
+		Time.timeScale = Loader.lngc.TimScale;
 		Destroy(this.gameObject);
 	}
 }
