@@ -118,12 +118,12 @@ public class Inventory_Item_Scripts : MonoBehaviour, IPointerClickHandler, IPoin
 
 	//Удаляем итем
 	private void Delete() {
-		GameObject SQWG = MainPanel.GetComponent<Inventory_Scripts>().SquadeInformer;
-		SQWG.GetComponent<Squade_Scripts>().Inventory[NumInInvent].CountItems--;
-		if(SQWG.GetComponent<Squade_Scripts>().Inventory[NumInInvent].CountItems < 1)  {
+		GameObject squade = MainPanel.GetComponent<Inventory_Scripts>().SquadeInformer;
+		squade.GetComponent<Squade_Scripts>().Inventory[NumInInvent].CountItems--;
+		if(squade.GetComponent<Squade_Scripts>().Inventory[NumInInvent].CountItems < 1)  {
 			//ЕСЛИ результат меньше 1, то итем удаляется
-			SQWG.GetComponent<Squade_Scripts>().Inventory[NumInInvent].TagItem = string.Empty;
-			SQWG.GetComponent<Squade_Scripts>().Inventory[NumInInvent].CountItems = 0;
-			SQWG.GetComponent<Squade_Scripts>().Inventory[NumInInvent].Id = 0; }
+			squade.GetComponent<Squade_Scripts>().Inventory[NumInInvent].TagItem = string.Empty;
+			squade.GetComponent<Squade_Scripts>().Inventory[NumInInvent].CountItems = 0;
+			squade.GetComponent<Squade_Scripts>().Inventory[NumInInvent].Id = 0; }
 	}
 	}

@@ -20,7 +20,7 @@ public class Inventory_WarAdded_Scripts : MonoBehaviour
     {
         if (Loader.lngc.MGC.GetComponent<Groups_Scripts>().LevelGroup >= this.NeedgpLvl)
         {
-            this.Price = (int)Loader.msc.MGC.GetComponent<Groups_Scripts>().ArrayWarrior[this.IdRank].PriceWarrior + 1500;
+            this.Price = Loader.msc.MGC.GetComponent<Groups_Scripts>().ArrayWarrior[this.IdRank].PriceWarrior + 1500;
             this.RandomName = Loader.lngc.GetNameWarrior(UnityEngine.Random.Range(1, 45), UnityEngine.Random.Range(1, 145));
             this.Iconka.sprite = Loader.msc.MGC.GetComponent<Groups_Scripts>().ArrayWarrior[this.IdRank].ArrayIcon[Loader.lngc.IdPackIcon];
             this.t_label_name.text = "" + this.RandomName;
@@ -40,7 +40,7 @@ public class Inventory_WarAdded_Scripts : MonoBehaviour
 
     public void Press_buy()
     {
-        if ((double)Time.time > (double)Loader.msc.last_time_buy_warrior + 25.0)
+        if (Time.time > Loader.msc.last_time_buy_warrior + 25.0)
         {
             if (Loader.lngc.MGC.GetComponent<Groups_Scripts>().WarriorInSector < Loader.lngc.MGC.GetComponent<Groups_Scripts>().MaxWarriorInSector)
             {

@@ -38,14 +38,14 @@ public class PanelLoot_scripts : MonoBehaviour
         RefreshLoot();
     }
 
-	public void rstart_show_sklad(GameObject Sqifm) {
+	public void rstart_show_sklad(GameObject squade_informer) {
 		Loader.lngc.Pause(); //Ставим игру на паузу
 		HSFX = Screen.width/1.5f;
 		t_labelpanel.text = Loader.lngc.EventsText[274].ToUpper();
 		t_close.text = Loader.lngc.EventsText[123].ToUpper();
 		t_takeall.text = Loader.lngc.EventsText[177].ToUpper();
 		ThisSklad = true;
-		SquadeInformer = Sqifm;
+		SquadeInformer = squade_informer;
 
 		//Загружаем то, что есть на складе сейчас
 		string destination = "/"+"Wg_sys_msc"+".sgf"; //Строка содержащая название и расширения файла сохранения
@@ -69,7 +69,6 @@ public class PanelLoot_scripts : MonoBehaviour
 		string destination = "/"+"Wg_sys_msc"+".sgf"; //Строка содержащая название и расширения файла сохранения
 		if (File.Exists(Application.persistentDataPath + destination))
 		{
-			mm_player_Class.curcls = mm_player_Class.curcls; 
 			mm_player_Class.curcls.ItemsArray = new InventItem_Class[100];  
 			mm_player_Class.curcls.ItemsArray = ArrayItemsIncorpse;
 
@@ -143,12 +142,10 @@ public class PanelLoot_scripts : MonoBehaviour
 
     //Метод обновления вида окна лута
     public void RefreshLoot() {
-        int CountInString = 0; //Количество айтемов в дропе;
         Xpos = Prefab_Item.GetComponent<RectTransform>().anchoredPosition.x;
         Ypos = Prefab_Item.GetComponent<RectTransform>().anchoredPosition.y;
 
         int TotalSizeMass = 0; //Сколько заняли ячеек в мешке
-        int TotalCountItems = 0; //Сколько всего загрузили итемов в ДРОП панель;
         Sprite IcnSprite = null;
 		float ResizeH = 300; //Размер стартового контейнера, до этого размера, он будет растягиваться.
 
@@ -187,7 +184,7 @@ public class PanelLoot_scripts : MonoBehaviour
 						}
 
 				  //Создаем айтем в дропе
-				  GameObject OB = Instantiate(Prefab_Item) as GameObject;
+				  GameObject OB = Instantiate(Prefab_Item);
 							OB.transform.SetParent(Prefab_Item.transform.parent);
 							OB.transform.localScale = new Vector3(1f,1f,1f);
 							OB.GetComponent<RectTransform>().anchoredPosition=new Vector2(Xpos, Ypos);
@@ -199,12 +196,10 @@ public class PanelLoot_scripts : MonoBehaviour
   						  OB.GetComponent<PanelLoot_Item_scripts>().Id = item_id;  //Задаем ид итема
 						  OB.GetComponent<PanelLoot_Item_scripts>().CountItems = ArrayItemsIncorpse[i].CountItems; //Количество итемов, если стак
 						  OB.GetComponent<PanelLoot_Item_scripts>().t_count.text = string.Empty + OB.GetComponent<PanelLoot_Item_scripts>().CountItems;
-						CountInString ++; //Увеличиваем количество итемов в строке
 
 						//Расчитыаем позицию по иксу, чтобы добавить итем в строку
 						Xpos=Xpos+(30*MySizeItem);
 
-						TotalCountItems++; //Увеличиваем количество итемов
 						TotalSizeMass+=MySizeItem; //Увеличиваем количестдо занятых ячебке мешка
 						if (TotalSizeMass >= 11) {
 							TotalSizeMass = 0;
@@ -219,7 +214,6 @@ public class PanelLoot_scripts : MonoBehaviour
 			if ((TotalSizeMass > 0)) {
 					TotalSizeMass = 0;
 					Ypos-=30;
-					CountInString = 0;
 					}
 
 			Xpos = Prefab_Item.GetComponent<RectTransform>().anchoredPosition.x;
@@ -244,7 +238,7 @@ public class PanelLoot_scripts : MonoBehaviour
 						}
 
 				  //Создаем айтем в дропе
-				  GameObject OB = Instantiate(Prefab_Item) as GameObject;
+				  GameObject OB = Instantiate(Prefab_Item);
 							OB.transform.SetParent(Prefab_Item.transform.parent);
 							OB.transform.localScale = new Vector3(1f,1f,1f);
 							OB.GetComponent<RectTransform>().anchoredPosition=new Vector2(Xpos, Ypos);
@@ -260,7 +254,6 @@ public class PanelLoot_scripts : MonoBehaviour
 						//Расчитыаем позицию по иксу, чтобы добавить итем в строку
 							Xpos=Xpos+(25*MySizeItem);
 
-						TotalCountItems++; //Увеличиваем количество итемов
 						TotalSizeMass+=MySizeItem; //Увеличиваем количестдо занятых ячебке мешка
 						if (TotalSizeMass >= 11) {
 							TotalSizeMass = 0;

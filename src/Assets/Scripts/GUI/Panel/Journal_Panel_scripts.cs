@@ -43,23 +43,23 @@ public class Journal_Panel_scripts : MonoBehaviour {
 		t_journal_history.text = string.Empty;
 		
 		float ypos_label=-5;
-		var ifl =0.0f;
+		var label_height =0.0f;
 		for (var i = 0; i < Loader.msc.LastMessages; i++)
 		{
 			if (Loader.msc.MessagesArray[i].Message != string.Empty) {
 			
-				ifl = 17;
-			var pref = (GameObject)GameObject.Instantiate (Prefab_message);
+				label_height = 17;
+			var pref = GameObject.Instantiate (Prefab_message);
 			pref.transform.SetParent (Prefab_message.transform.parent);
 			pref.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (38, ypos_label);
 			pref.transform.localScale = new Vector2 (1, 1);
 				var labtx = pref.GetComponent<Text> ();
 				labtx.text = labtx.text+"<color=orange><size=8>"+Loader.msc.MessagesArray[i].TimeSenden+"</size></color>\n"+Loader.msc.MessagesArray[i].Message+"\n\n" ;
 				for (var f=Loader.msc.MessagesArray[i].Message.Length;f>100;f-=100) {
-					ifl += 7;
+					label_height += 7;
 				}
-			pref.GetComponent<RectTransform>().sizeDelta = new Vector2 (pref.GetComponent<RectTransform>().sizeDelta.x, ifl);
-			ypos_label = ypos_label - ifl;
+			pref.GetComponent<RectTransform>().sizeDelta = new Vector2 (pref.GetComponent<RectTransform>().sizeDelta.x, label_height);
+			ypos_label = ypos_label - label_height;
 			ypos_label = ypos_label - 10;
 			pref.SetActive (true);
 	
@@ -153,7 +153,7 @@ public class Journal_Panel_scripts : MonoBehaviour {
 		}
 		
 		for(var i = 0;i<CountItem;i++){
-			var PrefabClone = (GameObject)Instantiate(Prefab_Item_Info);
+			var PrefabClone = Instantiate(Prefab_Item_Info);
 			PrefabClone.tag="iifgo";
 			PrefabClone.transform.SetParent(Prefab_Item_Info.transform.parent);
    			PrefabClone.transform.localScale =new Vector2(1,1);
@@ -174,7 +174,7 @@ public class Journal_Panel_scripts : MonoBehaviour {
 		var DestroyObject = GameObject.FindGameObjectsWithTag("iifgo");
 		for(var i=0 ; i< DestroyObject.Length ; i++){
 			if(DestroyObject[i]){
-				Destroy(DestroyObject[i].gameObject);
+				Destroy(DestroyObject[i]);
 			}
 		}
 	}
