@@ -84,7 +84,7 @@ public class Contakt_Scripts : MonoBehaviour
                 {
                     if (count_army > 0)
                     {
-                        sqs_search[i].GetComponent<Squade_Scripts>().SquadeMoveStart(target_local.transform.position);
+                        sqs_search[i].GetComponent<Squade_Scripts>().SquadeMoveStart(target_local.position);
                         count_army--;
                     }
                 }

@@ -34,7 +34,7 @@ public class IteractionPanel_Scripts : MonoBehaviour
                 for (int n = 0; n < array.Length; n++)
                 {
                     //Дистанция до варика
-                    float d = Vector3.Distance(array[n].transform.position, CheckWarriortf.transform.position);
+                    float d = Vector3.Distance(array[n].transform.position, CheckWarriortf.position);
                     if (d <= 0.5f)
                     {
                         countchek += 1;
@@ -58,7 +58,7 @@ public class IteractionPanel_Scripts : MonoBehaviour
                                     Loader.msc.put_items_to_lootpanel(array[n].GetComponent<DeathWarrior_Scripts>().ArrayInvent[n2].Id, array[n].GetComponent<DeathWarrior_Scripts>().ArrayInvent[n2].TagItem, g, array[n].GetComponent<DeathWarrior_Scripts>().ArrayInvent[n2].CountItems);
                                 }
                             }
-                            Destroy(array[n].gameObject);
+                            Destroy(array[n]);
                         }
                     }
                     g.GetComponent<PanelLoot_scripts>().SquadeInformer = MySquade;
@@ -90,8 +90,8 @@ public class IteractionPanel_Scripts : MonoBehaviour
                 gq.GetComponent<QuesterPanel_Scripts>().rStart(Loader.itmc.array_all_npc[NPCObj.GetComponent<QuestNpc_Scripts>().Id_Npc].Icon,Loader.itmc.array_all_npc[NPCObj.GetComponent<QuestNpc_Scripts>().Id_Npc].Name);
                 break;
             case "local":
-                GameObject gameObject = Instantiate(Loader.msc.Prefab_Search_Secret);
-                gameObject.GetComponent<Search_sercret_panel_Scripts>().Restart(NPCObj.gameObject, MySquade);
+                GameObject search_panel = Instantiate(Loader.msc.Prefab_Search_Secret);
+                search_panel.GetComponent<Search_sercret_panel_Scripts>().Restart(NPCObj, MySquade);
                 break;
             case "anomal":
 
@@ -103,7 +103,7 @@ public class IteractionPanel_Scripts : MonoBehaviour
                         eC = Loader.itmc.all_equip[MySquade.GetComponent<Squade_Scripts>().Inventory[n].Id];
                         if (eC.Addtag == "detector")
                         {
-                            Loader.msc.UseItems(MySquade, eC.Id, NPCObj.gameObject);
+                            Loader.msc.UseItems(MySquade, eC.Id, NPCObj);
                             break;
                         }
                     }
@@ -143,7 +143,7 @@ public class IteractionPanel_Scripts : MonoBehaviour
             float d = Vector3.Distance(Loader.lngc.LocalsArray[n].transform.position, tf.position);
             if (d <= 0.5f)
             {
-                LocalNow = Loader.lngc.LocalsArray[n].gameObject;
+                LocalNow = Loader.lngc.LocalsArray[n];
                 break;
             }
         }

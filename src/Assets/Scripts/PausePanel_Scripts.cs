@@ -122,9 +122,9 @@ public class PausePanel_Scripts : MonoBehaviour
     {
         gameObject.GetComponent<Animator>().SetTrigger("close");
         PlayerPrefs.SetInt("wgload", 1);
-        GameObject a = Instantiate(Loader.lngc.Prefab_LoadScene);
-        DontDestroyOnLoad(a.gameObject);
-        a.GetComponent<SceneReloader_Scripts>().IdSceneLoad = Loader.lngc.IdSector + 1;
+        GameObject scene_loader = Instantiate(Loader.lngc.Prefab_LoadScene);
+        DontDestroyOnLoad(scene_loader);
+        scene_loader.GetComponent<SceneReloader_Scripts>().IdSceneLoad = Loader.lngc.IdSector + 1;
 
     }
     public void Destr()
@@ -135,9 +135,9 @@ public class PausePanel_Scripts : MonoBehaviour
     {
         gameObject.GetComponent<Animator>().SetTrigger("close");
 
-        GameObject new_scene2 = Instantiate(Loader.lngc.Prefab_LoadScene);
-        DontDestroyOnLoad(new_scene2.gameObject);
-        new_scene2.GetComponent<SceneReloader_Scripts>().IdSceneLoad = 19;
+        GameObject scene_loader = Instantiate(Loader.lngc.Prefab_LoadScene);
+        DontDestroyOnLoad(scene_loader);
+        scene_loader.GetComponent<SceneReloader_Scripts>().IdSceneLoad = 19;
         if (Loader.lngc.IdGame == 3)
         {
             Loader.MlGo.GameOver = true;

@@ -28,7 +28,7 @@ public class Search_sercret_panel_Scripts : MonoBehaviour
 
 	private bool ItemsHave;
 
-	private int ctry;
+	private int try_count;
 
 	public void Restart(GameObject Local, GameObject Squad)
 	{
@@ -66,7 +66,7 @@ public class Search_sercret_panel_Scripts : MonoBehaviour
 					return;
 				}
 			}
-			else if (ctry > 10)
+			else if (try_count > 10)
 			{
 				Find = false;
 				t_status_find.text = Loader.lngc.EventsText[343].ToUpper();
@@ -77,7 +77,7 @@ public class Search_sercret_panel_Scripts : MonoBehaviour
 				icr.color = Color.red;
 				icl.color = Color.red;
 			}
-			ctry++;
+			try_count++;
 		}
 	}
 
@@ -89,17 +89,17 @@ public class Search_sercret_panel_Scripts : MonoBehaviour
 			UnityEngine.Object.Destroy(base.gameObject);
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(Loader.lngc.Prefab_Loot);
+		GameObject loot_panel = UnityEngine.Object.Instantiate(Loader.lngc.Prefab_Loot);
 		for (int i = 0; i < LocalFind.array_Secret.Length; i++)
 		{
 			if (LocalFind.array_Secret[i].TagItem != string.Empty)
 			{
-				Loader.msc.put_items_to_lootpanel(LocalFind.array_Secret[i].Id, LocalFind.array_Secret[i].TagItem, gameObject, LocalFind.array_Secret[i].CountItems);
+				Loader.msc.put_items_to_lootpanel(LocalFind.array_Secret[i].Id, LocalFind.array_Secret[i].TagItem, loot_panel, LocalFind.array_Secret[i].CountItems);
 			}
 		}
 		LocalFind.array_Secret = new InventItem_Class[0];
-		gameObject.GetComponent<PanelLoot_scripts>().SquadeInformer = SquadeFinder;
-		gameObject.GetComponent<PanelLoot_scripts>().RStart();
+		loot_panel.GetComponent<PanelLoot_scripts>().SquadeInformer = SquadeFinder;
+		loot_panel.GetComponent<PanelLoot_scripts>().RStart();
 		Loader.msc.AddExp(Random.Range(5, 20), Loader.lngc.IdGroup);
 	}
 

@@ -46,7 +46,7 @@ public class TaskPanel_Scripts : MonoBehaviour
     }
     void Load_Import_Multiplayer()
     {
-        GameObject New_Task = Instantiate(Prefab_Task) as GameObject;
+        GameObject New_Task = Instantiate(Prefab_Task);
         New_Task.transform.SetParent(Prefab_Task.transform.parent);
         New_Task.transform.localScale = new Vector2(1f, 1f);
         New_Task.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -15);
@@ -72,7 +72,7 @@ public class TaskPanel_Scripts : MonoBehaviour
                     Task_Reward = Loader.lngc.EventsText[305] + " " + Loader.lngc.GroupsName[Loader.msc.ArrayMyTask[i].NpcGroupId];
                 }
 
-                GameObject New_Task = Instantiate(Prefab_Task_other) as GameObject;
+                GameObject New_Task = Instantiate(Prefab_Task_other);
                 New_Task.transform.SetParent(Prefab_Task_other.transform.parent);
                 New_Task.transform.localScale = new Vector2(1f, 1f);
                 New_Task.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -30 + (-35 * countOtherTask));
@@ -85,7 +85,7 @@ public class TaskPanel_Scripts : MonoBehaviour
     }
     void Load_Import_Singleplayer()
     {
-        GameObject New_Task = Instantiate(Prefab_Task) as GameObject;
+        GameObject New_Task = Instantiate(Prefab_Task);
         New_Task.transform.SetParent(Prefab_Task.transform.parent);
         New_Task.transform.localScale = new Vector2(1f, 1f);
         New_Task.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -15);
@@ -125,7 +125,7 @@ public class TaskPanel_Scripts : MonoBehaviour
         {
             Task_Status = "<color=green>[" + Loader.lngc.EventsText[126] + "]</color>";
         }
-        GameObject New_Task = Instantiate(Prefab_Task) as GameObject;
+        GameObject New_Task = Instantiate(Prefab_Task);
         New_Task.transform.SetParent(Prefab_Task.transform.parent);
         New_Task.transform.localScale = new Vector2(1f, 1f);
         New_Task.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -15);

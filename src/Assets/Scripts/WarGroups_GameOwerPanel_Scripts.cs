@@ -26,8 +26,7 @@ public class WarGroups_GameOwerPanel_Scripts : MonoBehaviour
 		}
 
 		string[] alllines = text_groups_end.text.Split ('\n');
-		string context = alllines[Loader.lngc.IdGroup];
-		return context;
+		return alllines[Loader.lngc.IdGroup];
 	}
 
 	public void Prss_Contunue ()
@@ -45,8 +44,8 @@ public class WarGroups_GameOwerPanel_Scripts : MonoBehaviour
 	{
 		Time.timeScale = Loader.lngc.TimScale;
 		gameObject.GetComponent<Animator>().SetTrigger("close");
-		GameObject sceneloader = Instantiate(Loader.lngc.Prefab_LoadScene) as GameObject;
-		DontDestroyOnLoad(sceneloader.gameObject);
+		GameObject sceneloader = Instantiate(Loader.lngc.Prefab_LoadScene);
+		DontDestroyOnLoad(sceneloader);
 		sceneloader.GetComponent<SceneReloader_Scripts>().IdSceneLoad = 19;
 	}
 }

@@ -27,13 +27,13 @@ public class WayPanel_Scripts : MonoBehaviour
         t_info.text = (Loader.lngc.EventsText[224] + "\n" + Loader.lngc.EventsText[225]).ToUpper();   //Информация по локации
         t_label.text = (Loader.lngc.EventsText[162] + " " + Loader.lngc.SectorsName[IndexNextLocal]).ToUpper();     //Имя локации
 
-        GameObject[] cur_locals = GameObject.FindGameObjectsWithTag("wrc");
+        GameObject[] cur_warriors = GameObject.FindGameObjectsWithTag("wrc");
 
-        for (int i = 0; i < cur_locals.Length; i++) //Перебор экспедиций
+        for (int i = 0; i < cur_warriors.Length; i++) //Перебор экспедиций
         {
-            if (cur_locals[i].GetComponent<Warrior_Scripts>().IdGroups == Loader.lngc.IdGroup) //Если это наша группировка
+            if (cur_warriors[i].GetComponent<Warrior_Scripts>().IdGroups == Loader.lngc.IdGroup) //Если это наша группировка
             {
-                float cur_distan = Vector3.Distance(cur_locals[i].transform.position, MapWay.transform.position);   //Получаем расстояние
+                float cur_distan = Vector3.Distance(cur_warriors[i].transform.position, MapWay.transform.position);   //Получаем расстояние
 
                 if (cur_distan < 1) //Если расстояние не больше округлённой единицы до кнопки - значит это кнопка Next
                 {
@@ -43,7 +43,7 @@ public class WayPanel_Scripts : MonoBehaviour
                     {
                         if (!ArraySquadeAdventures[ArExp])  //Если открытый слот свободен
                         {
-                            ArraySquadeAdventures[ArExp] = cur_locals[i].GetComponent<Warrior_Scripts>().SquadeCore; //Значит кладем эту экспедицию в буфер
+                            ArraySquadeAdventures[ArExp] = cur_warriors[i].GetComponent<Warrior_Scripts>().SquadeCore; //Значит кладем эту экспедицию в буфер
 
                             break;
                         }
@@ -77,7 +77,7 @@ public class WayPanel_Scripts : MonoBehaviour
 
 
                 ArraySquadeAdventures[i].transform.SetParent(null); //Убираем экспедицию - отпускаем на волю
-                DontDestroyOnLoad(ArraySquadeAdventures[i].gameObject); //Однако оставляе одну специальную папку на перемену сцен
+                DontDestroyOnLoad(ArraySquadeAdventures[i]); //Однако оставляе одну специальную папку на перемену сцен
             }
         }
     }
@@ -97,7 +97,7 @@ public class WayPanel_Scripts : MonoBehaviour
             Loader.lngc.GameUI.GetComponent<Creater_Scripts>().CancelledAll();
 
             GameObject cur_loader = Instantiate(Loader.lngc.Prefab_LoadScene);    //Инстакнс чупы-блина обязательная штука для перемены сцен
-            DontDestroyOnLoad(cur_loader.gameObject);   //Не уничтажать на время перемены сцен
+            DontDestroyOnLoad(cur_loader);   //Не уничтажать на время перемены сцен
 
             cur_loader.GetComponent<SceneReloader_Scripts>().IdSceneLoad = (IndexNextLocal + 1);     //Передача индекса на загрузку
         }
