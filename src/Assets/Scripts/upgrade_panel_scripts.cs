@@ -72,8 +72,8 @@ public class upgrade_panel_scripts : MonoBehaviour
 		up_perk_capturing.slr_value.maxValue = up_perk_capturing.MaxLevel;
 		up_perk_capturing.slr_value.value = up_perk_capturing.NowLevel;
 		up_perk_capturing.slr_value.gameObject.SetActive(true);
-		int tu = up_perk_capturing.NowLevel + 1;
-		up_perk_capturing.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[347] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + tu + ")\n" + Loader.lngc.EventsText[348]).ToUpper();
+		int shown_level = up_perk_capturing.NowLevel + 1;
+		up_perk_capturing.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[347] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + shown_level + ")\n" + Loader.lngc.EventsText[348]).ToUpper();
 		if(up_perk_capturing.NowLevel < up_perk_capturing.MaxLevel)
 		{
 			up_perk_capturing.t_lb_up_btn.text = Loader.lngc.EventsText[98].ToUpper();
@@ -109,8 +109,8 @@ public class upgrade_panel_scripts : MonoBehaviour
 		up_sale_prices_perc.slr_value.maxValue = up_sale_prices_perc.MaxLevel;
 		up_sale_prices_perc.slr_value.value = up_sale_prices_perc.NowLevel;
 		up_sale_prices_perc.slr_value.gameObject.SetActive(true);
-		int tu = up_sale_prices_perc.NowLevel + 1;
-		up_sale_prices_perc.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[349] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + tu + ")\n" + Loader.lngc.EventsText[350]).ToUpper();
+		int shown_level = up_sale_prices_perc.NowLevel + 1;
+		up_sale_prices_perc.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[349] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + shown_level + ")\n" + Loader.lngc.EventsText[350]).ToUpper();
 		if(up_sale_prices_perc.NowLevel < up_sale_prices_perc.MaxLevel)
 		{
 			up_sale_prices_perc.t_lb_up_btn.text = Loader.lngc.EventsText[98].ToUpper();
@@ -146,8 +146,8 @@ public class upgrade_panel_scripts : MonoBehaviour
 		up_art_stalk.slr_value.maxValue = up_art_stalk.MaxLevel;
 		up_art_stalk.slr_value.value = up_art_stalk.NowLevel;
 		up_art_stalk.slr_value.gameObject.SetActive(true);
-		int tu = up_art_stalk.NowLevel + 1;
-		up_art_stalk.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[351] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + tu + ")\n" + Loader.lngc.EventsText[352]).ToUpper();
+		int shown_level = up_art_stalk.NowLevel + 1;
+		up_art_stalk.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[351] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + shown_level + ")\n" + Loader.lngc.EventsText[352]).ToUpper();
 		if(up_art_stalk.NowLevel < up_art_stalk.MaxLevel)
 		{
 			up_art_stalk.t_lb_up_btn.text = Loader.lngc.EventsText[98].ToUpper();
@@ -183,8 +183,8 @@ public class upgrade_panel_scripts : MonoBehaviour
 		up_lootchence.slr_value.maxValue = up_lootchence.MaxLevel;
 		up_lootchence.slr_value.value = up_lootchence.NowLevel;
 		up_lootchence.slr_value.gameObject.SetActive(true);
-		int tu = up_lootchence.NowLevel + 1;
-		up_lootchence.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[353] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + tu + ")\n" + Loader.lngc.EventsText[354]).ToUpper();
+		int shown_level = up_lootchence.NowLevel + 1;
+		up_lootchence.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[353] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + shown_level + ")\n" + Loader.lngc.EventsText[354]).ToUpper();
 		if(up_lootchence.NowLevel < up_lootchence.MaxLevel)
 		{
 			up_lootchence.t_lb_up_btn.text = Loader.lngc.EventsText[98].ToUpper();
@@ -220,8 +220,8 @@ public class upgrade_panel_scripts : MonoBehaviour
 		up_deftactic.slr_value.maxValue = up_deftactic.MaxLevel;
 		up_deftactic.slr_value.value = up_deftactic.NowLevel;
 		up_deftactic.slr_value.gameObject.SetActive(true);
-		int tu = up_deftactic.NowLevel + 1;
-		up_deftactic.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[355] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + tu + ")\n" + Loader.lngc.EventsText[356]).ToUpper();
+		int shown_level = up_deftactic.NowLevel + 1;
+		up_deftactic.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[355] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + shown_level + ")\n" + Loader.lngc.EventsText[356]).ToUpper();
 		if(up_deftactic.NowLevel < up_deftactic.MaxLevel)
 		{
 			up_deftactic.t_lb_up_btn.text = Loader.lngc.EventsText[98].ToUpper();
@@ -257,8 +257,8 @@ public class upgrade_panel_scripts : MonoBehaviour
 		up_assaulttactic.slr_value.maxValue = up_assaulttactic.MaxLevel;
 		up_assaulttactic.slr_value.value = up_assaulttactic.NowLevel;
 		up_assaulttactic.slr_value.gameObject.SetActive(true);
-		int tu = up_assaulttactic.NowLevel + 1;
-		up_assaulttactic.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[357] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + tu + ")\n"+ Loader.lngc.EventsText[358]).ToUpper();
+		int shown_level = up_assaulttactic.NowLevel + 1;
+		up_assaulttactic.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[357] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + shown_level + ")\n"+ Loader.lngc.EventsText[358]).ToUpper();
 		if(up_assaulttactic.NowLevel < up_assaulttactic.MaxLevel)
 		{
 			up_assaulttactic.t_lb_up_btn.text = Loader.lngc.EventsText[98].ToUpper();
@@ -294,8 +294,8 @@ public class upgrade_panel_scripts : MonoBehaviour
 		up_arthunter.slr_value.maxValue = up_arthunter.MaxLevel;
 		up_arthunter.slr_value.value = up_arthunter.NowLevel;
 		up_arthunter.slr_value.gameObject.SetActive(true);
-		int tu = up_arthunter.NowLevel + 1;
-		up_arthunter.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[359] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + tu + ")\n"+ Loader.lngc.EventsText[360]).ToUpper();
+		int shown_level = up_arthunter.NowLevel + 1;
+		up_arthunter.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[359] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + shown_level + ")\n"+ Loader.lngc.EventsText[360]).ToUpper();
 		if(up_arthunter.NowLevel < up_arthunter.MaxLevel)
 		{
 			up_arthunter.t_lb_up_btn.text = Loader.lngc.EventsText[98].ToUpper();
@@ -331,8 +331,8 @@ public class upgrade_panel_scripts : MonoBehaviour
 		up_muthunter.slr_value.maxValue = up_muthunter.MaxLevel;
 		up_muthunter.slr_value.value = up_muthunter.NowLevel;
 		up_muthunter.slr_value.gameObject.SetActive(true);
-		int tu = up_muthunter.NowLevel + 1;
-		up_muthunter.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[361] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + tu + ")\n" + Loader.lngc.EventsText[362]).ToUpper();
+		int shown_level = up_muthunter.NowLevel + 1;
+		up_muthunter.t_label_tx.text = ("<size=9><color=white>" + Loader.lngc.EventsText[361] + "</color></size> (" + Loader.lngc.EventsText[134] + " " + shown_level + ")\n" + Loader.lngc.EventsText[362]).ToUpper();
 		if(up_muthunter.NowLevel < up_muthunter.MaxLevel)
 		{
 			up_muthunter.t_lb_up_btn.text = Loader.lngc.EventsText[98].ToUpper();
