@@ -399,10 +399,10 @@ public class Tradeanel_Scripts: MonoBehaviour{
 
 	for(int ace=0;ace<TraderInformer.GetComponent<Trader_Scripts>().ArrayItems.Length;ace++){//Броня
 	  OK = 0;
-	  string Taggg = TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[ace].TagItem;
-	  int IdIt = TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[ace].Id;
-	  if(Taggg=="Armore"){
-	  JANeran = Loader.itmc.all_armore[IdIt];
+	  string vsgfds = TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[ace].TagItem;
+	  int vxccs = TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[ace].Id;
+	  if(vsgfds=="Armore"){
+	  JANeran = Loader.itmc.all_armore[vxccs];
 	  if(JANeran.DonateArmore==1 & (!ContentHave)){
 		OK = OK+1;//Это случй когда вещь получается только при донате
 	  }
@@ -430,8 +430,8 @@ public class Tradeanel_Scripts: MonoBehaviour{
 	  if(OK!=0){item.GetComponent<Trade_Item_Scripts>().Icn.color = new Color(1f,1f,1f,0.5f);}
 	  SpIco = null;
 	  item.GetComponent<RectTransform>().sizeDelta = new Vector2(25f*Sos,55f);
-	  item.GetComponent<Trade_Item_Scripts>().TagItem = Taggg;
-	  item.GetComponent<Trade_Item_Scripts>().Id = IdIt;
+	  item.GetComponent<Trade_Item_Scripts>().TagItem = vsgfds;
+	  item.GetComponent<Trade_Item_Scripts>().Id = vxccs;
 	  item.GetComponent<Trade_Item_Scripts>().CountItems = TraderInformer.GetComponent<Trader_Scripts>().ArrayItems[ace].CountItems;
 	  item.GetComponent<Trade_Item_Scripts>().t_count.text = "---";
       item.GetComponent<Trade_Item_Scripts>().NumInInvent = ace;
